@@ -82,10 +82,8 @@ internal static class BossAttackDefinitions
             .DamageScale(1f);
         BossAttackPhaseService.Edit("gd_king", "gd_king_scream")
             .DamageScale(1f);
-        // The shoot attack also gets a damage value based on a health percentage, here 5.
         BossAttackPhaseService.Edit("gd_king", "gd_king_shoot")
-            .DamageScale(1f)
-            .Damage(healthPercentage: 5f);
+            .DamageScale(1f);
         // Each stomp hit also spawns the troll ground-slam effect at the point of impact.
         BossAttackPhaseService.Edit("gd_king", "gd_king_stomp")
             .DamageScale(1f)

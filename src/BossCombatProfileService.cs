@@ -505,8 +505,8 @@ namespace SolriTia
                     // it. The current health fraction is kept so the boss is not fully healed.
                     if (!Mathf.Approximately(_character.GetMaxHealth(), expectedMaxHealth))
                     {
-                        float oldMaxHealth = Mathf.Max(1f, _character.GetMaxHealth());
-                        float fraction = Mathf.Clamp01(_character.GetHealth() / oldMaxHealth);
+                        float currentMaxHealth = Mathf.Max(1f, _character.GetMaxHealth());
+                        float fraction = Mathf.Clamp01(_character.GetHealth() / currentMaxHealth);
                         _character.SetMaxHealth(expectedMaxHealth);
                         _character.SetHealth(Mathf.Clamp(
                             expectedMaxHealth * fraction, 0f, expectedMaxHealth));
@@ -608,7 +608,7 @@ namespace SolriTia
         private static bool HasPersistedRobustMutation(ZDO zdo)
         {
             return zdo != null && zdo.GetInt("BMM_MutSchema", 0) > 0 &&
-                zdo.GetInt("BMM_MutType", 0) == (int)SpawnMutation.Robust;
+                zdo.GetInt("BMM_MutType", 0) == (int)MinorMutationType.Robust;
         }
 
         private int CountNearbyLivingPlayers()

@@ -95,3 +95,22 @@ internal static class CreatureRoleRegistry
     internal static bool IsUnusedOrDiagnosticOnly(CreatureRole role) =>
         role is CreatureRole.Unused or CreatureRole.Dummy or CreatureRole.Helper;
 }
+
+internal enum CreatureRole
+{
+    WorldCreature,
+    Normal,
+    Boss,
+    BossPhase,
+    EliteGuardian,
+    EventOnly,
+    LocationOnly,
+    Minion,
+    Summon,
+    Helper,
+    Support,
+    Scouting,
+    Utility,
+    Dummy,
+    Unused
+}

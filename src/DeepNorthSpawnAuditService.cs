@@ -139,7 +139,7 @@ namespace SolriTia
             for (int i = 0; i < SpawnDefinitions.Entries.Count; i++)
             {
                 SpawnEntry entry = SpawnDefinitions.Entries[i];
-                if (entry == null || entry.Mode != SpawnDefinitions.SpawnModificationMode.Edit) continue;
+                if (entry == null || entry.Mode != SpawnEntryMode.EditExisting) continue;
                 if (!string.IsNullOrEmpty(entry.MatchSpawnName) && SpawnEntry.NamesEqual(entry.MatchSpawnName, originalName)) return true;
                 if (!string.IsNullOrEmpty(entry.MatchPrefabName) && SpawnEntry.PrefabNamesEqual(entry.MatchPrefabName, originalPrefab)) return true;
             }

@@ -82,8 +82,8 @@ namespace SolriTia
                 KvasturBuildableService.RegisterScenePrefab(__instance);
                 // A missing config entry (null) counts as enabled; the same null-means-on rule
                 // applies to every feature toggle in this class.
-                if (Config.MonsterMayhemConfig.EnableGeneratedCreatureSpawners == null ||
-                    Config.MonsterMayhemConfig.EnableGeneratedCreatureSpawners.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableGeneratedCreatureSpawners == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableGeneratedCreatureSpawners.Value)
                     CreatureSpawnerPrefabBuilder.RegisterAll(__instance);
             }
 
@@ -92,7 +92,7 @@ namespace SolriTia
             /// the creature, event and drop edits below see their final prefab lists instead of
             /// being overwritten by them.
             /// </summary>
-            [HarmonyPriority(Priority.VeryLast)]
+            [HarmonyPriority(Priority.Last)]
             [HarmonyAfter("brivovel.beldevio.BrivovelAbsoluteOverhaul",
                 "brivovel.beldevio.BrivovelHumanoidRandomizer")]
             private static void Postfix(ZNetScene __instance)
@@ -105,8 +105,8 @@ namespace SolriTia
                 RuntimePrefabRegistry.Rebuild(__instance);
                 CreatureDisplayNameService.Apply();
                 KvasturBuildableService.FinalizeScene(__instance);
-                if (Config.MonsterMayhemConfig.EnableMonsterDoorInteraction == null ||
-                    Config.MonsterMayhemConfig.EnableMonsterDoorInteraction.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableMonsterDoorInteraction == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableMonsterDoorInteraction.Value)
                 {
                     Features.AI.MonsterDoorSensorService.RegisterDefaultRules();
                     Features.AI.MonsterDoorSensorService.ApplyToZNetScene(__instance);
@@ -124,8 +124,8 @@ namespace SolriTia
                 DeepNorthCreatureService.CaptureNative(__instance.m_prefabs);
                 // Event edits need both the toggle and a live RandEventSystem with an event list;
                 // without either, the events step is skipped silently rather than logged.
-                if ((Config.MonsterMayhemConfig.EnableEventOverhaul == null ||
-                     Config.MonsterMayhemConfig.EnableEventOverhaul.Value) && (UnityEngine.Object)RandEventSystem.instance != null && RandEventSystem.instance.m_events != null)
+                if ((SolriTia.Config.MonsterMayhemConfig.EnableEventOverhaul == null ||
+                     SolriTia.Config.MonsterMayhemConfig.EnableEventOverhaul.Value) && (UnityEngine.Object)RandEventSystem.instance != null && RandEventSystem.instance.m_events != null)
                 {
                     // Order matters: existing events are edited before new ones are added, and
                     // topology is validated last, over the combined list.
@@ -136,8 +136,8 @@ namespace SolriTia
 
                 // With creature rules off, the monster list is still built and level visuals still
                 // ensured, so leveled creatures look correct even without the rule edits.
-                if (Config.MonsterMayhemConfig.EnableCreatureRules == null ||
-                    Config.MonsterMayhemConfig.EnableCreatureRules.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableCreatureRules == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableCreatureRules.Value)
                 {
                     baoCreatureRuleService.Apply(__instance.m_prefabs);
                     monsterManager.SetupMonsterList(__instance.m_prefabs);
@@ -153,8 +153,8 @@ namespace SolriTia
                 // Rules and profiles are cleared before registering, because this postfix runs
                 // again on each scene load and would otherwise register duplicates.
                 BossAttackPhaseService.ClearRules();
-                if (Config.MonsterMayhemConfig.EnableBossAttackRules == null ||
-                    Config.MonsterMayhemConfig.EnableBossAttackRules.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableBossAttackRules == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableBossAttackRules.Value)
                 {
                     BossAttackDefinitions.RegisterAll();
                     BossAttackPhaseService.Apply(__instance.m_prefabs);
@@ -167,17 +167,17 @@ namespace SolriTia
                 // Resistances are applied after boss attack and combat profiles so they are the
                 // last word on damage modifiers, and drop tables are validated only after all
                 // prefab edits.
-                if (Config.MonsterMayhemConfig.EnableResistanceOverhaul == null ||
-                    Config.MonsterMayhemConfig.EnableResistanceOverhaul.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableResistanceOverhaul == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableResistanceOverhaul.Value)
                     MonsterResistanceManager.ApplyFinalProfiles(__instance.m_prefabs);
                 MonsterDropAuthorityService.ValidateFinalTables(__instance.m_prefabs);
                 DeepNorthCreatureService.ValidateFinal(__instance.m_prefabs);
                 CustomFactionRegistry.InitExampleRegistry();
                 CreatureFactionRegistry.RegisterDefaultBiomeFactionMap();
                 CreatureFactionRegistry.InitExampleRegistry();
-                if (Config.MonsterMayhemConfig.EnableEggHatching == null ||
-                    Config.MonsterMayhemConfig.EnableEggHatching.Value) EggHatchService.SetupEggHatching(__instance);
-                if (Config.MonsterMayhemConfig.EnableGrowth == null || Config.MonsterMayhemConfig.EnableGrowth.Value)
+                if (SolriTia.Config.MonsterMayhemConfig.EnableEggHatching == null ||
+                    SolriTia.Config.MonsterMayhemConfig.EnableEggHatching.Value) EggHatchService.SetupEggHatching(__instance);
+                if (SolriTia.Config.MonsterMayhemConfig.EnableGrowth == null || SolriTia.Config.MonsterMayhemConfig.EnableGrowth.Value)
                     GrowthService.SetupGrowth(__instance);
                 Features.Taming.MountInteractionService.CapturePrefabs(__instance);
                 TamableService.SetupBreeding(__instance);
@@ -200,7 +200,7 @@ namespace SolriTia
         {
             log = Logger;
             Networking.ServerSyncBridge.Initialize(PluginGUID, PluginName, PluginVersion);
-            Config.MonsterMayhemConfig.Initialize(this);
+            SolriTia.Config.MonsterMayhemConfig.Initialize(this);
             LogVerbose("[Startup 1/4] Configuration ready.");
             Features.Optimization.CreatureUpdateOptimizationService.Initialize();
             try
@@ -230,7 +230,7 @@ namespace SolriTia
                 LogError("Fatal initialization error: " + ex);
                 // An exception may come from PatchAll partway through, so patches already applied
                 // are removed here even though initialized is still false.
-                harmony.UnpatchSelf();
+                harmony.UnpatchAll(harmony.Id);
                 CleanupRuntimeState();
             }
         }
@@ -342,7 +342,7 @@ namespace SolriTia
         /// </summary>
         private void OnDestroy()
         {
-            if (initialized) harmony.UnpatchSelf();
+            if (initialized) harmony.UnpatchAll(harmony.Id);
             initialized = false;
             CleanupRuntimeState();
         }
@@ -368,7 +368,7 @@ namespace SolriTia
             Features.AI.MonsterObstacleTargetService.Reset();
             ProceduralMinibossService.Reset();
             Features.AI.MonsterSafeLedgeDescentService.Reset();
-            Config.MonsterMayhemConfig.Reset();
+            SolriTia.Config.MonsterMayhemConfig.Reset();
             Networking.ServerSyncBridge.Reset();
             ShaderReplacment.Clear();
             Diagnostics.MonsterDiagnosticsCoordinator.Reset();
@@ -402,8 +402,8 @@ namespace SolriTia
         {
             get
             {
-                return Config.MonsterMayhemConfig.DiagnosticsEnabled != null &&
-                       Config.MonsterMayhemConfig.DiagnosticsEnabled.Value;
+                return SolriTia.Config.MonsterMayhemConfig.DiagnosticsEnabled != null &&
+                       SolriTia.Config.MonsterMayhemConfig.DiagnosticsEnabled.Value;
             }
         }
 
@@ -414,8 +414,8 @@ namespace SolriTia
                 // Verbose output requires the general diagnostics switch as well; either being
                 // missing counts as off.
                 return IsDiagnosticsEnabled &&
-                       Config.MonsterMayhemConfig.VerboseDiagnosticLogging != null &&
-                       Config.MonsterMayhemConfig.VerboseDiagnosticLogging.Value;
+                       SolriTia.Config.MonsterMayhemConfig.VerboseDiagnosticLogging != null &&
+                       SolriTia.Config.MonsterMayhemConfig.VerboseDiagnosticLogging.Value;
             }
         }
 
@@ -461,8 +461,8 @@ namespace SolriTia
             if (ZNet.instance == null) return;
 
             int onlinePlayers = ZNet.instance.GetNrOfPlayers();
-            int minimumPlayers = Config.MonsterMayhemConfig.MinimumPlayersForRaids != null
-                ? Config.MonsterMayhemConfig.MinimumPlayersForRaids.Value
+            int minimumPlayers = SolriTia.Config.MonsterMayhemConfig.MinimumPlayersForRaids != null
+                ? SolriTia.Config.MonsterMayhemConfig.MinimumPlayersForRaids.Value
                 : 2;
 
             // Singleplayer always allows events. For example, with a minimum of 2, a server with 1

@@ -667,4 +667,28 @@ namespace SolriTia
             return null;
         }
     }
+
+    /// <summary>Stored as an int under BMM_MutType; None (0) means no mutation.</summary>
+    internal enum MinorMutationType
+    {
+        None = 0,
+        Robust,
+        Ferocious,
+        Swift,
+        Resistant
+    }
+
+    /// <summary>Stored as an int under BMM_MutResist; None (0) means no resistance.</summary>
+    internal enum MinorMutationResistance
+    {
+        None = 0,
+        Blunt,
+        Slash,
+        Pierce,
+        Fire,
+        Frost,
+        Lightning,
+        Poison,
+        Spirit
+    }
 }

@@ -7,16 +7,6 @@ namespace SolriTia
 {
     public static partial class MonsterResistanceManager
     {
-        private static readonly Dictionary<string, HitData.DamageModifiers> _presets;
-
-        private static readonly HashSet<string> GeneratedCoverage = new HashSet<string>();
-
-        // Native vanilla profiles that are kept on purpose. Used by the final pass diagnostic log.
-        private static readonly HashSet<string> IntentionalNativeProfiles = new HashSet<string>
-        {
-            "Sentinel", "Spawn_Haldor", "Spawn_Hildir", "Indicator_Haldor"
-        };
-
         private static void AddPreset(string id, HitData.DamageModifiers mods)
         {
             // A later call with the same id replaces the earlier entry, so the last registration

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Character = global::Character;
 using CharacterDrop = global::CharacterDrop;
 using Game = global::Game;
-using SpawnSystem = global::SpawnSystem;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 

@@ -729,3 +729,9 @@ internal static class ProceduralMinibossService
             "the Ruthless", "the Devourer" }
     };
 }
+
+/// <summary>Stored under BMM_MiniType; 0 means the creature is no miniboss.</summary>
+internal enum MiniBossType
+{
+    ProceduralMiniBoss = 1
+}

@@ -173,16 +173,16 @@ namespace SolriTia
         }
 
         public static SpawnEntry Add(
-            string targetPrefabName,
-            string templatePrefabName,
-            string templateSpawnName)
+            string id,
+            string baseId,
+            string spawnName)
         {
             return new SpawnEntry
             {
                 Mode = SpawnEntryMode.AddFromTemplate,
-                TargetPrefabName = NormalizeName(targetPrefabName),
-                TemplateSpawnName = NormalizeName(templateSpawnName),
-                TemplatePrefabName = NormalizeName(templatePrefabName)
+                TargetPrefabName = NormalizeName(id),
+                TemplateSpawnName = NormalizeName(spawnName),
+                TemplatePrefabName = NormalizeName(baseId)
             };
         }
 
@@ -702,5 +702,11 @@ namespace SolriTia
 
             return false;
         }
+    }
+
+    public enum SpawnEntryMode
+    {
+        EditExisting,
+        AddFromTemplate
     }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using SolriTia.Config;
-using SolriTia.Context;
-using SolriTia.Setup;
 using UnityEngine;
 
 namespace SolriTia.Diagnostics

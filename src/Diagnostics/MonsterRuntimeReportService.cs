@@ -6,8 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using SolriTia.Config;
-using SolriTia.Features.Bosses;
-using SolriTia.Features.Resistance;
 using HarmonyLib;
 using UnityEngine;
 

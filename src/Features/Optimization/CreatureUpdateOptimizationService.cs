@@ -363,7 +363,7 @@ namespace SolriTia.Features.Optimization
     SetMode(CreatureUpdateMode.Full);
     return;
    }
-   if(_profile.Locomotion!=TamedLocomotionKind.GroundWalker||
+   if(_profile.Locomotion!=TamedLocomotion.Land||
     PathOfValheimanCompatibility.OwnsCompanion(_nview))
    {
     SetMode(CreatureUpdateMode.Full);
@@ -464,5 +464,12 @@ namespace SolriTia.Features.Optimization
    return MonsterMayhemConfig.CreatureOptimizationFarAiInterval!=null?
     MonsterMayhemConfig.CreatureOptimizationFarAiInterval.Value:0.25f;
   }
+ }
+
+ internal enum CreatureUpdateMode
+ {
+  Full,
+  Far,
+  Rest
  }
 }

@@ -1,4 +1,3 @@
-using SolriTia.Features.Balance;
 using SolriTia.Integrations;
 using HarmonyLib;
 using UnityEngine;

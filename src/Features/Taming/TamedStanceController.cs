@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using SolriTia.Compatibility;
 using SolriTia.Config;
-using SolriTia.Features.Buildables;
 using UnityEngine;
 
 namespace SolriTia.Features.Taming

@@ -53,4 +53,42 @@ namespace SolriTia.Features.Taming
             }
         }
     }
+
+    /// <summary>
+    /// Stored as an int under BMM_TamedStance; only Roam..Protect (0..4) are read back, so
+    /// Passive lies outside that range and is never stored.
+    /// </summary>
+    internal enum TamedStance
+    {
+        Roam = 0,
+        Stay = 1,
+        Follow = 2,
+        Guard = 3,
+        Protect = 4,
+        Passive = 5
+    }
+
+    [System.Flags]
+    internal enum TamedStanceFlags
+    {
+        None = 0,
+        Roam = 1 << 0,
+        Stay = 1 << 1,
+        Follow = 1 << 2,
+        Guard = 1 << 3,
+        Protect = 1 << 4
+    }
+
+    internal enum TamedLocomotion
+    {
+        Land,
+        Flying,
+        Water
+    }
+
+    internal enum TamedCombatRole
+    {
+        Combat,
+        AvoidCombat
+    }
 }

@@ -239,11 +239,11 @@ namespace SolriTia.Features.Taming
             deltaTime = deltaTime / Mathf.Clamp(multiplier, 0.1f, 4f);
         }
 
-        internal static void RestoreTick(Tameable tameable, TickState state)
+        internal static void RestoreTick(Tameable tameable, in TickState state)
         {
         }
 
-        internal static void CompleteTick(Tameable tameable, TickState state)
+        internal static void CompleteTick(Tameable tameable, in TickState state)
         {
             if (tameable == null || !state.Valid) return;
             RestoreTick(tameable, state);
