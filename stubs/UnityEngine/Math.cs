@@ -137,6 +137,8 @@ namespace UnityEngine
         }
 
         public static Vector4 zero => new Vector4(0, 0, 0, 0);
+        public float sqrMagnitude => x * x + y * y + z * z + w * w;
+        public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
     }
 

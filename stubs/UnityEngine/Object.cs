@@ -162,7 +162,7 @@ namespace UnityEngine
 
         private static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
@@ -250,9 +250,9 @@ namespace UnityEngine
 
         internal void SendActivation()
         {
-            foreach (var go in SelfAndDescendants().Where(g => g.activeInHierarchy).ToList())
-                foreach (var c in go.components.ToList())
-                    c.OnBecameActive();
+            var all = SelfAndDescendants().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+            foreach (var c in all.OrderBy(DefaultExecutionOrder.Of))
+                if (!c.destroyed && c.gameObject.activeInHierarchy) c.OnBecameActive();
         }
 
         private void SendDeactivation()
@@ -631,6 +631,21 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+    }
+
+    /// <summary>Components with a lower order get their Awake/OnEnable first.</summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = true)]
+    public sealed class DefaultExecutionOrder : Attribute
+    {
+        public DefaultExecutionOrder(int order)
+        {
+            this.order = order;
+        }
+
+        public int order { get; }
+
+        internal static int Of(Component c) =>
+            ((DefaultExecutionOrder)GetCustomAttribute(c.GetType(), typeof(DefaultExecutionOrder), true))?.order ?? 0;
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]

@@ -95,7 +95,7 @@ namespace UnityEngine
             return d.magnitude <= r ? p : axisPoint + d.normalized * r;
         }
 
-        internal bool Live(int mask, QueryTriggerInteraction triggers) =>
+        internal bool Answers(int mask, QueryTriggerInteraction triggers) =>
             !destroyed && _enabled && gameObject.activeInHierarchy && (mask & (1 << gameObject.layer)) != 0 &&
             !(isTrigger && triggers == QueryTriggerInteraction.Ignore);
 
@@ -222,7 +222,7 @@ namespace UnityEngine
         public const int AllLayers = -1;
 
         private static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q) =>
-            Object.Live.OfType<Collider>().Where(c => c.Live(mask, q)).ToList();
+            Object.Live.OfType<Collider>().Where(c => c.Answers(mask, q)).ToList();
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
 

@@ -1,0 +1,218 @@
+// Stand-in for the game's networked object data (ZDO), its ids, the shared key hashes
+// (ZDOVars) and the ZDO manager: each ZDO keeps typed values by key hash, in one process
+// that owns every object.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public struct ZDOID : IEquatable<ZDOID>
+{
+    public static readonly ZDOID None = new ZDOID(0L, 0u);
+
+    public ZDOID(long userID, uint id)
+    {
+        UserID = userID;
+        ID = id;
+    }
+
+    public long UserID { get; }
+
+    public uint ID { get; }
+
+    public bool IsNone() => UserID == 0L && ID == 0u;
+
+    public bool Equals(ZDOID other) => UserID == other.UserID && ID == other.ID;
+
+    public override bool Equals(object obj) => obj is ZDOID other && Equals(other);
+
+    public override int GetHashCode() => HashCode.Combine(UserID, ID);
+
+    public static bool operator ==(ZDOID a, ZDOID b) => a.Equals(b);
+
+    public static bool operator !=(ZDOID a, ZDOID b) => !a.Equals(b);
+
+    public override string ToString() => UserID + ":" + ID;
+}
+
+public class ZDO
+{
+    public enum ObjectType
+    {
+        Default,
+        Prioritized,
+        Solid,
+        Terrain
+    }
+
+    public ZDOID m_uid;
+    public ObjectType Type;
+    public bool Persistent;
+    public bool Distant;
+    private long _owner;
+    private int _prefab;
+    private Vector3 _position;
+    private Quaternion _rotation = Quaternion.identity;
+    internal bool destroyed;
+
+    private readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
+    private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
+    private readonly Dictionary<int, long> _longs = new Dictionary<int, long>();
+    private readonly Dictionary<int, string> _strings = new Dictionary<int, string>();
+    private readonly Dictionary<int, Vector3> _vectors = new Dictionary<int, Vector3>();
+
+    /// <summary>Key names seen by this ZDO, so a state printout can show them.</summary>
+    private static readonly Dictionary<int, string> KeyNames = new Dictionary<int, string>();
+
+    internal ZDO(ZDOID uid, long owner, Vector3 position, int prefab)
+    {
+        m_uid = uid;
+        _owner = owner;
+        _position = position;
+        _prefab = prefab;
+    }
+
+    private static int Hash(string name)
+    {
+        int hash = name.GetStableHashCode();
+        KeyNames[hash] = name;
+        return hash;
+    }
+
+    public static string KeyName(int hash) => KeyNames.TryGetValue(hash, out string name) ? name : hash.ToString();
+
+    public bool IsValid() => !destroyed;
+
+    public long GetOwner() => _owner;
+
+    public void SetOwner(long uid) => _owner = uid;
+
+    public bool IsOwner() => _owner == ZDOMan.GetSessionID();
+
+    public bool HasOwner() => _owner != 0L;
+
+    public int GetPrefab() => _prefab;
+
+    public void SetPrefab(int prefab) => _prefab = prefab;
+
+    public Vector3 GetPosition() => _position;
+
+    public void SetPosition(Vector3 position) => _position = position;
+
+    public Quaternion GetRotation() => _rotation;
+
+    public void SetRotation(Quaternion rotation) => _rotation = rotation;
+
+    public int GetInt(string name, int defaultValue = 0) => GetInt(Hash(name), defaultValue);
+
+    public int GetInt(int hash, int defaultValue = 0) => _ints.TryGetValue(hash, out int v) ? v : defaultValue;
+
+    public float GetFloat(string name, float defaultValue = 0f) => GetFloat(Hash(name), defaultValue);
+
+    public float GetFloat(int hash, float defaultValue = 0f) => _floats.TryGetValue(hash, out float v) ? v : defaultValue;
+
+    public long GetLong(string name, long defaultValue = 0L) => GetLong(Hash(name), defaultValue);
+
+    public long GetLong(int hash, long defaultValue = 0L) => _longs.TryGetValue(hash, out long v) ? v : defaultValue;
+
+    public string GetString(string name, string defaultValue = "") => GetString(Hash(name), defaultValue);
+
+    public string GetString(int hash, string defaultValue = "") => _strings.TryGetValue(hash, out string v) ? v : defaultValue;
+
+    public bool GetBool(string name, bool defaultValue = false) => GetBool(Hash(name), defaultValue);
+
+    public bool GetBool(int hash, bool defaultValue = false) => _ints.TryGetValue(hash, out int v) ? v != 0 : defaultValue;
+
+    public Vector3 GetVec3(string name, Vector3 defaultValue) => GetVec3(Hash(name), defaultValue);
+
+    public Vector3 GetVec3(int hash, Vector3 defaultValue) => _vectors.TryGetValue(hash, out Vector3 v) ? v : defaultValue;
+
+    public void Set(string name, int value) => Set(Hash(name), value);
+
+    public void Set(int hash, int value) => _ints[hash] = value;
+
+    public void Set(string name, float value) => Set(Hash(name), value);
+
+    public void Set(int hash, float value) => _floats[hash] = value;
+
+    public void Set(string name, long value) => Set(Hash(name), value);
+
+    public void Set(int hash, long value) => _longs[hash] = value;
+
+    public void Set(string name, string value) => Set(Hash(name), value);
+
+    public void Set(int hash, string value) => _strings[hash] = value ?? "";
+
+    public void Set(string name, bool value) => Set(Hash(name), value);
+
+    public void Set(int hash, bool value) => _ints[hash] = value ? 1 : 0;
+
+    public void Set(string name, Vector3 value) => Set(Hash(name), value);
+
+    public void Set(int hash, Vector3 value) => _vectors[hash] = value;
+
+    /// <summary>Every value this ZDO holds, by key name, for a state printout.</summary>
+    public IEnumerable<KeyValuePair<string, object>> Values() =>
+        _ints.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value))
+            .Concat(_floats.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
+            .Concat(_longs.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
+            .Concat(_strings.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
+            .Concat(_vectors.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
+            .OrderBy(p => p.Key, StringComparer.Ordinal);
+}
+
+public static class ZDOVars
+{
+    public static readonly int s_health = "health".GetStableHashCode();
+    public static readonly int s_maxHealth = "max_health".GetStableHashCode();
+    public static readonly int s_level = "level".GetStableHashCode();
+    public static readonly int s_tamed = "tamed".GetStableHashCode();
+    public static readonly int s_tamedName = "TamedName".GetStableHashCode();
+    public static readonly int s_tameTimeLeft = "TameTimeLeft".GetStableHashCode();
+    public static readonly int s_tameLastFeeding = "TameLastFeeding".GetStableHashCode();
+    public static readonly int s_haveSaddleHash = "HaveSaddle".GetStableHashCode();
+    public static readonly int s_lovePoints = "lovePoints".GetStableHashCode();
+    public static readonly int s_pregnant = "pregnant".GetStableHashCode();
+    public static readonly int s_spawnTime = "spawntime".GetStableHashCode();
+    public static readonly int s_playerID = "playerID".GetStableHashCode();
+    public static readonly int s_playerName = "playerName".GetStableHashCode();
+    public static readonly int s_state = "state".GetStableHashCode();
+    public static readonly int s_creator = "creator".GetStableHashCode();
+    public static readonly int s_inUse = "InUse".GetStableHashCode();
+    public static readonly int s_items = "items".GetStableHashCode();
+}
+
+public class ZDOMan
+{
+    public static ZDOMan instance { get; private set; }
+
+    private static long _sessionId;
+    private uint _nextId;
+    private readonly Dictionary<ZDOID, ZDO> _objects = new Dictionary<ZDOID, ZDO>();
+
+    public ZDOMan(long sessionId)
+    {
+        _sessionId = sessionId;
+        instance = this;
+    }
+
+    public static long GetSessionID() => _sessionId;
+
+    public ZDO CreateNewZDO(Vector3 position, int prefabHash)
+    {
+        var zdo = new ZDO(new ZDOID(_sessionId, ++_nextId), _sessionId, position, prefabHash);
+        _objects[zdo.m_uid] = zdo;
+        return zdo;
+    }
+
+    public ZDO GetZDO(ZDOID id) => id.IsNone() ? null : _objects.TryGetValue(id, out var zdo) ? zdo : null;
+
+    public void DestroyZDO(ZDO zdo)
+    {
+        if (zdo == null) return;
+        zdo.destroyed = true;
+        _objects.Remove(zdo.m_uid);
+    }
+
+    public IEnumerable<ZDO> GetAll() => _objects.Values;
+}
