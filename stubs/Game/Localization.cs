@@ -124,6 +124,12 @@ public class Localization
         return cells;
     }
 
+    /// <summary>Forgets the localization, as a restarted game would.</summary>
+    public static void Reset()
+    {
+        m_instance = null;
+    }
+
     public string GetSelectedLanguage()
     {
         return m_language;

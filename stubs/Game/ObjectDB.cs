@@ -59,6 +59,11 @@ public class ObjectDB : MonoBehaviour
 
             m_itemByHash[item.name.GetStableHashCode()] = item;
             ItemDrop drop = item.GetComponent<ItemDrop>();
+            if (drop != null && drop.m_itemData != null)
+            {
+                drop.m_itemData.m_dropPrefab = item;
+            }
+
             if (drop != null && drop.m_itemData != null && drop.m_itemData.m_shared != null)
             {
                 m_itemByData[drop.m_itemData.m_shared] = item;

@@ -13,6 +13,9 @@ public class Terminal : MonoBehaviour
 
     public readonly List<string> m_outputLines = new List<string>();
 
+    /// <summary>Where console output goes: standard output unless the host says otherwise.</summary>
+    public static Action<string> Sink = line => Console.Out.WriteLine(line);
+
     public void Awake()
     {
         InitTerminal();
@@ -36,7 +39,26 @@ public class Terminal : MonoBehaviour
     public void AddString(string text)
     {
         m_outputLines.Add(text);
-        Console.Out.WriteLine(text);
+        Sink(text);
+    }
+
+    /// <summary>Runs a typed line: the first word names the command, the rest are its
+    /// arguments. An unknown command is reported as the console reports it.</summary>
+    public void TryRunCommand(string line)
+    {
+        var args = new ConsoleEventArgs(line, this);
+        if (args.Length == 0)
+        {
+            return;
+        }
+
+        if (!commands.TryGetValue(args.Args[0].ToLowerInvariant(), out ConsoleCommand command))
+        {
+            AddString("Unknown command: " + args.Args[0]);
+            return;
+        }
+
+        command.action?.Invoke(args);
     }
 
     public delegate void ConsoleEvent(ConsoleEventArgs args);

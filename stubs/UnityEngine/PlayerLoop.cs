@@ -168,6 +168,18 @@ namespace UnityEngine
             co.done = true;
         }
 
+        /// <summary>Forgets every registered component and pending call, and restarts the clock.</summary>
+        public static void Reset()
+        {
+            Behaviours.Clear();
+            Started.Clear();
+            Invokes.Clear();
+            Coroutines.Clear();
+            Actions.Clear();
+            Time.time = 0f;
+            Time.frameCount = 0;
+        }
+
         /// <summary>Runs frames until <paramref name="seconds"/> have passed, each at most
         /// <paramref name="step"/> long.</summary>
         public static void Advance(float seconds, float step = 0.1f)
