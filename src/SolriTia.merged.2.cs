@@ -726,7 +726,10 @@ namespace SolriTia
 				BloodMoonEvent(randomEvent),
 				FeedingTimeEvent(randomEvent),
 				BlackMassEvent(randomEvent),
-				NewForestTrolls(randomEvent2)
+				NewForestTrolls(randomEvent2),
+				DvergerRevangeEvent(randomEvent),
+				SeekerHuntEvent(randomEvent),
+				DeathBreedingSeasonEvent(randomEvent)
 			};
 			// If "wolves" is missing, every AddAmbushEvent returns null and AddEventIfMissing
 			// ignores it.

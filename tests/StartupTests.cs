@@ -35,5 +35,26 @@ namespace Tests
 
             Assert.False(Harmony.HasAnyPatches("brivovel.beldevio.SolriTia"));
         }
+
+        [Fact]
+        public void BlankBundleLoadsAndEachMissingAssetIsLogged()
+        {
+            using var host = new TestHost();
+            Assert.Contains("could not find monster prefab: Fox_bal", host.Log);
+            Assert.Contains("Custom monster StatusEffect asset missing or invalid: 'SE_Elder_heal_bal'", host.Log);
+            Assert.DoesNotContain("Initialization aborted", host.Log);
+        }
+
+        [Fact]
+        public void UserTranslationFilesMergeOverTheBundledOnes()
+        {
+            using var host = new TestHost();
+            Assert.Contains("name=\"Forest Crab\"", host.Run("inspect CrabForest_bal"));
+            string folder = Path.Combine(host.ConfigDir, "SolriTia-translation");
+            File.WriteAllText(Path.Combine(folder, "English.json"), "{\"tag_crabforest_bal\": \"Mossy Crab\", \"tag_seekerdrone_bal\": \"\"}");
+            host.Restart();
+            Assert.Contains("name=\"Mossy Crab\"", host.Run("inspect CrabForest_bal"));
+            Assert.Contains("name=\"Seeker Drone\"", host.Run("inspect SeekerDrone_bal"));
+        }
     }
 }

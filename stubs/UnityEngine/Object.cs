@@ -92,7 +92,7 @@ namespace UnityEngine
             if (position.HasValue) clone.transform.position = position.Value;
             if (rotation.HasValue) clone.transform.rotation = rotation.Value;
             clone.transform.localScale = source.transform.localScale;
-            if (clone.activeInHierarchy) clone.SendActivation();
+            if (clone.IsLive) clone.SendActivation();
             if (original is Component c) return map[c];
             return clone;
         }
@@ -138,8 +138,8 @@ namespace UnityEngine
 
         internal static bool IsLiveInScene(Object o)
         {
-            if (o is GameObject g) return g.activeInHierarchy;
-            if (o is Component c) return c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+            if (o is GameObject g) return g.IsLive;
+            if (o is Component c) return c.gameObject.IsLive && (!(c is Behaviour b) || b.enabled);
             return true;
         }
     }
@@ -207,6 +207,13 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         private bool _activeSelf = true;
+        internal bool assetRoot;
+
+        /// <summary>Part of a prefab asset: it never awakens and is not in the scene.</summary>
+        internal bool IsAsset => transform.root.gameObject.assetRoot;
+
+        /// <summary>Active in the scene (not an asset), so its components get engine messages.</summary>
+        internal bool IsLive => activeInHierarchy && !IsAsset;
 
         public GameObject() : this("New Game Object")
         {
@@ -233,7 +240,7 @@ namespace UnityEngine
 
         public bool CompareTag(string value) => tag == value;
 
-        public Scene scene => new Scene(!destroyed && transform.root.gameObject != null);
+        public Scene scene => new Scene(!destroyed && !IsAsset);
 
         public bool activeSelf => _activeSelf;
 
@@ -242,17 +249,17 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (_activeSelf == value) return;
-            bool wasActive = activeInHierarchy;
+            bool wasLive = IsLive;
             _activeSelf = value;
-            if (!wasActive && activeInHierarchy) SendActivation();
-            else if (wasActive && !activeInHierarchy) SendDeactivation();
+            if (!wasLive && IsLive) SendActivation();
+            else if (wasLive && !IsLive) SendDeactivation();
         }
 
         internal void SendActivation()
         {
-            var all = SelfAndDescendants().Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
+            var all = SelfAndDescendants().Where(g => g.IsLive).SelectMany(g => g.components).ToList();
             foreach (var c in all.OrderBy(DefaultExecutionOrder.Of))
-                if (!c.destroyed && c.gameObject.activeInHierarchy) c.OnBecameActive();
+                if (!c.destroyed && c.gameObject.IsLive) c.OnBecameActive();
         }
 
         private void SendDeactivation()
@@ -302,7 +309,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             foreach (var child in transform.children.ToList()) child.gameObject.DestroyHierarchy();
-            bool active = activeInHierarchy;
+            bool active = IsLive;
             foreach (var c in components.ToList())
             {
                 if (c is Behaviour b && b.awoken)
@@ -327,7 +334,7 @@ namespace UnityEngine
             c.gameObjectRef = this;
             c.name = name;
             components.Add(c);
-            if (activeInHierarchy) c.OnBecameActive();
+            if (IsLive) c.OnBecameActive();
             return c;
         }
 
@@ -381,7 +388,15 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static GameObject Find(string name) => Live.OfType<GameObject>().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        public static GameObject Find(string name) => Live.OfType<GameObject>().FirstOrDefault(g => g.name == name && g.IsLive);
+    }
+
+    /// <summary>Prefab assets: the host builds a world's prefabs under an asset root. Assets are
+    /// active but not in the scene: they never awaken, and scene searches and physics skip them;
+    /// their Instantiate copies are scene objects.</summary>
+    public static class PrefabAssets
+    {
+        public static GameObject CreateRoot(string name) => new GameObject(name) { assetRoot = true };
     }
 
     public struct Scene
@@ -458,12 +473,12 @@ namespace UnityEngine
             {
                 if (enabledField == value) return;
                 enabledField = value;
-                if (!awoken || gameObject == null || !gameObject.activeInHierarchy) return;
+                if (!awoken || gameObject == null || !gameObject.IsLive) return;
                 PlayerLoop.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
 
-        public bool isActiveAndEnabled => !destroyed && enabledField && gameObject != null && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => !destroyed && enabledField && gameObject != null && gameObject.IsLive;
 
         internal override void OnBecameActive()
         {
@@ -557,7 +572,7 @@ namespace UnityEngine
             if (ReferenceEquals(newParent, _parent)) return;
             Vector3 world = position;
             Quaternion worldRot = rotation;
-            bool wasActive = gameObject != null && gameObject.activeInHierarchy;
+            bool wasLive = gameObject != null && gameObject.IsLive;
             _parent?.children.Remove(this);
             _parent = newParent;
             _parent?.children.Add(this);
@@ -567,7 +582,7 @@ namespace UnityEngine
                 rotation = worldRot;
             }
 
-            if (!wasActive && gameObject != null && gameObject.activeInHierarchy) gameObject.SendActivation();
+            if (!wasLive && gameObject != null && gameObject.IsLive) gameObject.SendActivation();
         }
 
         public Vector3 position

@@ -96,7 +96,7 @@ namespace UnityEngine
         }
 
         internal bool Answers(int mask, QueryTriggerInteraction triggers) =>
-            !destroyed && _enabled && gameObject.activeInHierarchy && (mask & (1 << gameObject.layer)) != 0 &&
+            !destroyed && _enabled && gameObject.IsLive && (mask & (1 << gameObject.layer)) != 0 &&
             !(isTrigger && triggers == QueryTriggerInteraction.Ignore);
 
         /// <summary>Distance along the ray (origin + t·dir) at which a sphere of radius

@@ -221,12 +221,12 @@ namespace UnityEngine
 
                 if (entry.repeat > 0f) entry.due += entry.repeat;
                 else Invokes.Remove(entry);
-                if (entry.target.gameObject != null && entry.target.gameObject.activeInHierarchy) Send(entry.target, entry.method);
+                if (entry.target.gameObject != null && entry.target.gameObject.IsLive) Send(entry.target, entry.method);
             }
 
             foreach (var co in Coroutines.ToList())
             {
-                if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy)
+                if (co.done || co.owner.destroyed || !co.owner.gameObject.IsLive)
                 {
                     co.done = true;
                     continue;
