@@ -56,16 +56,12 @@ namespace Host
             new ZDOMan(1L);
             World.BuildPrefabs();
             JsonObject net = World["network"] as JsonObject;
-            if (net != null && net["players"] is JsonValue players)
-            {
-                // Other players online: the world is then a multiplayer one.
-                ZNet.IsSinglePlayer = false;
-            }
-            else ZNet.IsSinglePlayer = true;
+            ZNet.IsSinglePlayer = true;
 
             // Game.Awake, with the session objects beside it.
             GameObject main = Inactive("_GameMain", typeof(Game), typeof(ZNet), typeof(ZoneSystem), typeof(EnvMan), typeof(MessageHud), typeof(RandEventSystem));
             if (net != null) World.SetObjectFields(main.GetComponent<ZNet>(), net, "players");
+            // A world that says how many players are online is a multiplayer one.
             if (net != null && net["players"] is JsonValue count) SetOnlinePlayers(main.GetComponent<ZNet>(), (int)count);
             if (World["globalKeys"] is JsonArray keys)
                 foreach (JsonNode key in keys) main.GetComponent<ZoneSystem>().m_globalKeys.Add((string)key);
@@ -113,8 +109,11 @@ namespace Host
             PlayerLoop.Frame(0f);
         }
 
-        private static void SetOnlinePlayers(ZNet znet, int players)
+        /// <summary>Makes the world a multiplayer server with this many players online: the
+        /// host's own player and peers for the others.</summary>
+        public static void SetOnlinePlayers(ZNet znet, int players)
         {
+            ZNet.IsSinglePlayer = false;
             znet.m_peers.Clear();
             for (int i = 1; i < players; i++) znet.m_peers.Add(new ZNetPeer { m_uid = 1000 + i, m_playerName = "Peer" + i });
         }
@@ -135,6 +134,8 @@ namespace Host
         {
             if (string.IsNullOrWhiteSpace(line)) return;
             Console.TryRunCommand(line.Trim());
+            // A frame passes with each typed line, as it does in the game.
+            PlayerLoop.Frame(0f);
         }
 
         /// <summary>Unloads the plugin (its OnDestroy unpatches and cleans up) and removes every

@@ -99,7 +99,8 @@ internal static class CreatureRoleRegistry
 internal enum CreatureRole
 {
     WorldCreature,
-    Normal,
+    // An ordinary creature of the world: the same role as WorldCreature.
+    Normal = WorldCreature,
     Boss,
     BossPhase,
     EliteGuardian,

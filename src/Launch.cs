@@ -11,6 +11,7 @@ namespace SolriTia
     [BepInPlugin(PluginGUID, PluginName, PluginVersion)]
     [BepInDependency("brivovel.beldevio.BrivovelAbsoluteOverhaul", BepInDependency.DependencyFlags.HardDependency)]
     [BepInDependency("brivovel.beldevio.BrivovelHumanoidRandomizer", BepInDependency.DependencyFlags.HardDependency)]
+    [HarmonyPatch]
     public class Launch : BaseUnityPlugin
     {
         private readonly Harmony harmony = new Harmony(PluginGUID);
@@ -455,10 +456,10 @@ namespace SolriTia
         // player minimum (default 2) are connected.
         [HarmonyPrefix]
         [HarmonyPatch(typeof(RandEventSystem), nameof(RandEventSystem.StartRandomEvent))]
-        private static void RandEventSystem_StartRandomEvent(ref bool __runOriginal)
+        private static bool RandEventSystem_StartRandomEvent()
         {
             // With no network instance the original event start runs unchanged.
-            if (ZNet.instance == null) return;
+            if (ZNet.instance == null) return true;
 
             int onlinePlayers = ZNet.instance.GetNrOfPlayers();
             int minimumPlayers = SolriTia.Config.MonsterMayhemConfig.MinimumPlayersForRaids != null
@@ -468,13 +469,12 @@ namespace SolriTia
             // Singleplayer always allows events. For example, with a minimum of 2, a server with 1
             // player online blocks the raid, while 2 or more let it start.
             if (ZNet.IsSinglePlayer || onlinePlayers >= minimumPlayers)
-                return;
+                return true;
 
-            // Setting __runOriginal to false skips StartRandomEvent and any later prefixes that
-            // respect it.
-            __runOriginal = false;
+            // Returning false skips StartRandomEvent.
             LogDiagnostic("Not enough players online for raid. Min player count: " +
                           minimumPlayers + ", currently online: " + onlinePlayers);
+            return false;
         }
 
         /// <summary>

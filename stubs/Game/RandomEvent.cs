@@ -30,6 +30,13 @@ public class RandomEvent
     public string m_forceEnvironment = "";
     public List<SpawnSystem.SpawnData> m_spawn = new List<SpawnSystem.SpawnData>();
 
+    /// <summary>Where a running copy of the event takes place, and how long it has run.</summary>
+    [NonSerialized]
+    public Vector3 m_pos;
+
+    [NonSerialized]
+    public float m_time;
+
     /// <summary>A member-wise copy with new lists; the spawn rows are cloned too, so editing
     /// the copy leaves this event as it was.</summary>
     public RandomEvent Clone()

@@ -97,8 +97,11 @@ public class SpawnSystem : MonoBehaviour
                 continue;
             }
 
-            // Whether a creature belongs to an event is kept by its AI, which the stand-in
-            // does not track, so eventCreaturesOnly cannot narrow the count here.
+            if (eventCreaturesOnly && (character.GetBaseAI() == null || !character.GetBaseAI().IsEventCreature()))
+            {
+                continue;
+            }
+
             if (procreationOnly && go.GetComponent<Procreation>() == null)
             {
                 continue;

@@ -72,7 +72,7 @@ public class ZDO
         _prefab = prefab;
     }
 
-    private static int Hash(string name)
+    internal static int Hash(string name)
     {
         int hash = name.GetStableHashCode();
         KeyNames[hash] = name;
@@ -163,23 +163,23 @@ public class ZDO
 
 public static class ZDOVars
 {
-    public static readonly int s_health = "health".GetStableHashCode();
-    public static readonly int s_maxHealth = "max_health".GetStableHashCode();
-    public static readonly int s_level = "level".GetStableHashCode();
-    public static readonly int s_tamed = "tamed".GetStableHashCode();
-    public static readonly int s_tamedName = "TamedName".GetStableHashCode();
-    public static readonly int s_tameTimeLeft = "TameTimeLeft".GetStableHashCode();
-    public static readonly int s_tameLastFeeding = "TameLastFeeding".GetStableHashCode();
-    public static readonly int s_haveSaddleHash = "HaveSaddle".GetStableHashCode();
-    public static readonly int s_lovePoints = "lovePoints".GetStableHashCode();
-    public static readonly int s_pregnant = "pregnant".GetStableHashCode();
-    public static readonly int s_spawnTime = "spawntime".GetStableHashCode();
-    public static readonly int s_playerID = "playerID".GetStableHashCode();
-    public static readonly int s_playerName = "playerName".GetStableHashCode();
-    public static readonly int s_state = "state".GetStableHashCode();
-    public static readonly int s_creator = "creator".GetStableHashCode();
-    public static readonly int s_inUse = "InUse".GetStableHashCode();
-    public static readonly int s_items = "items".GetStableHashCode();
+    public static readonly int s_health = ZDO.Hash("health");
+    public static readonly int s_maxHealth = ZDO.Hash("max_health");
+    public static readonly int s_level = ZDO.Hash("level");
+    public static readonly int s_tamed = ZDO.Hash("tamed");
+    public static readonly int s_tamedName = ZDO.Hash("TamedName");
+    public static readonly int s_tameTimeLeft = ZDO.Hash("TameTimeLeft");
+    public static readonly int s_tameLastFeeding = ZDO.Hash("TameLastFeeding");
+    public static readonly int s_haveSaddleHash = ZDO.Hash("HaveSaddle");
+    public static readonly int s_lovePoints = ZDO.Hash("lovePoints");
+    public static readonly int s_pregnant = ZDO.Hash("pregnant");
+    public static readonly int s_spawnTime = ZDO.Hash("spawntime");
+    public static readonly int s_playerID = ZDO.Hash("playerID");
+    public static readonly int s_playerName = ZDO.Hash("playerName");
+    public static readonly int s_state = ZDO.Hash("state");
+    public static readonly int s_creator = ZDO.Hash("creator");
+    public static readonly int s_inUse = ZDO.Hash("InUse");
+    public static readonly int s_items = ZDO.Hash("items");
 }
 
 public class ZDOMan

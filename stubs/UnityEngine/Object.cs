@@ -139,7 +139,7 @@ namespace UnityEngine
         internal static bool IsLiveInScene(Object o)
         {
             if (o is GameObject g) return g.IsLive;
-            if (o is Component c) return c.gameObject.IsLive && (!(c is Behaviour b) || b.enabled);
+            if (o is Component c) return c.gameObject.IsLive;
             return true;
         }
     }
