@@ -73,6 +73,19 @@ namespace Tests
         }
 
         [Fact]
+        public void BossesMutateOnlyAfterTheirFirstDefeat()
+        {
+            using var host = OnlyMutation("Robust");
+            host.Run("spawn Eikthyr");
+            host.Run("pass 1");
+            Assert.Equal(0, Live("Eikthyr").m_nview.GetZDO().GetInt("BMM_MutType"));
+            host.Run("killall");
+            host.Run("spawn Eikthyr");
+            host.Run("pass 1");
+            Assert.NotEqual(0, Live("Eikthyr").m_nview.GetZDO().GetInt("BMM_MutType"));
+        }
+
+        [Fact]
         public void MutationGatesAndExclusionListApply()
         {
             using (var host = OnlyMutation("Robust", (Mutations, "Enabled", "false")))
@@ -117,6 +130,15 @@ namespace Tests
         }
 
         [Fact]
+        public void NoPromotionNearTheWorldCenter()
+        {
+            using var host = new TestHost((Minibosses, "Promotion Chance Percent", "20"));
+            host.Run("spawn Troll 1 6");
+            host.Run("pass 5");
+            Assert.Equal(0, Live("Troll").m_nview.GetZDO().GetInt("BMM_MiniType"));
+        }
+
+        [Fact]
         public void OrdinaryCreaturesArePromotedOnTheirOwnerRoll()
         {
             using var host = new TestHost(
@@ -158,6 +180,11 @@ namespace Tests
             host.Run("spawn Greydwarf");
             string standard = host.Run("killall");
             Assert.Equal(3, Dropped(standard).Length);
+
+            host.Run("spawn Bjorn");
+            Assert.Equal(4, Dropped(host.Run("killall")).Length);
+            host.Run("spawn Troll");
+            Assert.Equal(5, Dropped(host.Run("killall")).Length);
 
             host.Run("spawn Greydwarf 1 3");
             string leveled = host.Run("killall");
