@@ -15,8 +15,11 @@ namespace Host
     {
         private static readonly string[] DamageTypes = { "damage", "blunt", "slash", "pierce", "chop", "pickaxe", "fire", "frost", "lightning", "poison", "spirit" };
 
+        private static HostSession s_session;
+
         public static void Register(HostSession session)
         {
+            s_session = session;
             Add("spawn", "spawn <prefab> [count] [level]: spawns creatures or items in front of the player.", Spawn);
             Add("killall", "killall: kills every creature near the player (not players, not tamed ones).", KillAll);
             Add("event", "event <name>: starts that random event at the player.", StartEvent);
@@ -30,6 +33,11 @@ namespace Host
             Add("pass", "pass <seconds>: lets time pass.", Pass);
             Add("hit", "hit <target|player> <type>=<amount>... [from <attacker>]: one hit, e.g. hit Troll blunt=20.", Hit);
             Add("players", "players <n>: makes the world a multiplayer server with n players online.", Players);
+            Add("goto", "goto <x> <z>: moves the player there.", Goto);
+            Add("attack", "attack <creature> <attack item>: the creature uses that attack now.", Attack);
+            Add("attacks", "attacks <creature>: the attack items its AI may choose at its health now.", Attacks);
+            Add("build", "build <piece> [by <player>]: builds a piece from the Hammer in front of the player.", Build);
+            Add("remove", "remove <piece>: the player looks at that piece and removes it.", Remove);
             Add("inspect", "inspect <prefab>: the live creature of that prefab nearest the player, else the prefab.", Inspect);
             Add("tab", "tab <command>: the TAB options of a console command.", Tab);
         }
@@ -187,8 +195,86 @@ namespace Host
         {
             if (Usage(args, 2, "players <n>")) return;
             int players = Math.Max(1, int.Parse(args.Args[1], CultureInfo.InvariantCulture));
-            HostSession.SetOnlinePlayers(ZNet.instance, players);
+            s_session.SetOnlinePlayers(players);
             args.Context.AddString("Multiplayer server with " + ZNet.instance.GetNrOfPlayers() + " player(s) online");
+        }
+
+        private static void Goto(Terminal.ConsoleEventArgs args)
+        {
+            if (Usage(args, 3, "goto <x> <z>")) return;
+            LocalPlayer.transform.position = new Vector3(float.Parse(args.Args[1], CultureInfo.InvariantCulture), 0f, float.Parse(args.Args[2], CultureInfo.InvariantCulture));
+            args.Context.AddString("Player at " + LocalPlayer.transform.position);
+        }
+
+        private static bool FindAttack(Terminal.ConsoleEventArgs args, out Humanoid creature, out MonsterAI ai)
+        {
+            creature = FindLive(args.Args[1]) as Humanoid;
+            ai = creature != null ? creature.GetComponent<MonsterAI>() : null;
+            if (ai != null) return true;
+            args.Context.AddString("No live attacking creature " + args.Args[1]);
+            return false;
+        }
+
+        private static void Attack(Terminal.ConsoleEventArgs args)
+        {
+            if (Usage(args, 3, "attack <creature> <attack item>") || !FindAttack(args, out Humanoid creature, out MonsterAI ai)) return;
+            ItemDrop.ItemData item = MonsterAI.GetAttackItems(creature).FirstOrDefault(i => Utils.GetPrefabName(i.m_dropPrefab) == args.Args[2]);
+            if (item == null)
+            {
+                args.Context.AddString(args.Args[1] + " has no attack " + args.Args[2]);
+                return;
+            }
+
+            float before = LocalPlayer.GetHealth();
+            ai.DoAttack(creature, item);
+            PlayerLoop.Frame(0f);
+            args.Context.AddString(args.Args[1] + " used " + args.Args[2] + (LocalPlayer.GetHealth() < before ? "; player took " + F(before - LocalPlayer.GetHealth()) : ""));
+        }
+
+        private static void Attacks(Terminal.ConsoleEventArgs args)
+        {
+            if (Usage(args, 2, "attacks <creature>") || !FindAttack(args, out Humanoid creature, out MonsterAI ai)) return;
+            var usable = MonsterAI.GetAttackItems(creature).Where(i => ai.CanUseAttack(i, null)).Select(i => Utils.GetPrefabName(i.m_dropPrefab));
+            args.Context.AddString(args.Args[1] + " at " + F(100f * creature.GetHealth() / creature.GetMaxHealth()) + "% health may use: " + string.Join(", ", usable));
+        }
+
+        private static void Build(Terminal.ConsoleEventArgs args)
+        {
+            if (Usage(args, 2, "build <piece> [by <player>]")) return;
+            Player builder = args.Length > 3 && args.Args[2] == "by"
+                ? Player.GetAllPlayers().FirstOrDefault(p => p.GetPlayerName() == args.Args[3])
+                : LocalPlayer;
+            ItemDrop hammer = ZNetScene.instance.GetPrefab("Hammer")?.GetComponent<ItemDrop>();
+            GameObject piece = hammer?.m_itemData.m_shared.m_buildPieces?.m_pieces.FirstOrDefault(p => p != null && p.name == args.Args[1]);
+            if (builder == null || piece == null)
+            {
+                args.Context.AddString(builder == null ? "No player " + args.Args[3] : "The Hammer cannot build " + args.Args[1]);
+                return;
+            }
+
+            Piece placed = builder.PlacePiece(piece.GetComponent<Piece>(), builder.transform.position + builder.transform.forward * 3f, Quaternion.identity);
+            args.Context.AddString(placed != null ? "Built " + args.Args[1] + " by " + builder.GetPlayerName() : "Could not build " + args.Args[1]);
+        }
+
+        private static void Remove(Terminal.ConsoleEventArgs args)
+        {
+            if (Usage(args, 2, "remove <piece>")) return;
+            Piece piece = Object.FindObjectsByType<Piece>(FindObjectsSortMode.None).Where(p => Utils.GetPrefabName(p.gameObject) == args.Args[1])
+                .OrderBy(p => Vector3.Distance(p.transform.position, LocalPlayer.transform.position)).FirstOrDefault();
+            if (piece == null)
+            {
+                args.Context.AddString("No " + args.Args[1] + " to remove");
+                return;
+            }
+
+            // The player looks at the piece from eye height, and presses remove.
+            Transform camera = GameCamera.instance.transform;
+            camera.position = LocalPlayer.transform.position + Vector3.up * 1.5f;
+            camera.rotation = Quaternion.LookRotation(piece.transform.position + Vector3.up - camera.position);
+            HashSet<ItemDrop> itemsBefore = LiveItems();
+            typeof(Player).GetMethod("RemovePiece", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(LocalPlayer, null);
+            PlayerLoop.Frame(0f);
+            args.Context.AddString(piece == null ? "Removed " + args.Args[1] + "; dropped: " + Dropped(itemsBefore) : args.Args[1] + " was not removed");
         }
 
         private static void Tab(Terminal.ConsoleEventArgs args)
@@ -222,6 +308,16 @@ namespace Host
                 return;
             }
 
+            // Live objects of the prefab that are no creature: how many, and the nearest one's ZDO.
+            ZNetView[] objects = Object.FindObjectsByType<ZNetView>(FindObjectsSortMode.None).Where(v => Utils.GetPrefabName(v.gameObject) == name && v.IsValid())
+                .OrderBy(v => Vector3.Distance(v.transform.position, LocalPlayer.transform.position)).ToArray();
+            if (objects.Length > 0)
+            {
+                args.Context.AddString(name + " x" + objects.Length + " live; nearest #" + objects[0].GetZDO().m_uid.ID + " at " + objects[0].transform.position + " zdo={" +
+                                       string.Join(", ", objects[0].GetZDO().Values().Select(p => p.Key + "=" + Format(p.Value))) + "}");
+                return;
+            }
+
             var sb = new StringBuilder(name + " (prefab):");
             Character character = prefab.GetComponent<Character>();
             if (character != null)
@@ -243,6 +339,7 @@ namespace Host
             HitData.DamageModifiers m = c.m_damageModifiers;
             sb.Append(" modifiers=blunt:" + m.m_blunt + ",slash:" + m.m_slash + ",pierce:" + m.m_pierce + ",fire:" + m.m_fire + ",frost:" + m.m_frost
                       + ",lightning:" + m.m_lightning + ",poison:" + m.m_poison + ",spirit:" + m.m_spirit);
+            if (c.GetSEMan().m_statusEffects.Count > 0) sb.Append(" effects=[" + string.Join(",", c.GetSEMan().m_statusEffects.Select(s => s.name)) + "]");
             ZDO zdo = c.m_nview != null ? c.m_nview.GetZDO() : null;
             if (zdo != null) sb.Append(" zdo={" + string.Join(", ", zdo.Values().Select(p => p.Key + "=" + Format(p.Value))) + "}");
             return sb.ToString();

@@ -61,8 +61,6 @@ namespace Host
             // Game.Awake, with the session objects beside it.
             GameObject main = Inactive("_GameMain", typeof(Game), typeof(ZNet), typeof(ZoneSystem), typeof(EnvMan), typeof(MessageHud), typeof(RandEventSystem));
             if (net != null) World.SetObjectFields(main.GetComponent<ZNet>(), net, "players");
-            // A world that says how many players are online is a multiplayer one.
-            if (net != null && net["players"] is JsonValue count) SetOnlinePlayers(main.GetComponent<ZNet>(), (int)count);
             if (World["globalKeys"] is JsonArray keys)
                 foreach (JsonNode key in keys) main.GetComponent<ZoneSystem>().m_globalKeys.Add((string)key);
             if (World["events"] is JsonArray events)
@@ -106,16 +104,39 @@ namespace Host
 
             new GameObject("_GameCamera").AddComponent<GameCamera>();
             Player = SpawnPlayer();
+            // A world that says how many players are online is a multiplayer one.
+            if (net != null && net["players"] is JsonValue count) SetOnlinePlayers((int)count);
             PlayerLoop.Frame(0f);
         }
 
+        private readonly List<Player> _remotePlayers = new List<Player>();
+
         /// <summary>Makes the world a multiplayer server with this many players online: the
-        /// host's own player and peers for the others.</summary>
-        public static void SetOnlinePlayers(ZNet znet, int players)
+        /// host's own player, and a peer for each other player, whose character stands beside
+        /// the host's player.</summary>
+        public void SetOnlinePlayers(int players)
         {
             ZNet.IsSinglePlayer = false;
-            znet.m_peers.Clear();
-            for (int i = 1; i < players; i++) znet.m_peers.Add(new ZNetPeer { m_uid = 1000 + i, m_playerName = "Peer" + i });
+            ZNet.instance.m_peers.Clear();
+            foreach (Player remote in _remotePlayers) Object.Destroy(remote.gameObject);
+            _remotePlayers.Clear();
+            GameObject prefab = World.Prefabs.TryGetValue("Player", out GameObject p) ? p : null;
+            for (int i = 1; i < players; i++)
+            {
+                var peer = new ZNetPeer { m_uid = 1000 + i, m_playerName = "Peer" + i };
+                if (prefab != null && Player != null)
+                {
+                    GameObject go = Object.Instantiate(prefab, Player.transform.position + Vector3.right * (3f * i), Quaternion.identity);
+                    Player remote = go.GetComponent<Player>();
+                    remote.m_playerName = peer.m_playerName;
+                    remote.m_nview.GetZDO().Set(ZDOVars.s_playerID, 1000L + i);
+                    remote.m_nview.GetZDO().Set(ZDOVars.s_playerName, peer.m_playerName);
+                    peer.m_characterID = remote.GetZDOID();
+                    _remotePlayers.Add(remote);
+                }
+
+                ZNet.instance.m_peers.Add(peer);
+            }
         }
 
         private Player SpawnPlayer()
@@ -133,6 +154,12 @@ namespace Host
         public void Run(string line)
         {
             if (string.IsNullOrWhiteSpace(line)) return;
+            if (Player.m_localPlayer == null && !line.StartsWith("mm_"))
+            {
+                Console.AddString("The player is dead.");
+                return;
+            }
+
             Console.TryRunCommand(line.Trim());
             // A frame passes with each typed line, as it does in the game.
             PlayerLoop.Frame(0f);

@@ -1,9 +1,11 @@
 // Stand-in for the game's creature AI: BaseAI (senses, faction hostility, moving toward a
-// point in a straight line), MonsterAI (targets the nearest enemy, follows a follow target,
-// eats matching items on the ground when its Tameable is hungry) and AnimalAI (runs from
-// danger). The owner runs UpdateAI each frame.
+// point in a straight line), MonsterAI (targets the nearest enemy and attacks it with the attack
+// items whose health band, interval and range allow, follows a follow target, eats matching
+// items on the ground when its Tameable is hungry) and AnimalAI (runs from danger). The owner
+// runs UpdateAI each frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -189,6 +191,7 @@ public class MonsterAI : BaseAI
     public float m_timeSinceSensedTargetCreature;
     private GameObject m_follow;
     private float m_consumeSearchTimer;
+    public const float AlertFadeSeconds = 20f;
 
     public GameObject GetFollowTarget() => m_follow;
 
@@ -199,12 +202,16 @@ public class MonsterAI : BaseAI
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool UpdateAI(float dt)
     {
-        if (m_targetCreature != null && (m_targetCreature.IsDead() || !IsEnemy(m_character, m_targetCreature))) m_targetCreature = null;
+        if (m_targetCreature != null && (m_targetCreature.IsDead() || !IsEnemy(m_character, m_targetCreature) ||
+                                         Vector3.Distance(m_targetCreature.transform.position, transform.position) > m_viewRange)) m_targetCreature = null;
         if (m_targetCreature == null && (m_alerted || m_huntPlayer)) m_targetCreature = FindEnemy();
         m_timeSinceSensedTargetCreature = m_targetCreature != null ? 0f : m_timeSinceSensedTargetCreature + dt;
+        // Alertness fades once no enemy has been sensed for a while.
+        if (m_alerted && m_timeSinceSensedTargetCreature > AlertFadeSeconds) SetAlerted(false);
         if (m_targetCreature != null)
         {
             MoveTo(dt, m_targetCreature.transform.position, 1.5f, true);
+            UpdateAttack();
             return true;
         }
 
@@ -212,6 +219,41 @@ public class MonsterAI : BaseAI
         if (m_follow != null) MoveTo(dt, m_follow.transform.position, 3f, false);
         return true;
     }
+
+    /// <summary>An attack item can be chosen when the creature's health fraction lies in its
+    /// band, its interval has passed since its last use and the target is within its range.</summary>
+    public bool CanUseAttack(ItemDrop.ItemData item, Character target)
+    {
+        ItemDrop.ItemData.SharedData shared = item.m_shared;
+        float health = m_character.GetHealth() / Mathf.Max(1f, m_character.GetMaxHealth());
+        if (health < shared.m_aiMinHealthPercentage || health > shared.m_aiMaxHealthPercentage) return false;
+        if (m_lastAttackTimes.TryGetValue(shared, out float last) && Time.time - last < shared.m_aiAttackInterval) return false;
+        return target == null || Vector3.Distance(target.transform.position, transform.position) <= shared.m_aiAttackRange + 1f;
+    }
+
+    /// <summary>A humanoid's attack items, as it carries them.</summary>
+    public static ItemDrop.ItemData[] GetAttackItems(Humanoid humanoid) =>
+        humanoid.m_defaultItems.Where(i => i != null && i.GetComponent<ItemDrop>() != null).Select(i => i.GetComponent<ItemDrop>().m_itemData).ToArray();
+
+    private void UpdateAttack()
+    {
+        if (!(m_character is Humanoid humanoid) || Time.time < m_nextAttack) return;
+        m_nextAttack = Time.time + 1f;
+        ItemDrop.ItemData[] usable = GetAttackItems(humanoid).Where(i => CanUseAttack(i, m_targetCreature)).ToArray();
+        if (usable.Length > 0) DoAttack(humanoid, usable[UnityEngine.Random.Range(0, usable.Length)]);
+    }
+
+    /// <summary>Starts the item's attack and reaches its trigger point.</summary>
+    public void DoAttack(Humanoid humanoid, ItemDrop.ItemData item)
+    {
+        m_lastAttackTimes[item.m_shared] = Time.time;
+        Attack attack = item.m_shared.m_attack.Clone();
+        attack.Start(humanoid, item);
+        attack.OnAttackTrigger();
+    }
+
+    private readonly Dictionary<ItemDrop.ItemData.SharedData, float> m_lastAttackTimes = new Dictionary<ItemDrop.ItemData.SharedData, float>();
+    private float m_nextAttack;
 
     /// <summary>A hungry tame eats the nearest ground item that is on its list.</summary>
     private bool UpdateConsumeItem(float dt)

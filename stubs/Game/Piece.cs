@@ -59,12 +59,18 @@ public class Piece : StaticTarget
         return m_canBeRemoved;
     }
 
-    /// <summary>The player id of the builder, 0 when none is recorded. The game keeps it in the
-    /// piece's network object, which the stand-in does not have, so no builder is
+    /// <summary>The player id of the builder (kept on the piece's ZDO), 0 when none is
     /// recorded.</summary>
     public long GetCreator()
     {
-        return 0L;
+        ZNetView view = GetComponent<ZNetView>();
+        return view != null && view.IsValid() ? view.GetZDO().GetLong(ZDOVars.s_creator, 0L) : 0L;
+    }
+
+    public void SetCreator(long uid)
+    {
+        ZNetView view = GetComponent<ZNetView>();
+        if (view != null && view.IsValid()) view.GetZDO().Set(ZDOVars.s_creator, uid);
     }
 
     /// <summary>Gives back the recoverable build cost: each recoverable resource appears above

@@ -1,7 +1,8 @@
 // Stand-in for the game's player: the local player, the list of live players and their
-// lookups by range, player ids, messages shown to the player (through MessageHud) and piece
-// removal by looking at a piece.
+// lookups by range, player ids, messages shown to the player (through MessageHud), building a
+// piece from carried resources and removing the piece the player looks at.
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -79,6 +80,42 @@ public class Player : Humanoid
     {
         foreach (Player player in s_players)
             if (Vector3.Distance(player.transform.position, point) < range) players.Add(player);
+    }
+
+    /// <summary>Builds a piece at the point: the player must carry its resources, which are
+    /// used up; the piece records the player as its builder. Answers the placed piece, or null
+    /// with the reason shown to the player.</summary>
+    public Piece PlacePiece(Piece piece, Vector3 position, Quaternion rotation)
+    {
+        foreach (Piece.Requirement requirement in piece.m_resources)
+        {
+            if (requirement.m_resItem == null) continue;
+            string item = requirement.m_resItem.m_itemData.m_shared.m_name;
+            if (m_inventory.GetAllItems().Where(i => i.m_shared.m_name == item).Sum(i => i.m_stack) < requirement.m_amount)
+            {
+                Message(MessageHud.MessageType.Center, "$msg_missingrequirement " + item);
+                return null;
+            }
+        }
+
+        foreach (Piece.Requirement requirement in piece.m_resources)
+        {
+            if (requirement.m_resItem == null) continue;
+            int left = requirement.m_amount;
+            foreach (ItemDrop.ItemData stack in m_inventory.GetAllItems().Where(i => i.m_shared.m_name == requirement.m_resItem.m_itemData.m_shared.m_name).ToList())
+            {
+                int take = Mathf.Min(left, stack.m_stack);
+                m_inventory.RemoveItem(stack, take);
+                left -= take;
+                if (left == 0) break;
+            }
+        }
+
+        GameObject placed = Instantiate(piece.gameObject, position, rotation);
+        Piece placedPiece = placed.GetComponent<Piece>();
+        placedPiece.SetCreator(GetPlayerID());
+        placedPiece.m_placeEffect.Create(position, rotation);
+        return placedPiece;
     }
 
     /// <summary>Removes the piece the player looks at, within reach, refunding its cost;
