@@ -202,8 +202,10 @@ public class MonsterAI : BaseAI
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override bool UpdateAI(float dt)
     {
+        // A target that has gone far out of reach is given up.
+        float reach = Mathf.Max(m_viewRange, m_maxChaseDistance, 30f);
         if (m_targetCreature != null && (m_targetCreature.IsDead() || !IsEnemy(m_character, m_targetCreature) ||
-                                         Vector3.Distance(m_targetCreature.transform.position, transform.position) > m_viewRange)) m_targetCreature = null;
+                                         Vector3.Distance(m_targetCreature.transform.position, transform.position) > reach)) m_targetCreature = null;
         if (m_targetCreature == null && (m_alerted || m_huntPlayer)) m_targetCreature = FindEnemy();
         m_timeSinceSensedTargetCreature = m_targetCreature != null ? 0f : m_timeSinceSensedTargetCreature + dt;
         // Alertness fades once no enemy has been sensed for a while.
