@@ -103,6 +103,7 @@ namespace Host
             Console = Inactive("_Console", typeof(Terminal)).GetComponent<Terminal>();
             Console.gameObject.SetActive(true);
             HostCommands.Register(this);
+            TamingCommands.Register(this);
 
             new GameObject("_GameCamera").AddComponent<GameCamera>();
             Player = SpawnPlayer();

@@ -1,8 +1,9 @@
-// Stand-in for the game's storage container component: a named chest with a grid size and the Inventory it holds.
+// Stand-in for the game's storage container component: a named chest with a grid size and the
+// Inventory it holds; using it opens it in the player's inventory window.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Container : MonoBehaviour, Interactable
+public class Container : MonoBehaviour, Interactable, Hoverable
 {
     public string m_name = "Container";
 
@@ -35,11 +36,15 @@ public class Container : MonoBehaviour, Interactable
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public string GetHoverText()
     {
-        return Localization.instance != null ? Localization.instance.Localize(m_name) : m_name;
+        string text = m_name + (m_inventory != null && m_inventory.NrOfItems() == 0 ? " ( $piece_container_empty )" : "")
+                      + "\n[<color=yellow><b>$KEY_Use</b></color>] $piece_container_open";
+        return Localization.instance != null ? Localization.instance.Localize(text) : text;
     }
 
-    /// <summary>Opening the container's window needs the game's interface, which is not modelled
-    /// here; a press (not a hold) is accepted as opening it.</summary>
+    public string GetHoverName() => Localization.instance != null ? Localization.instance.Localize(m_name) : m_name;
+
+    /// <summary>A press (not a hold) by a player who may use it opens the container in the
+    /// player's inventory window.</summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool Interact(Humanoid character, bool hold, bool alt)
     {
@@ -48,6 +53,14 @@ public class Container : MonoBehaviour, Interactable
             return false;
         }
 
+        Player player = character as Player;
+        if ((m_checkGuardStone && !PrivateArea.CheckAccess(transform.position, 0f, true, false)) || (player != null && !CheckAccess(player.GetPlayerID())))
+        {
+            character.Message(MessageHud.MessageType.Center, "$msg_cantopen");
+            return true;
+        }
+
+        if (InventoryGui.instance != null) InventoryGui.instance.Show(this);
         return true;
     }
 

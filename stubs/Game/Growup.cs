@@ -1,5 +1,6 @@
 // Stand-in for the game's growth component: a young creature that turns into its grown form (or
-// one of several, picked by weight) once it has lived long enough.
+// one of several, picked by weight) once it has lived long enough. Its birth (world time) is kept
+// on its ZDO; the grown form keeps its level and, with m_inheritTame, its tamed state.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +12,7 @@ public class Growup : MonoBehaviour
     public GameObject m_grownPrefab;
     public List<GrownEntry> m_altGrownPrefabs = new List<GrownEntry>();
 
-    private float _spawnTime;
+    private ZNetView m_nview;
 
     [Serializable]
     public class GrownEntry
@@ -23,17 +24,28 @@ public class Growup : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Start()
     {
-        _spawnTime = Time.time;
+        m_nview = GetComponent<ZNetView>();
+        if (m_nview != null && m_nview.IsOwner() && m_nview.GetZDO().GetLong(ZDOVars.s_spawnTime, 0L) == 0L)
+        {
+            m_nview.GetZDO().Set(ZDOVars.s_spawnTime, ZNet.instance.GetTime().Ticks);
+        }
+
         InvokeRepeating("GrowUpdate", UnityEngine.Random.Range(10f, 15f), 10f);
     }
 
-    /// <summary>Once the grow time has passed, puts the grown form where the young one stands
-    /// and removes the young one. Carrying over level and tameness needs the character, which
-    /// the stand-in does not reach.</summary>
+    /// <summary>Once the grow time has passed since its birth, the owner puts the grown form
+    /// where the young one stands, with its level and (m_inheritTame) tamed state, and removes
+    /// the young one.</summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void GrowUpdate()
     {
-        if (Time.time - _spawnTime < m_growTime)
+        if (m_nview == null || !m_nview.IsValid() || !m_nview.IsOwner())
+        {
+            return;
+        }
+
+        long born = m_nview.GetZDO().GetLong(ZDOVars.s_spawnTime, 0L);
+        if (born == 0L || (ZNet.instance.GetTime() - new DateTime(born)).TotalSeconds < m_growTime)
         {
             return;
         }
@@ -44,8 +56,16 @@ public class Growup : MonoBehaviour
             return;
         }
 
-        UnityEngine.Object.Instantiate(prefab, transform.position, transform.rotation);
-        UnityEngine.Object.Destroy(gameObject);
+        GameObject grown = UnityEngine.Object.Instantiate(prefab, transform.position, transform.rotation);
+        Character young = GetComponent<Character>();
+        Character adult = grown.GetComponent<Character>();
+        if (young != null && adult != null)
+        {
+            if (m_inheritTame) adult.SetTamed(young.IsTamed());
+            adult.SetLevel(young.GetLevel());
+        }
+
+        m_nview.Destroy();
     }
 
     private GameObject GetPrefab()

@@ -1,5 +1,6 @@
-// Stand-in for the game's humanoid creatures: an inventory, default attack items, the object
-// it is looking at (which the host sets for interactions) and item use on that object.
+// Stand-in for the game's humanoid creatures: an inventory (its first row is the hotbar),
+// default attack items, the object it is looking at (which the host sets for interactions),
+// item use on that object, and sitting on an attach point (a saddle's seat).
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -16,7 +17,23 @@ public class Humanoid : Character
     /// <summary>What the humanoid is looking at; the host points it at an interaction's target.</summary>
     public GameObject m_hovering;
 
+    /// <summary>The seat the humanoid sits on, if any.</summary>
+    public Transform m_attachPoint;
+
     public Inventory GetInventory() => m_inventory;
+
+    public void AttachStart(Transform attachPoint)
+    {
+        m_attachPoint = attachPoint;
+        if (attachPoint != null) transform.position = attachPoint.position;
+    }
+
+    public void AttachStop() => m_attachPoint = null;
+
+    /// <summary>Sitting on a seat that still exists.</summary>
+    public bool IsAttached() => m_attachPoint != null;
+
+    public bool IsAttachedTo(Transform attachPoint) => IsAttached() && attachPoint != null && m_attachPoint == attachPoint;
 
     public GameObject GetHoverObject() => m_hovering;
 

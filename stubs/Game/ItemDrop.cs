@@ -1,8 +1,9 @@
-// Stand-in for the game's item-in-the-world component: one ItemData stack whose SharedData describes the item kind.
+// Stand-in for the game's item-in-the-world component: one ItemData stack whose SharedData
+// describes the item kind; a stack can be dropped into the world and taken off one at a time.
 using System;
 using UnityEngine;
 
-public class ItemDrop : MonoBehaviour
+public class ItemDrop : MonoBehaviour, Hoverable
 {
     public ItemData m_itemData = new ItemData();
 
@@ -48,6 +49,10 @@ public class ItemDrop : MonoBehaviour
     {
     }
 
+    public string GetHoverName() => Localization.instance != null ? Localization.instance.Localize(m_itemData.m_shared.m_name) : m_itemData.m_shared.m_name;
+
+    public string GetHoverText() => GetHoverName() + (m_itemData.m_stack > 1 ? " x" + m_itemData.m_stack : "");
+
     /// <summary>Takes one item off this stack; the last one removes the object from the world.</summary>
     public bool RemoveOne()
     {
@@ -65,6 +70,18 @@ public class ItemDrop : MonoBehaviour
         m_itemData.m_stack = 0;
         Destroy(gameObject);
         return true;
+    }
+
+    /// <summary>Puts a stack of amount of the item on the ground at the position, as a copy of
+    /// the item's prefab.</summary>
+    public static ItemDrop DropItem(ItemData item, int amount, Vector3 position, Quaternion rotation)
+    {
+        if (item == null || item.m_dropPrefab == null || amount <= 0) return null;
+        ItemDrop drop = Instantiate(item.m_dropPrefab, position, rotation).GetComponent<ItemDrop>();
+        if (drop == null) return null;
+        drop.m_itemData = item.Clone();
+        drop.m_itemData.m_stack = amount;
+        return drop;
     }
 
     public void SetQuality(int quality)
@@ -85,6 +102,9 @@ public class ItemDrop : MonoBehaviour
 
         [NonSerialized]
         public GameObject m_dropPrefab;
+
+        /// <summary>A copy of this stack; every stack of one item kind shares its description.</summary>
+        public ItemData Clone() => (ItemData)MemberwiseClone();
 
         public Sprite GetIcon()
         {
@@ -123,6 +143,8 @@ public class ItemDrop : MonoBehaviour
             public string m_name = "";
 
             public ItemType m_itemType = ItemType.Misc;
+
+            public int m_maxStackSize = 1;
 
             public Sprite[] m_icons = new Sprite[0];
 

@@ -1,12 +1,13 @@
 // Stand-in for the game's taming component: a fed, untamed creature loses taming time every
-// few seconds (faster near a player with a taming boost) and is tamed at 0; a tamed creature
-// can be petted, renamed, saddled and ridden through its saddle.
+// few seconds (faster near a player with a taming boost) and is tamed at 0 through its monster
+// AI; a tamed creature can be petted, renamed, saddled and ridden through its saddle, and drops
+// its saddle when it dies.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-public class Tameable : MonoBehaviour, Interactable, TextReceiver
+public class Tameable : MonoBehaviour, Interactable, TextReceiver, Hoverable
 {
     public float m_fedDuration = 30f;
     public float m_tamingTime = 1800f;
@@ -44,6 +45,7 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver
             m_monsterAI.m_onConsumedItem += OnConsumedItem;
         }
 
+        if (m_character != null) m_character.m_onDeath += OnDeath;
         if (m_nview == null || !m_nview.IsValid()) return;
         m_nview.Register<string>("SetName", RPC_SetName);
         m_nview.Register<bool>("AddSaddle", RPC_AddSaddle);
@@ -100,21 +102,45 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver
     /// <summary>Taming progress, 0..1.</summary>
     public float GetTameness() => m_tamingTime <= 0f ? 1f : 1f - Mathf.Clamp01(GetRemainingTime() / m_tamingTime);
 
+    /// <summary>Tames the creature through its monster AI, which drops its target and stops
+    /// hunting; a creature driven by another AI has no such path and stays as it is.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Tame()
     {
-        if (m_nview == null || !m_nview.IsOwner() || IsTamed() || m_character == null) return;
-        if (m_monsterAI != null)
-        {
-            m_monsterAI.m_targetCreature = null;
-            m_monsterAI.SetHuntPlayer(false);
-        }
+        if (m_nview == null || !m_nview.IsOwner() || IsTamed() || m_character == null || m_monsterAI == null) return;
+        m_monsterAI.m_targetCreature = null;
+        m_monsterAI.SetHuntPlayer(false);
 
         m_character.SetTamed(true);
         m_tamedEffect.Create(transform.position, transform.rotation);
         Player closest = Player.GetClosestPlayer(transform.position, 30f);
         if (closest != null) closest.Message(MessageHud.MessageType.Center, m_character.m_name + " $hud_tamedone");
         if (Game.instance != null) Game.instance.IncrementPlayerStat(PlayerStatType.Tames);
+    }
+
+    /// <summary>Calls Tame on every untamed creature within the radius (the game's "tame"
+    /// console command) and answers how many ended up tamed.</summary>
+    public static int TameAllInArea(Vector3 point, float radius)
+    {
+        int tamed = 0;
+        foreach (Tameable tameable in FindObjectsByType<Tameable>(FindObjectsSortMode.None))
+        {
+            if (tameable.IsTamed() || Vector3.Distance(tameable.transform.position, point) > radius) continue;
+            tameable.Tame();
+            if (tameable.IsTamed()) tamed++;
+        }
+
+        return tamed;
+    }
+
+    private void OnDestroy()
+    {
+        if (m_character != null) m_character.m_onDeath -= OnDeath;
+    }
+
+    private void OnDeath()
+    {
+        if (m_dropSaddleOnDeath && HaveSaddle()) DropSaddle(transform.position);
     }
 
     public bool HaveSaddle() => m_saddle != null && m_nview != null && m_nview.IsValid() && m_nview.GetZDO().GetBool(ZDOVars.s_haveSaddleHash);
