@@ -231,8 +231,8 @@ namespace Host
             }
 
             GameObject target = LocalPlayer.GetHoverObject();
-            bool used = LocalPlayer.UseItem(null, item, false);
-            args.Context.AddString("Use " + args.Args[1] + " on " + (target != null ? Utils.GetPrefabName(target.transform.root.gameObject) : "nothing") + ": " + used
+            LocalPlayer.UseItem(null, item, false);
+            args.Context.AddString("Used " + args.Args[1] + " on " + (target != null ? Utils.GetPrefabName(target.transform.root.gameObject) : "nothing")
                                    + "; inventory: " + Contents(LocalPlayer.GetInventory()));
         }
 

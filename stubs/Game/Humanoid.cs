@@ -42,14 +42,13 @@ public class Humanoid : Character
         if (m_zanim != null) m_zanim.SetTrigger("interact");
     }
 
-    /// <summary>Uses an item on the hovered object; answers whether anything took it.</summary>
+    /// <summary>Uses an item on the hovered object; the player is told when nothing takes it.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public bool UseItem(Inventory inventory, ItemDrop.ItemData item, bool fromInventoryGui)
+    public void UseItem(Inventory inventory, ItemDrop.ItemData item, bool fromInventoryGui)
     {
-        if (item == null) return false;
+        if (item == null) return;
         Interactable target = m_hovering != null ? m_hovering.GetComponentInParent<Interactable>() : null;
-        if (target != null && target.UseItem(this, item)) return true;
+        if (target != null && target.UseItem(this, item)) return;
         Message(MessageHud.MessageType.Center, "$msg_cantuseon");
-        return false;
     }
 }
