@@ -99,6 +99,23 @@ namespace Tests
         }
 
         [Fact]
+        public void TamedAnimalsPickNoEnemyAndStancesNeedTaming()
+        {
+            using (var host = new TestHost())
+            {
+                // Tamed, the deer counts a Greydwarf as its enemy, yet does not run from it.
+                Run(host, "spawn Deer", "tame", "spawn Greydwarf", "pass 5");
+                Assert.Contains("Hover Deer (2 m)", host.Run("hover Deer"));
+            }
+
+            using (var host = new TestHost((Taming, "Enabled", "false")))
+            {
+                Run(host, "spawn Wolf", "tame", "keys Alt");
+                Assert.DoesNotContain("Stance:", host.Run("interact Wolf"));
+            }
+        }
+
+        [Fact]
         public void PetHoverShowsTamenessAndSummonLifetime()
         {
             using var host = new TestHost();
