@@ -33,7 +33,6 @@ namespace Host
             Add("pass", "pass <seconds>: lets time pass.", Pass);
             Add("hit", "hit <target|player> <type>=<amount>... [from <attacker>]: one hit, e.g. hit Troll blunt=20.", Hit);
             Add("players", "players <n>: makes the world a multiplayer server with n players online.", Players);
-            Add("goto", "goto <x> <z>: moves the player there.", Goto);
             Add("attack", "attack <creature> <attack item>: the creature uses that attack now.", Attack);
             Add("attacks", "attacks <creature>: the attack items its AI may choose at its health now.", Attacks);
             Add("build", "build <piece> [by <player>]: builds a piece from the Hammer in front of the player.", Build);
@@ -197,13 +196,6 @@ namespace Host
             int players = Math.Max(1, int.Parse(args.Args[1], CultureInfo.InvariantCulture));
             s_session.SetOnlinePlayers(players);
             args.Context.AddString("Multiplayer server with " + ZNet.instance.GetNrOfPlayers() + " player(s) online");
-        }
-
-        private static void Goto(Terminal.ConsoleEventArgs args)
-        {
-            if (Usage(args, 3, "goto <x> <z>")) return;
-            LocalPlayer.transform.position = new Vector3(float.Parse(args.Args[1], CultureInfo.InvariantCulture), 0f, float.Parse(args.Args[2], CultureInfo.InvariantCulture));
-            args.Context.AddString("Player at " + LocalPlayer.transform.position);
         }
 
         private static bool FindAttack(Terminal.ConsoleEventArgs args, out Humanoid creature, out MonsterAI ai)
