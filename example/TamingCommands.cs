@@ -129,15 +129,16 @@ namespace Host
 
         private static void Give(Terminal.ConsoleEventArgs args)
         {
-            if (Usage(args, 2, "give <item> [count]")) return;
+            if (Usage(args, 2, "give <item> [count] [to <player>]")) return;
             ItemDrop prefab = ItemPrefab(args.Args[1]);
-            if (prefab == null)
+            Player receiver = args.Length > 4 && args.Args[3] == "to" ? Player.GetAllPlayers().Find(p => p.GetPlayerName() == args.Args[4]) : LocalPlayer;
+            if (prefab == null || receiver == null)
             {
-                args.Context.AddString("No item named " + args.Args[1]);
+                args.Context.AddString(prefab == null ? "No item named " + args.Args[1] : "No player " + args.Args[4]);
                 return;
             }
 
-            Inventory inventory = LocalPlayer.GetInventory();
+            Inventory inventory = receiver.GetInventory();
             int count = Count(args, 2);
             if (!inventory.AddItem(NewItem(prefab, count)))
             {

@@ -174,6 +174,47 @@ namespace Tests
         }
 
         [Fact]
+        public void KvasturIsBuiltTameNeverHungryAndFightsOnlyBack()
+        {
+            using var host = Host();
+            Assert.Contains("Could not build Kvastur_bal", host.Run("build Kvastur_bal"));
+            host.Run("give Wood 1");
+            Assert.Contains("Built Kvastur_bal by Tester", host.Run("build Kvastur_bal"));
+            Character kvastur = Live("Kvastur_bal");
+            host.Run("pass 100");
+            Assert.True(kvastur.IsTamed());
+            Assert.False(kvastur.GetComponent<Tameable>().IsHungry());
+            kvastur.SetTamed(false);
+            host.Run("pass 1");
+            Assert.True(kvastur.IsTamed());
+
+            host.Run("spawn Greydwarf");
+            Character greydwarf = Live("Greydwarf");
+            Assert.True(BaseAI.IsEnemy(kvastur, greydwarf));
+            Assert.Null(kvastur.GetBaseAI().FindEnemy());
+            host.Run("hit Kvastur_bal blunt=1 from Greydwarf");
+            Assert.Same(greydwarf, kvastur.GetBaseAI().FindEnemy());
+        }
+
+        [Fact]
+        public void OnlyItsBuilderRemovesAKvasturFromNearbyAndGetsTheCostBack()
+        {
+            using var host = Host();
+            host.Run("give Wood 1");
+            host.Run("build Kvastur_bal");
+            host.Run("goto 0 -10");
+            Assert.Contains("was not removed", host.Run("remove Kvastur_bal"));
+            host.Run("goto 0 0");
+            Assert.Contains("Removed Kvastur_bal; dropped: Wood x1", host.Run("remove Kvastur_bal"));
+
+            host.Run("players 2");
+            host.Run("give Wood 1 to Peer1");
+            Assert.Contains("Built Kvastur_bal by Peer1", host.Run("build Kvastur_bal by Peer1"));
+            Assert.Contains("was not removed", host.Run("remove Kvastur_bal"));
+            Assert.NotNull(Live("Kvastur_bal"));
+        }
+
+        [Fact]
         public void FrozenKingPhasesHandOverLevelAndPlayers()
         {
             using var host = Host();

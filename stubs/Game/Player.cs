@@ -22,7 +22,7 @@ public class Player : Humanoid
         base.Awake();
         s_players.Add(this);
         if (m_eye == null) m_eye = transform;
-        m_removeRayMask = LayerMask.GetMask("Default", "static_solid", "Default_small", "piece", "piece_nonsolid", "terrain", "vehicle");
+        m_removeRayMask = LayerMask.GetMask("Default", "static_solid", "Default_small", "piece", "piece_nonsolid", "terrain", "vehicle", "character");
         if (m_nview != null && m_nview.IsValid())
         {
             m_nview.GetZDO().Set(ZDOVars.s_playerID, m_playerID);
