@@ -41,12 +41,12 @@ namespace Host
             Add("tab", "tab <command>: the TAB options of a console command.", Tab);
         }
 
-        private static void Add(string name, string description, Terminal.ConsoleEvent action) =>
+        internal static void Add(string name, string description, Terminal.ConsoleEvent action) =>
             new Terminal.ConsoleCommand(name, description, action, false, false, false, false, false, false, null, false, false, false);
 
         private static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
-        private static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage)
+        internal static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage)
         {
             if (args.Length >= min) return false;
             args.Context.AddString("Usage: " + usage);

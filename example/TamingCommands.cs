@@ -40,17 +40,11 @@ namespace Host
             Add("goto", "goto <x> <z>: the player walks to that point (getting off any mount).", Goto);
         }
 
-        private static void Add(string name, string description, Terminal.ConsoleEvent action) =>
-            new Terminal.ConsoleCommand(name, description, action, false, false, false, false, false, false, null, false, false, false);
+        private static void Add(string name, string description, Terminal.ConsoleEvent action) => HostCommands.Add(name, description, action);
 
         private static string F(float f) => f.ToString("0.#", CultureInfo.InvariantCulture);
 
-        private static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage)
-        {
-            if (args.Length >= min) return false;
-            args.Context.AddString("Usage: " + usage);
-            return true;
-        }
+        private static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage) => HostCommands.Usage(args, min, usage);
 
         private static Player LocalPlayer => Player.m_localPlayer;
 

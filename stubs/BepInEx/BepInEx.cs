@@ -57,10 +57,6 @@ namespace BepInEx
         /// <summary>The loader's config folder; the host sets it (default BepInEx/config under
         /// the working folder).</summary>
         public static string ConfigPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "BepInEx", "config");
-
-        public static string BepInExRootPath => Path.GetDirectoryName(ConfigPath);
-
-        public static string PluginPath => Path.Combine(BepInExRootPath, "plugins");
     }
 
     public abstract class BaseUnityPlugin : MonoBehaviour
@@ -119,12 +115,9 @@ namespace BepInEx.Logging
             Logger.Sink($"[{tag,-7}:{SourceName,10}] {data}");
         }
 
-        public void LogFatal(object data) => Log(LogLevel.Fatal, data);
         public void LogError(object data) => Log(LogLevel.Error, data);
         public void LogWarning(object data) => Log(LogLevel.Warning, data);
-        public void LogMessage(object data) => Log(LogLevel.Message, data);
         public void LogInfo(object data) => Log(LogLevel.Info, data);
-        public void LogDebug(object data) => Log(LogLevel.Debug, data);
     }
 
     public static class Logger

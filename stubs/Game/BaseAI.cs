@@ -14,7 +14,6 @@ public class BaseAI : MonoBehaviour
     public static List<BaseAI> m_instances = new List<BaseAI>();
 
     public float m_viewRange = 50f;
-    public float m_viewAngle = 90f;
     public float m_hearRange = 9999f;
     public bool m_huntPlayer;
     public float m_randomMoveInterval = 5f;

@@ -29,10 +29,8 @@ public class Character : MonoBehaviour, Hoverable
     private static readonly List<Character> s_characters = new List<Character>();
 
     public string m_name = "";
-    public string m_group = "";
     public Faction m_faction = Faction.AnimalsVeg;
     public bool m_boss;
-    public string m_bossEvent = "";
     public string m_defeatSetGlobalKey = "";
     public float m_health = 10f;
     public HitData.DamageModifiers m_damageModifiers;
@@ -268,14 +266,9 @@ public class Character : MonoBehaviour, Hoverable
 
 public class ZSyncAnimation : MonoBehaviour
 {
-    private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
     public readonly List<string> m_triggers = new List<string>();
 
     public void SetTrigger(string name) => m_triggers.Add(name);
-
-    public void SetBool(string name, bool value) => m_values[name] = value;
-
-    public void SetFloat(string name, float value) => m_values[name] = value;
 }
 
 public class CharacterAnimEvent : MonoBehaviour

@@ -25,9 +25,6 @@ public class StatusEffect : ScriptableObject
     public enum StatusAttribute
     {
         None = 0,
-        ColdResistance = 1,
-        DoubleImpactDamage = 2,
-        SailingPower = 4,
         TamingBoost = 8,
     }
 }

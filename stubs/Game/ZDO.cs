@@ -59,7 +59,6 @@ public class ZDO
     private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
     private readonly Dictionary<int, long> _longs = new Dictionary<int, long>();
     private readonly Dictionary<int, string> _strings = new Dictionary<int, string>();
-    private readonly Dictionary<int, Vector3> _vectors = new Dictionary<int, Vector3>();
 
     /// <summary>Key names seen by this ZDO, so a state printout can show them.</summary>
     private static readonly Dictionary<int, string> KeyNames = new Dictionary<int, string>();
@@ -85,21 +84,11 @@ public class ZDO
 
     public long GetOwner() => _owner;
 
-    public void SetOwner(long uid) => _owner = uid;
-
     public bool IsOwner() => _owner == ZDOMan.GetSessionID();
-
-    public bool HasOwner() => _owner != 0L;
 
     public int GetPrefab() => _prefab;
 
-    public void SetPrefab(int prefab) => _prefab = prefab;
-
     public Vector3 GetPosition() => _position;
-
-    public void SetPosition(Vector3 position) => _position = position;
-
-    public Quaternion GetRotation() => _rotation;
 
     public void SetRotation(Quaternion rotation) => _rotation = rotation;
 
@@ -123,10 +112,6 @@ public class ZDO
 
     public bool GetBool(int hash, bool defaultValue = false) => _ints.TryGetValue(hash, out int v) ? v != 0 : defaultValue;
 
-    public Vector3 GetVec3(string name, Vector3 defaultValue) => GetVec3(Hash(name), defaultValue);
-
-    public Vector3 GetVec3(int hash, Vector3 defaultValue) => _vectors.TryGetValue(hash, out Vector3 v) ? v : defaultValue;
-
     public void Set(string name, int value) => Set(Hash(name), value);
 
     public void Set(int hash, int value) => _ints[hash] = value;
@@ -147,17 +132,12 @@ public class ZDO
 
     public void Set(int hash, bool value) => _ints[hash] = value ? 1 : 0;
 
-    public void Set(string name, Vector3 value) => Set(Hash(name), value);
-
-    public void Set(int hash, Vector3 value) => _vectors[hash] = value;
-
     /// <summary>Every value this ZDO holds, by key name, for a state printout.</summary>
     public IEnumerable<KeyValuePair<string, object>> Values() =>
         _ints.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value))
             .Concat(_floats.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
             .Concat(_longs.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
             .Concat(_strings.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
-            .Concat(_vectors.Select(p => new KeyValuePair<string, object>(KeyName(p.Key), p.Value)))
             .OrderBy(p => p.Key, StringComparer.Ordinal);
 }
 
@@ -178,8 +158,6 @@ public static class ZDOVars
     public static readonly int s_playerName = ZDO.Hash("playerName");
     public static readonly int s_state = ZDO.Hash("state");
     public static readonly int s_creator = ZDO.Hash("creator");
-    public static readonly int s_inUse = ZDO.Hash("InUse");
-    public static readonly int s_items = ZDO.Hash("items");
 }
 
 public class ZDOMan
@@ -213,6 +191,4 @@ public class ZDOMan
         zdo.destroyed = true;
         _objects.Remove(zdo.m_uid);
     }
-
-    public IEnumerable<ZDO> GetAll() => _objects.Values;
 }

@@ -10,7 +10,6 @@ public class ZNetPeer
     public long m_uid;
     public string m_playerName = "";
     public ZDOID m_characterID = ZDOID.None;
-    public Vector3 m_refPos;
 }
 
 public class ZNet : MonoBehaviour
@@ -48,8 +47,6 @@ public class ZNet : MonoBehaviour
 
     /// <summary>Players online: the peers, and the host's own player unless it is dedicated.</summary>
     public int GetNrOfPlayers() => m_peers.Count + (m_isDedicated ? 0 : 1);
-
-    public List<ZNetPeer> GetPeers() => m_peers;
 
     public ZNetPeer GetPeer(long uid) => m_peers.Find(p => p.m_uid == uid);
 }

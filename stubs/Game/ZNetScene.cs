@@ -36,16 +36,6 @@ public class ZNetScene : MonoBehaviour
 
     internal void RemoveInstance(ZDO zdo) => m_instances.Remove(zdo);
 
-    public ZNetView FindInstance(ZDO zdo) => zdo != null && m_instances.TryGetValue(zdo, out ZNetView view) ? view : null;
-
-    public GameObject FindInstance(ZDOID id)
-    {
-        ZNetView view = FindInstance(ZDOMan.instance?.GetZDO(id));
-        return view != null ? view.gameObject : null;
-    }
-
-    public IEnumerable<ZNetView> GetInstances() => m_instances.Values;
-
     /// <summary>Destroys a networked object and its ZDO.</summary>
     public void Destroy(GameObject go)
     {

@@ -39,26 +39,15 @@ public class ZNetView : MonoBehaviour
 
     public ZDO GetZDO() => m_zdo;
 
-    public void ClaimOwnership()
-    {
-        if (IsValid()) m_zdo.SetOwner(ZDOMan.GetSessionID());
-    }
-
     public void Destroy()
     {
         if (ZNetScene.instance != null) ZNetScene.instance.Destroy(gameObject);
         else UnityEngine.Object.Destroy(gameObject);
     }
 
-    public void Register(string name, Action<long> f) => m_functions[name.GetStableHashCode()] = f;
-
     public void Register<T>(string name, Action<long, T> f) => m_functions[name.GetStableHashCode()] = f;
 
     public void Register<T, U>(string name, Action<long, T, U> f) => m_functions[name.GetStableHashCode()] = f;
-
-    public void Register<T, U, V>(string name, Action<long, T, U, V> f) => m_functions[name.GetStableHashCode()] = f;
-
-    public void Unregister(string name) => m_functions.Remove(name.GetStableHashCode());
 
     /// <summary>Sends to the object's owner, which is this process.</summary>
     public void InvokeRPC(string method, params object[] parameters) => InvokeRPC(ZDOMan.GetSessionID(), method, parameters);

@@ -24,9 +24,6 @@ internal class ConfigSync
 		Name = name;
 	}
 
-	/// <summary>True while the lock entry is set: synced values are then the server's to change.</summary>
-	public bool IsLocked => LockEntry is SyncedConfigEntry<bool> lockEntry && lockEntry.Value;
-
 	public SyncedConfigEntry<T> AddConfigEntry<T>(ConfigEntry<T> configEntry)
 	{
 		foreach (OwnConfigEntryBase existing in Entries)
@@ -53,8 +50,6 @@ internal abstract class CustomSyncedValueBase
 	protected bool localIsOwner = true;
 	private object _boxedValue;
 
-	public event Action ValueChanged;
-
 	protected CustomSyncedValueBase(ConfigSync configSync, string identifier, Type type, int priority)
 	{
 		Identifier = identifier;
@@ -66,10 +61,6 @@ internal abstract class CustomSyncedValueBase
 	public object BoxedValue
 	{
 		get => _boxedValue;
-		set
-		{
-			_boxedValue = value;
-			ValueChanged?.Invoke();
-		}
+		set => _boxedValue = value;
 	}
 }

@@ -17,16 +17,12 @@ namespace UnityEngine
         public static void Log(object message) => Sink("[Info   : Unity Log] " + message);
         public static void LogWarning(object message) => Sink("[Warning: Unity Log] " + message);
         public static void LogError(object message) => Sink("[Error  : Unity Log] " + message);
-        public static void LogException(Exception ex) => Sink("[Error  : Unity Log] " + ex);
     }
 
     public enum KeyCode
     {
         None = 0,
         Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
         E = 101,
         RightShift = 303,
         LeftShift = 304,
@@ -42,15 +38,6 @@ namespace UnityEngine
         public static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
 
         public static bool GetKey(KeyCode key) => Held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => Held.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-    }
-
-    public static class Application
-    {
-        public static bool isBatchMode => true;
-        public static string version => "stand-in";
-        public static bool isPlaying => true;
     }
 
     public static class Resources
@@ -59,7 +46,6 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Object.Live.OfType<T>().ToArray();
 
-        public static T Load<T>(string path) where T : Object => null;
     }
 
     /// <summary>An asset bundle. The art can't be had, so every bundle is the blank
@@ -69,10 +55,6 @@ namespace UnityEngine
         public static AssetBundle LoadFromStream(Stream stream) => stream == null ? null : new AssetBundle();
 
         public T LoadAsset<T>(string name) where T : Object => null;
-
-        public Object LoadAsset(string name) => null;
-
-        public string[] GetAllAssetNames() => Array.Empty<string>();
 
         public void Unload(bool unloadAllLoadedObjects) => MarkDestroyed();
     }

@@ -11,9 +11,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
     public enum FindObjectsSortMode { None, InstanceID }
 
     public class Object
@@ -34,8 +31,6 @@ namespace UnityEngine
             get => _name;
             set => _name = value ?? "";
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => _id;
 
@@ -225,20 +220,11 @@ namespace UnityEngine
             components.Add(new Transform { gameObjectRef = this });
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var type in components) AddComponent(type);
-        }
-
         public Transform transform => (Transform)components[0];
 
         public GameObject gameObject => this;
 
         public int layer { get; set; }
-
-        public string tag { get; set; } = "Untagged";
-
-        public bool CompareTag(string value) => tag == value;
 
         public Scene scene => new Scene(!destroyed && !IsAsset);
 
@@ -279,7 +265,7 @@ namespace UnityEngine
 
         internal static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
         {
-            var clone = new GameObject(source.name) { _activeSelf = source._activeSelf, layer = source.layer, tag = source.tag };
+            var clone = new GameObject(source.name) { _activeSelf = source._activeSelf, layer = source.layer };
             map[source] = clone;
             map[source.transform] = clone.transform;
             clone.transform.localPosition = source.transform.localPosition;
@@ -344,12 +330,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
@@ -411,8 +391,6 @@ namespace UnityEngine
         public bool IsValid() => _valid;
 
         public bool isLoaded => _valid;
-
-        public string name => _valid ? "main" : "";
     }
 
     public class Component : Object
@@ -433,10 +411,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag => gameObjectRef.tag;
-
-        public bool CompareTag(string value) => gameObjectRef.CompareTag(value);
-
         internal virtual void OnBecameActive()
         {
         }
@@ -449,7 +423,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -507,7 +480,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void Invoke(string methodName, float time) => PlayerLoop.AddInvoke(this, methodName, time, -1f);
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 
@@ -515,13 +487,8 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) => PlayerLoop.CancelInvoke(this, methodName);
 
-        public bool IsInvoking(string methodName) => PlayerLoop.IsInvoking(this, methodName);
-
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 
-        public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutine(routine);
-
-        public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this);
     }
 
     public class ScriptableObject : Object
@@ -536,7 +503,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
@@ -608,29 +575,7 @@ namespace UnityEngine
 
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         public Vector3 forward => rotation * Vector3.forward;
-
-        public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
-
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
-        public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
-        }
 
         public Transform Find(string n)
         {
@@ -644,8 +589,6 @@ namespace UnityEngine
 
             return current;
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     /// <summary>Components with a lower order get their Awake/OnEnable first.</summary>
@@ -668,14 +611,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type)
-        {
-        }
-    }
-
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
@@ -685,14 +620,6 @@ namespace UnityEngine
     public sealed class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip)
         {
         }
     }

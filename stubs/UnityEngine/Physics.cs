@@ -15,8 +15,6 @@ namespace UnityEngine
         public Vector3 normal;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct LayerMask
@@ -36,8 +34,6 @@ namespace UnityEngine
             Names.Add(layerName);
             return Names.Count - 1;
         }
-
-        public static string LayerToName(int layer) => layer >= 0 && layer < Names.Count ? Names[layer] : "";
 
         public static int GetMask(params string[] layerNames)
         {
@@ -133,7 +129,6 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1;
         internal override float QueryRadius => radius * SphereCollider.MaxScale(transform.lossyScale);
         internal override float HalfHeight => Math.Max(0f, height * 0.5f * Math.Abs(transform.lossyScale.y) - QueryRadius);
     }
@@ -185,36 +180,10 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : BoxCollider
-    {
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 linearVelocity;
-        public Vector3 angularVelocity;
-        public float mass = 1f;
-        public bool isKinematic;
-        public bool useGravity = true;
-
-        public Vector3 velocity
-        {
-            get => linearVelocity;
-            set => linearVelocity = value;
-        }
-
-        public Vector3 position
-        {
-            get => transform.position;
-            set => transform.position = value;
-        }
-
-        public void AddForce(Vector3 force) => linearVelocity += force / Math.Max(0.0001f, mass);
-
-        public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += mode == ForceMode.VelocityChange ? force : force / Math.Max(0.0001f, mass);
     }
-
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public static class Physics
     {

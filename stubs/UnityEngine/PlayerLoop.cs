@@ -13,37 +13,17 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float unscaledTime => time;
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
+    /// <summary>A running coroutine: each yielded value waits one frame; a yielded
+    /// IEnumerator runs first, to its end.</summary>
     public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal float resumeAt;
-        internal Func<bool> waitUntil;
         internal bool done;
-    }
-
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
     }
 
     public static class PlayerLoop
@@ -107,9 +87,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             Invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            Invokes.Any(i => ReferenceEquals(i.target, target) && i.method == method);
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var co = new Coroutine { owner = owner };
@@ -117,17 +94,6 @@ namespace UnityEngine
             Coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co != null) co.done = true;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (var co in Coroutines)
-                if (ReferenceEquals(co.owner, owner)) co.done = true;
         }
 
         private static void Step(Coroutine co)
@@ -143,21 +109,13 @@ namespace UnityEngine
                         continue;
                     }
 
-                    switch (top.Current)
+                    if (top.Current is IEnumerator nested)
                     {
-                        case IEnumerator nested:
-                            co.stack.Push(nested);
-                            continue;
-                        case WaitForSeconds wait:
-                            co.resumeAt = Time.time + wait.seconds;
-                            return;
-                        case Coroutine other:
-                            co.waitUntil = () => other.done;
-                            return;
-                        default:
-                            co.resumeAt = Time.time + 1e-6f;
-                            return;
+                        co.stack.Push(nested);
+                        continue;
                     }
+
+                    return;
                 }
             }
             catch (Exception ex)
@@ -231,13 +189,6 @@ namespace UnityEngine
                     co.done = true;
                     continue;
                 }
-
-                if (co.waitUntil != null)
-                {
-                    if (!co.waitUntil()) continue;
-                    co.waitUntil = null;
-                }
-                else if (co.resumeAt > Time.time) continue;
 
                 Step(co);
             }
