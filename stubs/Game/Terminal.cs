@@ -58,7 +58,15 @@ public class Terminal : MonoBehaviour
             return;
         }
 
-        command.action?.Invoke(args);
+        try
+        {
+            command.action?.Invoke(args);
+        }
+        catch (Exception ex)
+        {
+            // A failing command is reported on the console, and the console goes on.
+            AddString("Command " + args.Args[0] + " failed: " + ex.Message);
+        }
     }
 
     public delegate void ConsoleEvent(ConsoleEventArgs args);
