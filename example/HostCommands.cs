@@ -305,8 +305,10 @@ namespace Host
                 .OrderBy(v => Vector3.Distance(v.transform.position, LocalPlayer.transform.position)).ToArray();
             if (objects.Length > 0)
             {
+                Piece piece = objects[0].GetComponent<Piece>();
                 args.Context.AddString(name + " x" + objects.Length + " live; nearest #" + objects[0].GetZDO().m_uid.ID + " at " + objects[0].transform.position + " zdo={" +
-                                       string.Join(", ", objects[0].GetZDO().Values().Select(p => p.Key + "=" + Format(p.Value))) + "}");
+                                       string.Join(", ", objects[0].GetZDO().Values().Select(p => p.Key + "=" + Format(p.Value))) + "}" +
+                                       (piece != null ? " primaryTarget=" + piece.m_primaryTarget + " randomTarget=" + piece.m_randomTarget : ""));
                 return;
             }
 

@@ -102,6 +102,7 @@ namespace Host
             Console.gameObject.SetActive(true);
             HostCommands.Register(this);
             TamingCommands.Register(this);
+            WorldCommands.Register(this);
 
             new GameObject("_GameCamera").AddComponent<GameCamera>();
             Player = SpawnPlayer();

@@ -274,7 +274,7 @@ namespace Host
 
             LocalPlayer.AttachStop();
             InventoryGui.instance.Hide();
-            LocalPlayer.transform.position = new Vector3(x, 0f, z);
+            LocalPlayer.transform.position = new Vector3(x, WorldCommands.GroundAt(x, z), z);
             args.Context.AddString("Player at (" + F(x) + ", " + F(z) + ")");
         }
     }

@@ -1,8 +1,9 @@
-// Stand-in for the game's creature AI: BaseAI (senses, faction hostility, moving toward a
-// point in a straight line), MonsterAI (targets the nearest enemy and attacks it with the attack
-// items whose health band, interval and range allow, follows a follow target, eats matching
-// items on the ground when its Tameable is hungry) and AnimalAI (runs from danger). The owner
-// runs UpdateAI each frame.
+// Stand-in for the game's creature AI: BaseAI (senses, faction hostility, heading toward a point
+// in a straight line, with a path found when nothing solid stands on that line), MonsterAI (once
+// alerted, targets the nearest enemy, looking again each second, chases it and attacks it with
+// the attack items whose health band, interval and range allow; walks to a static target it is
+// given; follows a follow target; eats matching items on the ground when its Tameable is hungry)
+// and AnimalAI (runs from danger). The owner runs UpdateAI each frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -87,25 +88,29 @@ public class BaseAI : MonoBehaviour
         return distance < 0.01f || !Physics.Raycast(from, (to - from) / distance, distance, LayerMask.GetMask("static_solid", "piece"));
     }
 
-    /// <summary>Steps toward the point at walk or run speed; true once within the distance.</summary>
+    /// <summary>Heads straight for the point at walk or run speed (the character moves itself
+    /// along its move direction) and looks for a path there; true once within the distance.</summary>
     public bool MoveTo(float dt, Vector3 point, float dist, bool run)
     {
         Vector3 delta = point - transform.position;
         delta.y = 0f;
+        m_lastFindPathTime = Time.time;
+        m_lastFoundPath = HavePath(point);
         if (delta.magnitude <= dist)
         {
             StopMoving();
             return true;
         }
 
-        float speed = m_character != null ? (run ? m_character.m_runSpeed : m_character.m_walkSpeed) : 2f;
         Vector3 dir = delta.normalized;
-        float step = Mathf.Min(speed * dt, delta.magnitude - dist);
-        transform.position += dir * step;
         transform.rotation = Quaternion.LookRotation(dir);
-        if (m_character != null) m_character.SetMoveDir(dir);
-        m_lastFoundPath = true;
-        return (point - transform.position).magnitude <= dist + 0.01f;
+        if (m_character != null)
+        {
+            m_character.m_run = run;
+            m_character.SetMoveDir(dir);
+        }
+
+        return false;
     }
 
     public void StopMoving()
@@ -191,6 +196,8 @@ public class MonsterAI : BaseAI
     private GameObject m_follow;
     private float m_consumeSearchTimer;
     public const float AlertFadeSeconds = 20f;
+    private const float TargetInterval = 1f;
+    private float m_updateTargetTimer;
 
     public GameObject GetFollowTarget() => m_follow;
 
@@ -205,10 +212,25 @@ public class MonsterAI : BaseAI
         float reach = Mathf.Max(m_viewRange, m_maxChaseDistance, 30f);
         if (m_targetCreature != null && (m_targetCreature.IsDead() || !IsEnemy(m_character, m_targetCreature) ||
                                          Vector3.Distance(m_targetCreature.transform.position, transform.position) > reach)) m_targetCreature = null;
-        if (m_targetCreature == null && (m_alerted || m_huntPlayer)) m_targetCreature = FindEnemy();
+        // An alerted or hunting monster looks for the nearest enemy when it has none, and again
+        // each second while it chases one; a static target it was given is kept.
+        m_updateTargetTimer -= dt;
+        if ((m_alerted || m_huntPlayer) && m_targetStatic == null && (m_targetCreature == null || m_updateTargetTimer <= 0f))
+        {
+            m_updateTargetTimer = TargetInterval;
+            Character enemy = FindEnemy();
+            if (enemy != null) m_targetCreature = enemy;
+        }
+
         m_timeSinceSensedTargetCreature = m_targetCreature != null ? 0f : m_timeSinceSensedTargetCreature + dt;
         // Alertness fades once no enemy has been sensed for a while.
         if (m_alerted && m_timeSinceSensedTargetCreature > AlertFadeSeconds) SetAlerted(false);
+        if (m_targetStatic != null)
+        {
+            MoveTo(dt, m_targetStatic.transform.position, 1.5f, true);
+            return true;
+        }
+
         if (m_targetCreature != null)
         {
             MoveTo(dt, m_targetCreature.transform.position, 1.5f, true);
@@ -218,6 +240,7 @@ public class MonsterAI : BaseAI
 
         if (UpdateConsumeItem(dt)) return true;
         if (m_follow != null) MoveTo(dt, m_follow.transform.position, 3f, false);
+        else StopMoving();
         return true;
     }
 
@@ -330,6 +353,7 @@ public class AnimalAI : BaseAI
         }
 
         m_target = null;
+        StopMoving();
         return true;
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for the game's creature base class: health, level, faction and tamed state kept on
 // its ZDO; damage goes Damage -> RPC "RPC_Damage" -> RPC_Damage, which applies the damage
 // modifiers, lowers health and kills the creature at 0 (its m_onDeath listeners, such as
-// CharacterDrop, run before it is removed).
+// CharacterDrop, run before it is removed). The owner walks or runs the creature along its move
+// direction and moves it by its body's velocity, stopped by solid colliders, falling onto the
+// ground below it (see UpdateMotion).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -64,6 +66,9 @@ public class Character : MonoBehaviour, Hoverable
     protected bool m_staggering;
     private Vector3 m_moveDir;
     private float m_groundForceTimeout;
+    internal bool m_run;
+    private bool m_onGround = true;
+    private static int s_solidMask;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected virtual void Awake()
@@ -90,8 +95,61 @@ public class Character : MonoBehaviour, Hoverable
 
     protected virtual void Update()
     {
+        if (IsOwner() && !IsDead()) UpdateMotion(Time.deltaTime);
         if (m_groundForceTimeout > 0f) m_groundForceTimeout -= Time.deltaTime;
         m_seman?.Update(Time.deltaTime);
+    }
+
+    private const float Gravity = 20f;
+    private const float StepHeight = 0.35f;
+
+    /// <summary>One step of movement: along the move direction at walk or run speed plus the
+    /// body's velocity. Horizontal movement stops 0.3 m short of a solid collider at knee height;
+    /// the creature then rises or falls by the velocity onto the ground below it (gravity
+    /// pulls while it is in the air, and on landing the ground stops it unless
+    /// TimeoutGroundForce holds the ground force off).</summary>
+    private void UpdateMotion(float dt)
+    {
+        Vector3 velocity = m_body != null ? m_body.linearVelocity : Vector3.zero;
+        Vector3 walk = m_moveDir;
+        walk.y = 0f;
+        if (walk.sqrMagnitude > 1f) walk.Normalize();
+        walk *= m_run ? m_runSpeed : m_walkSpeed;
+        Vector3 step = (walk + new Vector3(velocity.x, 0f, velocity.z)) * dt;
+        if (dt <= 0f || (m_onGround && step.sqrMagnitude < 1e-8f && velocity.y == 0f)) return;
+        if (s_solidMask == 0) s_solidMask = LayerMask.GetMask("Default", "static_solid", "Default_small", "piece", "terrain", "vehicle");
+        Vector3 position = transform.position;
+        float distance = step.magnitude;
+        if (distance > 1e-4f && !Physics.SphereCast(position + Vector3.up * 0.6f, 0.3f, step / distance, out RaycastHit _, distance + 0.3f, s_solidMask, QueryTriggerInteraction.Ignore))
+        {
+            position += step;
+            if (walk.sqrMagnitude > 1e-4f) transform.rotation = Quaternion.LookRotation(walk);
+        }
+
+        position.y += velocity.y * dt;
+        if (m_flying)
+        {
+            transform.position = position;
+            return;
+        }
+
+        float ground = Physics.Raycast(position + Vector3.up * StepHeight, Vector3.down, out RaycastHit hit, 1000f, s_solidMask, QueryTriggerInteraction.Ignore)
+            ? hit.point.y
+            : position.y;
+        if (position.y <= ground + 0.01f)
+        {
+            position.y = ground;
+            m_onGround = true;
+            if (m_groundForceTimeout <= 0f) velocity = Vector3.zero;
+        }
+        else
+        {
+            m_onGround = false;
+            velocity.y -= Gravity * dt;
+        }
+
+        transform.position = position;
+        if (m_body != null) m_body.linearVelocity = velocity;
     }
 
     public static List<Character> GetAllCharacters() => s_characters;
@@ -106,7 +164,7 @@ public class Character : MonoBehaviour, Hoverable
 
     public bool IsFlying() => m_flying;
 
-    public bool IsOnGround() => !m_flying;
+    public bool IsOnGround() => !m_flying && m_onGround;
 
     public bool InAttack() => m_inAttack;
 

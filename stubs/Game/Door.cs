@@ -1,6 +1,7 @@
 // Stand-in for the game's door: opened toward one side or closed by interaction or by the
 // "UseDoor" RPC; its state (0 closed, 1 / -1 open to either side) is kept on its ZDO. A door with
-// a key item opens only for a user carrying that item.
+// a key item opens only for a user carrying that item. An open door has swung out of the way: its
+// colliders are off.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -13,7 +14,15 @@ public class Door : MonoBehaviour, Interactable
     private void Awake()
     {
         m_nview = GetComponent<ZNetView>();
-        if (m_nview != null && m_nview.IsValid()) m_nview.Register<bool>("UseDoor", RPC_UseDoor);
+        if (m_nview == null || !m_nview.IsValid()) return;
+        m_nview.Register<bool>("UseDoor", RPC_UseDoor);
+        UpdateState();
+    }
+
+    private void UpdateState()
+    {
+        bool closed = m_nview.GetZDO().GetInt(ZDOVars.s_state) == 0;
+        foreach (Collider collider in GetComponentsInChildren<Collider>()) collider.enabled = closed;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -42,5 +51,6 @@ public class Door : MonoBehaviour, Interactable
         if (!m_nview.IsOwner()) return;
         ZDO zdo = m_nview.GetZDO();
         zdo.Set(ZDOVars.s_state, zdo.GetInt(ZDOVars.s_state) != 0 ? 0 : forward ? 1 : -1);
+        UpdateState();
     }
 }

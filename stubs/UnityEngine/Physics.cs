@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics: colliders are spheres, capsules (treated by their
 // radius and height around the centre) and boxes on live objects; queries answer from them by
-// distance, nearest first. Rigidbody keeps its velocity; no simulation runs.
+// distance, nearest first, and casts pass through colliders they start inside, as the engine's
+// do. Rigidbody keeps its velocity; creatures move it themselves (Character).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -111,9 +112,8 @@ namespace UnityEngine
             normal = Vector3.up;
             if (disc < 0f) return false;
             t = -b - (float)Math.Sqrt(disc);
-            if (t < 0f) t = 0f;
             normal = (origin + dir * t - c).normalized;
-            return -b + (float)Math.Sqrt(disc) >= 0f;
+            return t >= 0f;
         }
     }
 
@@ -174,9 +174,8 @@ namespace UnityEngine
                 if (tmin > tmax) return false;
             }
 
-            if (tmax < 0f) return false;
-            t = Math.Max(0f, tmin);
-            return true;
+            t = tmin;
+            return tmin >= 0f;
         }
     }
 
