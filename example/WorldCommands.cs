@@ -111,7 +111,7 @@ namespace Host
             }
 
             MonsterAI monster = ai as MonsterAI;
-            string Name(Component c) => c != null ? Utils.GetPrefabName(c.gameObject) : "none";
+            string Name(Component c) => c is Player player ? "Player " + player.GetPlayerName() : c != null ? Utils.GetPrefabName(c.gameObject) : "none";
             args.Context.AddString(Utils.GetPrefabName(creature.gameObject) + " at " + V(creature.transform.position) + ": alerted=" + ai.IsAlerted() +
                                    " target=" + Name(ai.GetTargetCreature()) + " targetStatic=" + Name(monster != null ? monster.m_targetStatic : null) +
                                    " moveDir=" + V(creature.GetMoveDir()) + " velocity=" + V(creature.m_body != null ? creature.m_body.linearVelocity : Vector3.zero) +

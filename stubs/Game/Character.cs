@@ -133,7 +133,10 @@ public class Character : MonoBehaviour, Hoverable
             return;
         }
 
-        float ground = Physics.Raycast(position + Vector3.up * StepHeight, Vector3.down, out RaycastHit hit, 1000f, s_solidMask, QueryTriggerInteraction.Ignore)
+        // Looking down from above the higher of the old and new heights catches a fall through a
+        // surface within one step.
+        Vector3 from = new Vector3(position.x, Mathf.Max(position.y, transform.position.y) + StepHeight, position.z);
+        float ground = Physics.Raycast(from, Vector3.down, out RaycastHit hit, 1000f, s_solidMask, QueryTriggerInteraction.Ignore)
             ? hit.point.y
             : position.y;
         if (position.y <= ground + 0.01f)
