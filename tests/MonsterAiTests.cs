@@ -144,6 +144,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ADestroyedCreatureLeavesNoPursuitBehind()
+        {
+            using var host = WallScene(-5f, "config Enable Conservative Path Recovery = true", "config Debug Mode = true");
+            string summary = System.IO.Path.Combine(host.ConfigDir, "SolriTia-diagnostics", "MM_AiRuntimeSummary.txt");
+            host.Run("pass 2");
+            host.Run("mm_ai");
+            Assert.Contains("MonsterPathRecoveryActivePursuits=1", System.IO.File.ReadAllText(summary));
+            host.Run("killall");
+            host.Run("mm_ai");
+            Assert.Contains("MonsterPathRecoveryActivePursuits=0", System.IO.File.ReadAllText(summary));
+        }
+
+        [Fact]
         public void StalledPursuerTargetsTheBlockingWallAndReleasesItWhenTheWayIsClear()
         {
             using var host = WallScene(1f);
