@@ -11,7 +11,7 @@ namespace Tests
 
         private static MonsterAI Ai(string prefab) => (MonsterAI)Live(prefab).GetBaseAI();
 
-        private static int DoorState(TestHost host) =>
+        private static int DoorState() =>
             Object.FindObjectsByType<Door>(FindObjectsSortMode.None).Single().GetComponent<ZNetView>().GetZDO().GetInt(ZDOVars.s_state);
 
         /// <summary>A creature north of a door at z=5 is hurt by the player at the origin and runs
@@ -32,7 +32,7 @@ namespace Tests
             using var host = DoorScene();
             Assert.NotNull(Object.FindObjectsByType<Door>(FindObjectsSortMode.None).Single().GetComponent<SolriTia.Features.AI.MonsterDoorSensor>());
             host.Run("pass 3");
-            Assert.Equal(-1, DoorState(host));
+            Assert.Equal(-1, DoorState());
             Assert.True(Live("Greydwarf").transform.position.z < 4f);
         }
 
@@ -42,22 +42,22 @@ namespace Tests
             using (var host = DoorScene("place wood_door 0 5 Door.m_keyItem=CryptKey"))
             {
                 host.Run("pass 2");
-                Assert.Equal(0, DoorState(host));
+                Assert.Equal(0, DoorState());
             }
 
             using (var host = DoorScene(monster: "Neck"))
             {
                 host.Run("pass 2");
-                Assert.Equal(0, DoorState(host));
+                Assert.Equal(0, DoorState());
             }
 
             using (var host = DoorScene(before: "config Enable Monster Door Interaction = false"))
             {
                 host.Run("pass 2");
-                Assert.Equal(0, DoorState(host));
+                Assert.Equal(0, DoorState());
                 host.Run("config Enable Monster Door Interaction = true");
                 host.Run("pass 1");
-                Assert.Equal(-1, DoorState(host));
+                Assert.Equal(-1, DoorState());
             }
         }
 
@@ -66,7 +66,7 @@ namespace Tests
         {
             using var host = DoorScene(before: "place guard_stone 3 3");
             host.Run("pass 1");
-            Assert.Equal(0, DoorState(host));
+            Assert.Equal(0, DoorState());
             Assert.Contains("primaryTarget=True", host.Run("inspect wood_door"));
             host.Run("pass 3");
             Assert.Equal("wood_door", Utils.GetPrefabName(Ai("Greydwarf").m_targetStatic.gameObject));
@@ -90,8 +90,16 @@ namespace Tests
         {
             using (var host = RockScene())
             {
-                host.Run("pass 0.4");
-                Assert.True(Live("Greydwarf").m_body.linearVelocity.y > 8f);
+                // The climb check's first time is staggered by the creature's instance id, so
+                // the fastest rise within the first second is what counts.
+                float rise = 0f;
+                for (int frame = 0; frame < 10; frame++)
+                {
+                    host.Run("pass 0.1");
+                    rise = Mathf.Max(rise, Live("Greydwarf").m_body.linearVelocity.y);
+                }
+
+                Assert.True(rise > 8f);
                 host.Run("pass 2");
                 Assert.Equal(1.5f, Live("Greydwarf").transform.position.y, 2);
             }
@@ -188,21 +196,21 @@ namespace Tests
 
         /// <summary>Two players (the host's at the origin, Peer1 3 m east); the Greydwarf 30 m north
         /// chases the host's player, which then steps 8 m west so that Peer1 is a little closer.</summary>
-        private static Character Retarget(params string[] lines)
+        private static string Retarget(params string[] lines)
         {
             using var host = new TestHost();
             foreach (string line in new[] { "players 2", "place Greydwarf 0 30", "hit Greydwarf damage=1", "pass 2", "goto -8 0" }.Concat(lines))
                 host.Run(line);
             host.Run("pass 1");
-            return Ai("Greydwarf").m_targetCreature;
+            return ((Player)Ai("Greydwarf").m_targetCreature).GetPlayerName();
         }
 
         [Fact]
         public void HysteresisKeepsTheTargetUnlessSwitchedOffOrJustHurt()
         {
-            Assert.Equal("Tester", ((Player)Retarget()).GetPlayerName());
-            Assert.Equal("Peer1", ((Player)Retarget("config Enable Conservative Target Hysteresis = false")).GetPlayerName());
-            Assert.Equal("Peer1", ((Player)Retarget("hit Greydwarf damage=1")).GetPlayerName());
+            Assert.Equal("Tester", Retarget());
+            Assert.Equal("Peer1", Retarget("config Enable Conservative Target Hysteresis = false"));
+            Assert.Equal("Peer1", Retarget("hit Greydwarf damage=1"));
         }
 
         /// <summary>A fed, tamed Wolf set to Stay (or left to roam).</summary>

@@ -68,7 +68,7 @@ public class Character : MonoBehaviour, Hoverable
     private float m_groundForceTimeout;
     internal bool m_run;
     private bool m_onGround = true;
-    private static int s_solidMask;
+    private static readonly int SolidMask = LayerMask.GetMask("Default", "static_solid", "Default_small", "piece", "terrain", "vehicle");
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected virtual void Awake()
@@ -117,10 +117,9 @@ public class Character : MonoBehaviour, Hoverable
         walk *= m_run ? m_runSpeed : m_walkSpeed;
         Vector3 step = (walk + new Vector3(velocity.x, 0f, velocity.z)) * dt;
         if (dt <= 0f || (m_onGround && step.sqrMagnitude < 1e-8f && velocity.y == 0f)) return;
-        if (s_solidMask == 0) s_solidMask = LayerMask.GetMask("Default", "static_solid", "Default_small", "piece", "terrain", "vehicle");
         Vector3 position = transform.position;
         float distance = step.magnitude;
-        if (distance > 1e-4f && !Physics.SphereCast(position + Vector3.up * 0.6f, 0.3f, step / distance, out RaycastHit _, distance + 0.3f, s_solidMask, QueryTriggerInteraction.Ignore))
+        if (distance > 1e-4f && !Physics.SphereCast(position + Vector3.up * 0.6f, 0.3f, step / distance, out RaycastHit _, distance + 0.3f, SolidMask, QueryTriggerInteraction.Ignore))
         {
             position += step;
             if (walk.sqrMagnitude > 1e-4f) transform.rotation = Quaternion.LookRotation(walk);
@@ -136,7 +135,7 @@ public class Character : MonoBehaviour, Hoverable
         // Looking down from above the higher of the old and new heights catches a fall through a
         // surface within one step.
         Vector3 from = new Vector3(position.x, Mathf.Max(position.y, transform.position.y) + StepHeight, position.z);
-        float ground = Physics.Raycast(from, Vector3.down, out RaycastHit hit, 1000f, s_solidMask, QueryTriggerInteraction.Ignore)
+        float ground = Physics.Raycast(from, Vector3.down, out RaycastHit hit, 1000f, SolidMask, QueryTriggerInteraction.Ignore)
             ? hit.point.y
             : position.y;
         if (position.y <= ground + 0.01f)
