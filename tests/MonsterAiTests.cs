@@ -14,11 +14,16 @@ namespace Tests
         private static int DoorState() =>
             Object.FindObjectsByType<Door>(FindObjectsSortMode.None).Single().GetComponent<ZNetView>().GetZDO().GetInt(ZDOVars.s_state);
 
+        private const string MonsterAi = "12 - Monster AI";
+
+        /// <summary>Climbing is off where a door or wall is to stand in the way.</summary>
+        private static readonly (string, string, string) NoClimbing = (MonsterAi, "Enable Monster Climbing (BMM)", "false");
+
         /// <summary>A creature north of a door at z=5 is hurt by the player at the origin and runs
         /// south at it.</summary>
         private static TestHost DoorScene(string door = "place wood_door 0 5", string monster = "Greydwarf", params string[] before)
         {
-            var host = new TestHost();
+            var host = new TestHost(NoClimbing);
             foreach (string line in before) host.Run(line);
             host.Run(door);
             host.Run("place " + monster + " 0 9");
@@ -83,8 +88,6 @@ namespace Tests
             return host;
         }
 
-        private const string MonsterAi = "12 - Monster AI";
-
         [Fact]
         public void BlockedMonsterClimbsOntoTheRockOnlyWithClimbingOn()
         {
@@ -104,7 +107,7 @@ namespace Tests
                 Assert.Equal(1.5f, Live("Greydwarf").transform.position.y, 2);
             }
 
-            using (var host = RockScene((MonsterAi, "Enable Monster Climbing (BMM)", "false")))
+            using (var host = RockScene(NoClimbing))
             {
                 host.Run("pass 2");
                 Assert.Equal(0f, Live("Greydwarf").transform.position.y, 2);
@@ -126,7 +129,7 @@ namespace Tests
         /// <summary>A 4 m wall at z=5 stands between the Greydwarf (north) and the player at z.</summary>
         private static TestHost WallScene(float playerZ, params string[] before)
         {
-            var host = new TestHost();
+            var host = new TestHost(NoClimbing);
             foreach (string line in before) host.Run(line);
             host.Run("place woodwall 0 5");
             host.Run("place Greydwarf 0 9");

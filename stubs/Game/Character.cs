@@ -102,9 +102,11 @@ public class Character : MonoBehaviour, Hoverable
 
     private const float Gravity = 20f;
     private const float StepHeight = 0.35f;
+    private const float Skin = 0.05f;
 
     /// <summary>One step of movement: along the move direction at walk or run speed plus the
-    /// body's velocity. Horizontal movement stops 0.3 m short of a solid collider at knee height;
+    /// body's velocity. Horizontal movement above step height stops at contact with a solid
+    /// collider, the body resting at its radius (plus a 5 cm skin) from the face;
     /// the creature then rises or falls by the velocity onto the ground below it (gravity
     /// pulls while it is in the air, and on landing the ground stops it unless
     /// TimeoutGroundForce holds the ground force off).</summary>
@@ -119,9 +121,15 @@ public class Character : MonoBehaviour, Hoverable
         if (dt <= 0f || (m_onGround && step.sqrMagnitude < 1e-8f && velocity.y == 0f)) return;
         Vector3 position = transform.position;
         float distance = step.magnitude;
-        if (distance > 1e-4f && !Physics.SphereCast(position + Vector3.up * 0.6f, 0.3f, step / distance, out RaycastHit _, distance + 0.3f, SolidMask, QueryTriggerInteraction.Ignore))
+        if (distance > 1e-4f)
         {
-            position += step;
+            // The body's own sphere, its bottom at step height, is cast along the step; a body
+            // blocked within it moves up to contact, less the skin.
+            float radius = m_collider != null ? m_collider.QueryRadius : 0.3f;
+            Vector3 direction = step / distance;
+            if (Physics.SphereCast(position + Vector3.up * (StepHeight + radius), radius, direction, out RaycastHit block, distance + Skin, SolidMask, QueryTriggerInteraction.Ignore))
+                distance = Mathf.Max(0f, block.distance - Skin);
+            position += direction * distance;
             if (walk.sqrMagnitude > 1e-4f) transform.rotation = Quaternion.LookRotation(walk);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: colliders are spheres, capsules (treated by their
-// radius and height around the centre) and boxes on live objects; queries answer from them by
+// radius and height around the centre) and boxes (turned with their object) on live objects; queries answer from them by
 // distance, nearest first, and casts pass through colliders they start inside, as the engine's
 // do. Rigidbody keeps its velocity; creatures move it themselves (Character).
 using System;
@@ -133,27 +133,49 @@ namespace UnityEngine
         internal override float HalfHeight => Math.Max(0f, height * 0.5f * Math.Abs(transform.lossyScale.y) - QueryRadius);
     }
 
+    /// <summary>A box in its object's frame: queries turn the point or ray into that frame.</summary>
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
 
         private Vector3 Extents => Vector3.Scale(size, transform.lossyScale) * 0.5f;
 
-        public override Bounds bounds => new Bounds(WorldCenter, Extents * 2f);
+        private Quaternion ToLocal => Quaternion.Inverse(transform.rotation);
+
+        /// <summary>The world-axis box around the turned box.</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                Quaternion r = transform.rotation;
+                Vector3 e = Extents, reach = Vector3.zero;
+                foreach (Vector3 axis in new[] { r * new Vector3(e.x, 0f, 0f), r * new Vector3(0f, e.y, 0f), r * new Vector3(0f, 0f, e.z) })
+                {
+                    for (int i = 0; i < 3; i++) reach[i] += Math.Abs(axis[i]);
+                }
+
+                return new Bounds(WorldCenter, reach * 2f);
+            }
+        }
 
         internal override float QueryRadius => 0f;
 
-        public override Vector3 ClosestPoint(Vector3 p) => bounds.ClosestPoint(p);
+        public override Vector3 ClosestPoint(Vector3 p)
+        {
+            Vector3 e = Extents;
+            return WorldCenter + transform.rotation * Vector3.Max(-e, Vector3.Min(e, ToLocal * (p - WorldCenter)));
+        }
 
         internal override bool Cast(Vector3 origin, Vector3 dir, float castRadius, out float t, out Vector3 normal)
         {
-            Vector3 lo = bounds.min - Vector3.one * castRadius, hi = bounds.max + Vector3.one * castRadius;
+            Vector3 hi = Extents + Vector3.one * castRadius, lo = -hi;
+            Vector3 localOrigin = ToLocal * (origin - WorldCenter), localDir = ToLocal * dir;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             normal = Vector3.up;
             t = 0f;
             for (int axis = 0; axis < 3; axis++)
             {
-                float o = origin[axis], d = dir[axis];
+                float o = localOrigin[axis], d = localDir[axis];
                 if (Math.Abs(d) < 1e-8f)
                 {
                     if (o < lo[axis] || o > hi[axis]) return false;
@@ -167,7 +189,7 @@ namespace UnityEngine
                 if (t1 > tmin)
                 {
                     tmin = t1;
-                    normal = n;
+                    normal = transform.rotation * n;
                 }
 
                 tmax = Math.Min(tmax, t2);
