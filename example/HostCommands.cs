@@ -44,7 +44,7 @@ namespace Host
         internal static void Add(string name, string description, Terminal.ConsoleEvent action) =>
             new Terminal.ConsoleCommand(name, description, action, false, false, false, false, false, false, null, false, false, false);
 
-        private static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
+        internal static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
         internal static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage)
         {
@@ -53,7 +53,7 @@ namespace Host
             return true;
         }
 
-        private static Player LocalPlayer => Player.m_localPlayer;
+        internal static Player LocalPlayer => Player.m_localPlayer;
 
         /// <summary>The live creature made from the prefab that is nearest the player.</summary>
         public static Character FindLive(string prefab)

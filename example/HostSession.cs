@@ -156,12 +156,6 @@ namespace Host
         public void Run(string line)
         {
             if (string.IsNullOrWhiteSpace(line)) return;
-            if (Player.m_localPlayer == null && !line.StartsWith("mm_"))
-            {
-                Console.AddString("The player is dead.");
-                return;
-            }
-
             Console.TryRunCommand(line.Trim());
             // A frame passes with each typed line, as it does in the game.
             PlayerLoop.Frame(0f);

@@ -1,7 +1,7 @@
 // The host's player actions and console commands for taming, feeding, mounts and chests: the
 // game's "tame" command, the player's inventory (give, use), dropping items, the modifier keys
 // held, looking at and using objects (hover, interact), moving items in and out of an open
-// container (store, take) and walking somewhere (goto). Each goes through the game stand-in's own
+// container (store, take) and moving somewhere (goto). Each goes through the game stand-in's own
 // flow (Tameable, Interactable.Interact, Humanoid.UseItem, ItemDrop, Inventory).
 using System;
 using System.Collections.Generic;
@@ -9,6 +9,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using static Host.HostCommands;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -29,7 +30,7 @@ namespace Host
             Input.Held.Clear();
             new GameObject("_InventoryGui").AddComponent<InventoryGui>();
             Add("tame", "tame: tames every tameable creature near the player.", Tame);
-            Add("give", "give <item> [count]: puts items into the player's inventory (hotbar first).", Give);
+            Add("give", "give <item> [count] [to <player>]: puts items into the player's (or that player's) inventory (hotbar first).", Give);
             Add("drop", "drop <item> [count]: drops one stack of the item on the ground in front of the player.", Drop);
             Add("keys", "keys <Shift|Alt|Ctrl ...|none>: the modifier keys the player holds.", Keys);
             Add("hover", "hover <target>: looks at the nearest target (prefab or prefab/child) and prints its hover text.", Hover);
@@ -37,16 +38,8 @@ namespace Host
             Add("use", "use <item>: uses an inventory item on what the player looks at.", Use);
             Add("store", "store <item> [count]: moves items from the player's inventory into the open container.", args => Move(args, true));
             Add("take", "take <item> [count]: moves items from the open container into the player's inventory.", args => Move(args, false));
-            Add("goto", "goto <x> <z>: the player walks to that point (getting off any mount).", Goto);
+            Add("goto", "goto <x> <z>: moves the player to that point (getting off any mount).", Goto);
         }
-
-        private static void Add(string name, string description, Terminal.ConsoleEvent action) => HostCommands.Add(name, description, action);
-
-        private static string F(float f) => f.ToString("0.#", CultureInfo.InvariantCulture);
-
-        private static bool Usage(Terminal.ConsoleEventArgs args, int min, string usage) => HostCommands.Usage(args, min, usage);
-
-        private static Player LocalPlayer => Player.m_localPlayer;
 
         private static int Count(Terminal.ConsoleEventArgs args, int index) =>
             args.Length > index && int.TryParse(args.Args[index], out int n) ? Math.Max(1, n) : 1;

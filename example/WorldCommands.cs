@@ -7,6 +7,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using BepInEx.Configuration;
 using UnityEngine;
+using static Host.HostCommands;
 using Object = UnityEngine.Object;
 
 namespace Host
@@ -22,8 +23,6 @@ namespace Host
             HostCommands.Add("config", "config <setting name> = <value>: changes one of the plugin's settings now.", Config);
             HostCommands.Add("ai", "ai <creature>: what the AI of the nearest such creature is doing.", Ai);
         }
-
-        private static string F(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
         private static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 

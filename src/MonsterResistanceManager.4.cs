@@ -17,8 +17,7 @@ namespace SolriTia
         }
 
         /// <summary>
-        /// Records the authored initializer rows as the coverage baseline, before any family
-        /// alias is added.
+        /// Logs the count of authored initializer rows, before any family alias is added.
         /// </summary>
         private static void RegisterRuntimeCoverageBaseline()
         {

@@ -78,7 +78,7 @@ namespace Tests
         {
             using var host = new TestHost();
             Run(host, "spawn Wolf", "tame", "keys Alt", "interact Wolf", "goto 15 0", "pass 10");
-            Assert.Contains("Hover Wolf (15.1 m)", host.Run("hover Wolf"));
+            Assert.Contains("Hover Wolf (15.13 m)", host.Run("hover Wolf"));
             Run(host, "goto 0 0", "interact Wolf", "goto 15 0", "pass 10");
             Assert.Contains("(Current: Follow)", host.Run("hover Wolf"));
             Assert.InRange(Vector3.Distance(Live("Wolf").transform.position, Player.m_localPlayer.transform.position), 2f, 3.5f);

@@ -155,7 +155,7 @@ namespace SolriTia.Diagnostics
             string encounter = FrozenKingEncounterService.TryGetPhaseInfo(prefab.name, out phase)
                 ? " encounter=FrozenKing phase=" + phase.PhaseIndex + "/" + phase.PhaseCount + " final=" + phase.FinalPhase
                 : " encounter=" + prefab.name + " phase=1/1 final=True";
-            string combatProfile = profile == null ? "<none>"
+            string combatProfile = profile == null ? " <none>"
                 : " authoredBaseHp=" + F(profile.AuthoredBaseHealth)
                   + " configuredBaseHp=" + F(MonsterMayhemConfig.GetBossConfiguredBaseHealth(profile.PrefabId, profile.AuthoredBaseHealth))
                   + " configuredOutgoingFactor=" + F(MonsterMayhemConfig.GetBossConfiguredOutgoingFactor(profile.PrefabId))

@@ -32,7 +32,6 @@ namespace BepInEx
         public enum DependencyFlags
         {
             HardDependency = 1,
-            SoftDependency = 2,
         }
 
         public BepInDependency(string DependencyGUID, DependencyFlags Flags = DependencyFlags.HardDependency)

@@ -50,7 +50,6 @@ namespace BepInEx.Configuration
 
         public Type ValueType { get; }
         public abstract object Clamp(object value);
-        public abstract bool IsValid(object value);
         public abstract string ToDescriptionString();
     }
 
@@ -73,8 +72,6 @@ namespace BepInEx.Configuration
             return value;
         }
 
-        public override bool IsValid(object value) => MinValue.CompareTo(value) <= 0 && MaxValue.CompareTo(value) >= 0;
-
         public override string ToDescriptionString() => $"# Acceptable value range: From {MinValue} to {MaxValue}";
     }
 
@@ -88,9 +85,7 @@ namespace BepInEx.Configuration
 
         public T[] AcceptableValues { get; }
 
-        public override object Clamp(object value) => IsValid(value) ? value : AcceptableValues[0];
-
-        public override bool IsValid(object value) => value is T v && AcceptableValues.Any(a => a.Equals(v));
+        public override object Clamp(object value) => value is T v && AcceptableValues.Any(a => a.Equals(v)) ? value : AcceptableValues[0];
 
         public override string ToDescriptionString() => "# Acceptable values: " + string.Join(", ", AcceptableValues.Select(v => v.ToString()));
     }

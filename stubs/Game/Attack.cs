@@ -49,10 +49,8 @@ public class Attack
     public enum AttackType
     {
         Horizontal,
-        Vertical,
         Projectile,
         None,
         Area,
-        TriggerProjectile,
     }
 }

@@ -357,6 +357,4 @@ public interface Interactable
 
 public interface TextReceiver
 {
-    string GetText();
-    void SetText(string text);
 }

@@ -12,12 +12,7 @@ public class EffectArea : MonoBehaviour
         None = 0,
         Heat = 1,
         Fire = 2,
-        PlayerBase = 4,
         Burning = 8,
-        Teleport = 16,
-        NoMonsters = 32,
-        WarmCozyArea = 64,
-        PrivateProperty = 128,
     }
 
     public Type m_type = Type.None;

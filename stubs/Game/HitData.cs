@@ -30,7 +30,6 @@ public class HitData
         Slash = 4,
         Pierce = 8,
         Chop = 16,
-        Pickaxe = 32,
         Fire = 64,
         Frost = 128,
         Lightning = 256,

@@ -47,7 +47,6 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver, Hoverable
 
         if (m_character != null) m_character.m_onDeath += OnDeath;
         if (m_nview == null || !m_nview.IsValid()) return;
-        m_nview.Register<string>("SetName", RPC_SetName);
         m_nview.Register<bool>("AddSaddle", RPC_AddSaddle);
         if (m_startsTamed && m_character != null) m_character.SetTamed(true);
         InvokeRepeating("TamingUpdate", TamingInterval, TamingInterval);
@@ -229,14 +228,4 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver, Hoverable
     }
 
     public string GetText() => m_nview != null && m_nview.IsValid() ? m_nview.GetZDO().GetString(ZDOVars.s_tamedName, "") : "";
-
-    public void SetText(string text)
-    {
-        if (m_nview != null && m_nview.IsValid()) m_nview.InvokeRPC("SetName", text);
-    }
-
-    private void RPC_SetName(long sender, string name)
-    {
-        if (m_nview.IsOwner() && IsTamed()) m_nview.GetZDO().Set(ZDOVars.s_tamedName, name ?? "");
-    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's text entry dialog: asks the player for a line of text for an object that receives it.
+// Stand-in for the game's text entry dialog: it records a request for a line of text for an object that receives it.
 using UnityEngine;
 
 public class TextInput : MonoBehaviour
@@ -24,7 +24,8 @@ public class TextInput : MonoBehaviour
         }
     }
 
-    /// <summary>Opens the dialog for a receiver; the typed text goes back to it when entered.</summary>
+    /// <summary>Records the request: the receiver, its topic and the length limit. There is no
+    /// dialog to type into, so no text goes back.</summary>
     public void RequestText(TextReceiver sign, string topic, int charLimit)
     {
         m_queuedSign = sign;

@@ -28,10 +28,6 @@ public struct ZDOID : IEquatable<ZDOID>
 
     public override int GetHashCode() => HashCode.Combine(UserID, ID);
 
-    public static bool operator ==(ZDOID a, ZDOID b) => a.Equals(b);
-
-    public static bool operator !=(ZDOID a, ZDOID b) => !a.Equals(b);
-
     public override string ToString() => UserID + ":" + ID;
 }
 
@@ -41,7 +37,6 @@ public class ZDO
     {
         Default,
         Prioritized,
-        Solid,
         Terrain
     }
 

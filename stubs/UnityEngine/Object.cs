@@ -11,7 +11,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum FindObjectsSortMode { None, InstanceID }
+    public enum FindObjectsSortMode { None }
 
     public class Object
     {
@@ -57,13 +57,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)CloneObject(original, parent, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)CloneObject(original, parent, null, null);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)CloneObject(original, null, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)CloneObject(original, parent, position, rotation);
-
-        public static Object Instantiate(Object original) => CloneObject(original, null, null, null);
 
         private static Object CloneObject(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
@@ -97,12 +91,6 @@ namespace UnityEngine
             DestroyImmediate(obj);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (t <= 0f) DestroyImmediate(obj);
-            else PlayerLoop.Schedule(t, () => DestroyImmediate(obj));
-        }
-
         public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
@@ -128,8 +116,6 @@ namespace UnityEngine
             Live.OfType<T>().Where(IsLiveInScene).ToArray();
 
         public static T FindAnyObjectByType<T>() where T : Object => Live.OfType<T>().FirstOrDefault(IsLiveInScene);
-
-        public static T FindObjectOfType<T>() where T : Object => FindAnyObjectByType<T>();
 
         internal static bool IsLiveInScene(Object o)
         {
@@ -221,8 +207,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-
-        public GameObject gameObject => this;
 
         public int layer { get; set; }
 
@@ -332,14 +316,9 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-
-        public Component GetComponentInChildren(Type type, bool includeInactive) =>
-            GetComponentsInChildren<Component>(includeInactive).FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
@@ -358,14 +337,6 @@ namespace UnityEngine
             }
 
             return default;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents<T>());
-            return found.ToArray();
         }
 
         public static GameObject Find(string name) => Live.OfType<GameObject>().FirstOrDefault(g => g.name == name && g.IsLive);
@@ -424,14 +395,12 @@ namespace UnityEngine
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T GetComponentInParent<T>(bool includeInactive) => gameObject.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -483,12 +452,9 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => PlayerLoop.CancelInvoke(this, null);
-
         public void CancelInvoke(string methodName) => PlayerLoop.CancelInvoke(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
-
     }
 
     public class ScriptableObject : Object
@@ -531,8 +497,6 @@ namespace UnityEngine
                 if (ReferenceEquals(t, other)) return true;
             return false;
         }
-
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

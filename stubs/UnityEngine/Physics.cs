@@ -47,9 +47,6 @@ namespace UnityEngine
 
             return mask;
         }
-
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 
     public class Collider : Component
@@ -213,8 +210,6 @@ namespace UnityEngine
 
         private static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q) =>
             Object.Live.OfType<Collider>().Where(c => c.Answers(mask, q)).ToList();
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius) => OverlapSphere(position, radius, AllLayers);
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
             Colliders(layerMask, q)

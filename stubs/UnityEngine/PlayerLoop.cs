@@ -36,17 +36,10 @@ namespace UnityEngine
             public float repeat;
         }
 
-        private sealed class Scheduled
-        {
-            public float due;
-            public Action action;
-        }
-
         private static readonly List<Behaviour> Behaviours = new List<Behaviour>();
         private static readonly HashSet<Behaviour> Started = new HashSet<Behaviour>();
         private static readonly List<InvokeEntry> Invokes = new List<InvokeEntry>();
         private static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        private static readonly List<Scheduled> Actions = new List<Scheduled>();
         private static readonly Dictionary<(Type, string), MethodInfo> MethodCache = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Exceptions thrown by engine messages are logged, as Unity logs them, and the
@@ -54,8 +47,6 @@ namespace UnityEngine
         public static Action<Exception> OnException = ex => Debug.LogError(ex.ToString());
 
         internal static void Register(Behaviour b) => Behaviours.Add(b);
-
-        internal static void Schedule(float delay, Action action) => Actions.Add(new Scheduled { due = Time.time + delay, action = action });
 
         private static MethodInfo Find(Type type, string method)
         {
@@ -133,7 +124,6 @@ namespace UnityEngine
             Started.Clear();
             Invokes.Clear();
             Coroutines.Clear();
-            Actions.Clear();
             Time.time = 0f;
             Time.frameCount = 0;
         }
@@ -194,19 +184,6 @@ namespace UnityEngine
             }
 
             Coroutines.RemoveAll(c => c.done);
-            foreach (var a in Actions.Where(a => a.due <= Time.time).ToList())
-            {
-                Actions.Remove(a);
-                try
-                {
-                    a.action();
-                }
-                catch (Exception ex)
-                {
-                    OnException(ex);
-                }
-            }
-
             foreach (var b in live)
                 if (b.isActiveAndEnabled) Send(b, "LateUpdate");
         }

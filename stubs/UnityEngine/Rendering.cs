@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace UnityEngine.Rendering
 {
-    public enum GraphicsDeviceType { Null = 4, Direct3D11 = 2, Vulkan = 21 }
+    public enum GraphicsDeviceType { Null = 4, Direct3D11 = 2 }
 
-    public enum ShaderPropertyType { Color, Vector, Float, Range, Texture, Int }
+    public enum ShaderPropertyType { Color, Vector, Float, Range, Texture }
 }
 
 namespace UnityEngine.Audio
@@ -29,7 +29,7 @@ namespace UnityEngine
     using UnityEngine.Rendering;
 
     [Flags]
-    public enum MaterialGlobalIlluminationFlags { None = 0, RealtimeEmissive = 1, BakedEmissive = 2, EmissiveIsBlack = 4, AnyEmissive = 3 }
+    public enum MaterialGlobalIlluminationFlags { None = 0 }
 
     public class Shader : Object
     {
@@ -49,8 +49,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Sprite : Object
@@ -66,12 +64,6 @@ namespace UnityEngine
         private readonly Dictionary<string, object> _props = new Dictionary<string, object>();
         private int _renderQueue = -1;
         private Shader _shader;
-
-        public Material(Shader shader)
-        {
-            _shader = shader;
-            if (shader != null) name = shader.name;
-        }
 
         public Material(Material source)
         {
@@ -167,7 +159,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
-
     }
 
     public static class SystemInfo
