@@ -20,17 +20,17 @@ namespace Tests
         public void BossesScaleOnceForNearbyPlayersAndHitHarder()
         {
             using var host = Host();
-            host.Run("players 3");
+            host.Run("players 2");
             host.Run("spawn Eikthyr");
             host.Run("pass 1");
-            // Configured base 1000 HP, +10 % per extra player.
-            Assert.Equal(1200f, Live("Eikthyr").GetMaxHealth());
-            Assert.Equal(3, Zdo("Eikthyr").GetInt("BMM_BossScalePlayers"));
+            // Configured base 1000 HP, +10 % per extra player, below the 20 % cap.
+            Assert.Equal(1100f, Live("Eikthyr").GetMaxHealth());
+            Assert.Equal(2, Zdo("Eikthyr").GetInt("BMM_BossScalePlayers"));
             // Configured outgoing factor 1.2, +5 % per extra player.
-            Assert.Contains("took 13.2,", host.Run("hit player blunt=10 from Eikthyr"));
+            Assert.Contains("took 12.6,", host.Run("hit player blunt=10 from Eikthyr"));
             host.Run("players 1");
             host.Run("pass 1");
-            Assert.Equal(1200f, Live("Eikthyr").GetMaxHealth());
+            Assert.Equal(1100f, Live("Eikthyr").GetMaxHealth());
         }
 
         [Fact]

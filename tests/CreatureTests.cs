@@ -213,13 +213,19 @@ namespace Tests
 
             // With a rule registered the same hooks change the outcome.
             CreatureFactionRegistry.RegisterCreature(new CreatureFactionRegistry.CreatureFactionRule { PrefabName = "Greyling", Mode = CreatureFactionRegistry.Mode.Static, DefaultFactionName = "Demon" });
-            CustomFactionRegistry.SetRelation("Demon", "Players", false);
-            host.Run("spawn Greyling");
-            Character demon = Character.GetAllCharacters().Last(c => c.name.StartsWith("Greyling"));
-            Assert.Equal(Character.Faction.Demon, demon.m_faction);
-            Assert.False(BaseAI.IsEnemy(demon, player));
-            CreatureFactionRegistry.RegisterCreature(new CreatureFactionRegistry.CreatureFactionRule { PrefabName = "Greyling", DefaultFactionName = "ForestMonsters" });
-            CustomFactionRegistry.SetRelation("Demon", "Players", true);
+            try
+            {
+                CustomFactionRegistry.SetRelation("Demon", "Players", false);
+                host.Run("spawn Greyling");
+                Character demon = Character.GetAllCharacters().Last(c => c.name.StartsWith("Greyling"));
+                Assert.Equal(Character.Faction.Demon, demon.m_faction);
+                Assert.False(BaseAI.IsEnemy(demon, player));
+            }
+            finally
+            {
+                CreatureFactionRegistry.RegisterCreature(new CreatureFactionRegistry.CreatureFactionRule { PrefabName = "Greyling", DefaultFactionName = "ForestMonsters" });
+                CustomFactionRegistry.SetRelation("Demon", "Players", true);
+            }
         }
 
         [Fact]

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Taming, stances, pet hover, mounts and their storage, juvenile growth and animal
-    /// feeding, each from the start through typed player actions and the game clock.</summary>
+    /// <summary>Taming, stances, pet hover, mounts and their storage, breeding, juvenile growth and
+    /// animal feeding, each from the start through typed player actions and the game clock.</summary>
     public class TamingTests
     {
         private const string Taming = "30 - Creature Taming";
@@ -172,6 +172,18 @@ namespace Tests
             Assert.Contains("A saddle is required to use mount storage.", host.Run("interact Asksvin"));
             Assert.Contains("Opened Mount Storage (2x2)", Run(host, "keys none", "give SaddleAsksvin", "interact Asksvin", "keys Ctrl", "interact Asksvin"));
             Assert.Contains("Too far", Run(host, "goto 30 0", "interact Asksvin"));
+        }
+
+        [Fact]
+        public void FedTamedWolvesBreedATamedCubThatGrowsIntoAWolf()
+        {
+            // Four pieces keep the pair fed for about 600 s: time for one pregnancy, so one cub.
+            using var host = new TestHost();
+            Run(host, "spawn Wolf 2", "tame", "drop RawMeat 4", "pass 800");
+            Assert.True(Live("Wolf_cub").IsTamed());
+            host.Run("pass 4100");
+            Assert.Null(Live("Wolf_cub"));
+            Assert.Equal(3, Character.GetAllCharacters().Count(c => Utils.GetPrefabName(c.gameObject) == "Wolf" && c.IsTamed()));
         }
 
         [Fact]

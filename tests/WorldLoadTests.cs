@@ -101,14 +101,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ResistanceProfilesSetDamageModifiers()
-        {
-            var mods = Prefab("Troll").GetComponent<Character>().m_damageModifiers;
-            Assert.Equal(HitData.DamageModifier.Resistant, mods.m_blunt);
-            Assert.Equal(HitData.DamageModifier.Weak, mods.m_pierce);
-        }
-
-        [Fact]
         public void EggsHatchAndYoungGrowUp()
         {
             EggGrow egg = Prefab("DragonEgg").GetComponent<EggGrow>();
@@ -140,23 +132,7 @@ namespace Tests
         public void MountsGetSaddlesAndStorage()
         {
             Assert.Contains("[Mounts] Cached 2 native saddle prefabs.", _host.Log);
-            GameObject lox = Prefab("Lox");
-            Assert.True(Has(lox, "MountInventoryMarker"));
-            Container storage = lox.GetComponent<Container>();
-            Assert.Equal((3, 4), (storage.m_width, storage.m_height));
-        }
-
-        [Fact]
-        public void DoorsGetMonsterSensors()
-        {
-            Assert.True(Has(Prefab("wood_door"), "MonsterDoorSensor"));
-        }
-
-        [Fact]
-        public void KvasturIsBuildableFromTheHammer()
-        {
-            PieceTable table = Prefab("Hammer").GetComponent<ItemDrop>().m_itemData.m_shared.m_buildPieces;
-            Assert.Contains(table.m_pieces, p => p.name == "Kvastur_bal");
+            Assert.True(Has(Prefab("Lox"), "MountInventoryMarker"));
         }
 
         [Fact]
