@@ -1,5 +1,5 @@
-// Stand-in for the game's creature spawner: a fixed point in the world that spawns one creature
-// and respawns it after a while.
+// Stand-in for the game's creature spawner (a fixed point in the world that spawns one creature
+// and respawns it after a while): here it only holds its settings and spawns nothing.
 using UnityEngine;
 
 public class CreatureSpawner : MonoBehaviour

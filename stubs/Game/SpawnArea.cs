@@ -1,5 +1,5 @@
-// Stand-in for the game's spawn area: a spawner (a nest, a totem) that keeps spawning creatures
-// picked by weight from its list.
+// Stand-in for the game's spawn area (a nest or totem that keeps spawning creatures picked by
+// weight from its list): here it only holds its list and spawns nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
