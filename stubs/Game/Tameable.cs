@@ -203,12 +203,7 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver, Hoverable
         return Localization.instance != null ? Localization.instance.Localize(text) : text;
     }
 
-    public string GetHoverName()
-    {
-        string name = GetText();
-        if (IsTamed() && !string.IsNullOrEmpty(name)) return name;
-        return m_character != null ? m_character.GetHoverName() : "";
-    }
+    public string GetHoverName() => m_character != null ? m_character.GetHoverName() : "";
 
     /// <summary>E pets a tamed creature (or rides it through its saddle); Alt+E renames it.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -226,6 +221,4 @@ public class Tameable : MonoBehaviour, Interactable, TextReceiver, Hoverable
         user.Message(MessageHud.MessageType.Center, m_nameBeforeText ? GetHoverName() + " " + m_tameText : m_tameText);
         return true;
     }
-
-    public string GetText() => m_nview != null && m_nview.IsValid() ? m_nview.GetZDO().GetString(ZDOVars.s_tamedName, "") : "";
 }

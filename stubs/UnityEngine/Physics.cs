@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics: colliders are spheres, capsules (treated by their
-// radius and height around the centre) and boxes (turned with their object) on live objects; queries answer from them by
-// distance, nearest first, and casts pass through colliders they start inside, as the engine's
-// do. Rigidbody keeps its velocity; creatures move it themselves (Character).
+// radius and height around the centre) and boxes (turned with their object) on live objects;
+// queries answer from them by distance, nearest first, and casts pass through colliders they
+// start inside, as the engine's do. Rigidbody keeps its velocity; creatures move it themselves
+// (Character).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,8 +25,6 @@ namespace UnityEngine
         {
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
         };
-
-        public int value;
 
         public static int NameToLayer(string layerName)
         {
