@@ -17,6 +17,7 @@ namespace SolriTia
         private const float TamedAiMaintenanceInterval = 0.2f;
         private const int ItemHitBufferSize = 128;
         private const string RPC_SetNameKey = "SolriTia_SetName";
+        private const string RPC_FeedKey = "SolriTia_Feed";
         private bool m_rpcRegistered;
 
         private static readonly List<Player> s_nearbyPlayers = new List<Player>();
@@ -134,6 +135,7 @@ namespace SolriTia
                 {
                     m_rpcRegistered = true;
                     m_nview.Register<string>(RPC_SetNameKey, RPC_SetName);
+                    m_nview.Register(RPC_FeedKey, RPC_Feed);
                 }
 
                 // Both repeating calls are cancelled before being restarted so that running Awake
@@ -445,6 +447,18 @@ namespace SolriTia
         {
             EnsureComponents();
             if (!m_nview || !m_nview.IsValid()) return;
+            if (!m_nview.IsOwner())
+            {
+                m_nview.InvokeRPC(RPC_FeedKey);
+                return;
+            }
+            m_nview.GetZDO().Set(ZDOVars.s_tameLastFeeding, ZNet.instance.GetTime().Ticks);
+        }
+
+        private void RPC_Feed(long sender)
+        {
+            EnsureComponents();
+            if (!(m_nview && m_nview.IsValid() && m_nview.IsOwner())) return;
             m_nview.GetZDO().Set(ZDOVars.s_tameLastFeeding, ZNet.instance.GetTime().Ticks);
         }
 

@@ -45,6 +45,8 @@ public class ZNetView : MonoBehaviour
         else UnityEngine.Object.Destroy(gameObject);
     }
 
+    public void Register(string name, Action<long> f) => m_functions[name.GetStableHashCode()] = f;
+
     public void Register<T>(string name, Action<long, T> f) => m_functions[name.GetStableHashCode()] = f;
 
     public void Register<T, U>(string name, Action<long, T, U> f) => m_functions[name.GetStableHashCode()] = f;
