@@ -178,19 +178,26 @@ namespace SolriTia.Features.Taming
             int count = Physics.OverlapSphereNonAlloc(
                 transform.position, SearchRange, FoodHits, ~(1 << 2),
                 QueryTriggerInteraction.Collide);
+            Collider[] hits = FoodHits;
+            int hitCount = count;
             try
             {
-                // A full buffer may have missed closer items, so the search gives up and retries
-                // in 5 s.
+                // A full buffer may have missed closer items, so the search repeats with an
+                // allocated result that holds every collider in range.
                 if (count >= FoodHits.Length)
-                    return null;
+                {
+                    hits = Physics.OverlapSphere(
+                        transform.position, SearchRange, ~(1 << 2),
+                        QueryTriggerInteraction.Collide);
+                    hitCount = hits.Length;
+                }
 
                 ItemDrop best = null;
                 float bestSqr = float.MaxValue;
 
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < hitCount; i++)
                 {
-                    var collider = FoodHits[i];
+                    var collider = hits[i];
                     var item = collider != null ? collider.GetComponentInParent<ItemDrop>() : null;
                     if (item == null || item.m_itemData == null ||
                         (ReferenceEquals(item, _blockedTarget) && now < _blockedUntil) ||
