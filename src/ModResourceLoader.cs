@@ -44,6 +44,11 @@ namespace SolriTia
             // does not keep prefabs from an earlier bundle or skip names that bundle already
             // loaded.
             ClearLoadedCollections();
+            if (assetBundle != null)
+            {
+                try { assetBundle.Unload(false); } catch { }
+                assetBundle = null;
+            }
             assetBundle = GetAssetBundleFromResources(EmbeddedBundleName);
             if (assetBundle == null)
             {
