@@ -718,7 +718,7 @@ namespace SolriTia
 			string text2 = "foresttrolls";
 			RandomEvent randomEvent2 = FindEvent(randomEvents, text2);
 			// Built before anything is added to the list. NewForestTrolls reads baseEvent fields,
-			// so a missing "foresttrolls" event throws here.
+			// so it is skipped when the "foresttrolls" event is missing.
 			List<RandomEvent> list = new List<RandomEvent>
 			{
 				DarkNightEvent(randomEvent),
@@ -726,7 +726,7 @@ namespace SolriTia
 				BloodMoonEvent(randomEvent),
 				FeedingTimeEvent(randomEvent),
 				BlackMassEvent(randomEvent),
-				NewForestTrolls(randomEvent2),
+				(randomEvent2 != null) ? NewForestTrolls(randomEvent2) : null,
 				DvergerRevangeEvent(randomEvent),
 				SeekerHuntEvent(randomEvent),
 				DeathBreedingSeasonEvent(randomEvent)

@@ -264,6 +264,13 @@ namespace Tests
             host.Run("pass 3");
             Assert.NotNull(Live("Troll"));
             Assert.Contains("Random event not found: nope", host.Run("event nope"));
+
+            // A world without the forest trolls event still gets the ambushes and night events.
+            string world = Path.Combine(host.ConfigDir, "no-trolls.json");
+            File.WriteAllLines(world, File.ReadAllLines(TestHost.DefaultWorld).Where(line => !line.Contains("\"m_name\": \"foresttrolls\"")));
+            host.Restart(world);
+            Assert.Contains("You are being ambushed!", host.Run("event Ambush_GreydwarfHunt1"));
+            Assert.Contains(RandEventSystem.instance.m_events, e => e.m_name == "DarkNight");
         }
     }
 }
