@@ -252,13 +252,21 @@ namespace SolriTia.Features.Taming
             // The search sphere is 0.75 wider than the access radius and includes trigger
             // colliders.
             int count = UnityEngine.Physics.OverlapSphereNonAlloc(container.transform.position, radius + 0.75f, AnimalHits, UnityEngine.Physics.DefaultRaycastLayers, QueryTriggerInteraction.Collide);
+            Collider[] hits = AnimalHits;
+            int hitCount = count;
             // The buffer is cleared in finally so stale colliders are not held between calls.
             try
             {
-                if (count >= AnimalHits.Length) return null;
-                for (int i = 0; i < count; i++)
+                // A full buffer may have left the animal out, so the search repeats with an
+                // allocated result that holds every collider in range.
+                if (count >= AnimalHits.Length)
                 {
-                    Collider collider = AnimalHits[i]; Tameable tameable = collider != null ? collider.GetComponentInParent<Tameable>() : null;
+                    hits = UnityEngine.Physics.OverlapSphere(container.transform.position, radius + 0.75f, UnityEngine.Physics.DefaultRaycastLayers, QueryTriggerInteraction.Collide);
+                    hitCount = hits.Length;
+                }
+                for (int i = 0; i < hitCount; i++)
+                {
+                    Collider collider = hits[i]; Tameable tameable = collider != null ? collider.GetComponentInParent<Tameable>() : null;
                     // Matching is by network uid because the request names the animal by that uid.
                     if (tameable != null && GetAnimalUid(tameable) == uid) return tameable;
                 }

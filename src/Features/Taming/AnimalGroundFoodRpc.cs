@@ -247,14 +247,20 @@ namespace SolriTia.Features.Taming
             // 2.95 is wider than FeedDistance, so an animal that has just moved slightly can still
             // be found before the exact distance check.
             int count = Physics.OverlapSphereNonAlloc(pos, 2.95f, Nearby, -5, QueryTriggerInteraction.Collide);
+            Collider[] hits = Nearby;
+            int hitCount = count;
             try
             {
-                // A full buffer means some hits may be missing, so no match is returned rather
-                // than trusting a partial list.
-                if (count >= Nearby.Length) return null;
-                for (int i = 0; i < count; i++)
+                // A full buffer may have left the animal out, so the search repeats with an
+                // allocated result that holds every collider in range.
+                if (count >= Nearby.Length)
                 {
-                    Collider collider = Nearby[i];
+                    hits = Physics.OverlapSphere(pos, 2.95f, -5, QueryTriggerInteraction.Collide);
+                    hitCount = hits.Length;
+                }
+                for (int i = 0; i < hitCount; i++)
+                {
+                    Collider collider = hits[i];
                     Tameable candidate = collider != null ? collider.GetComponentInParent<Tameable>() : null;
                     if (candidate == null || GetUid(candidate.GetComponent<ZNetView>()) != uid) continue;
                     return candidate;
