@@ -13,9 +13,9 @@ namespace SolriTia
 		/// <summary>
 		/// Fallback template for new spawn rows when an event has no row of its own. It is set once
 		/// per EditEvents pass, by the first event whose first native row resolves, and
-		/// setSpawnDataObject never overwrites it.
+		/// SetFallbackTemplateIfUnset never overwrites it.
 		/// </summary>
-		private SpawnSystem.SpawnData spawnData;
+		private SpawnSystem.SpawnData fallbackTemplate;
 
 		private List<UnityEngine.GameObject> prefabList;
 
@@ -42,7 +42,7 @@ namespace SolriTia
 				CaptureNativeEventTopology(randomEvents);
 				// Cleared so a fallback template from an earlier call is not reused; the first
 				// event with a resolvable row 0 sets it again.
-				spawnData = null;
+				fallbackTemplate = null;
 				foreach (RandomEvent randomEvent in randomEvents)
 				{
 					// Events with no name are skipped, because the switch below keys on the name.
@@ -65,11 +65,11 @@ namespace SolriTia
 			evt.m_duration *= durationMultiplier;
 		}
 
-		private void setSpawnDataObject(SpawnSystem.SpawnData spawn = null)
+		private void SetFallbackTemplateIfUnset(SpawnSystem.SpawnData spawn = null)
 		{
-			if (spawnData == null && spawn != null)
+			if (fallbackTemplate == null && spawn != null)
 			{
-				spawnData = spawn;
+				fallbackTemplate = spawn;
 			}
 		}
 
@@ -82,9 +82,9 @@ namespace SolriTia
 			// warnIfMissing false: an event with no rows is normal here and only means it cannot
 			// supply the fallback template.
 			SpawnSystem.SpawnData nativeSpawn = GetNativeSpawn(evt, 0, false);
-			if (spawnData == null && nativeSpawn != null)
+			if (fallbackTemplate == null && nativeSpawn != null)
 			{
-				spawnData = nativeSpawn;
+				fallbackTemplate = nativeSpawn;
 			}
 			switch (evt.m_name)
 			{
@@ -92,13 +92,13 @@ namespace SolriTia
 			{
 				// The name match is tried first. If "Surtling" is not the only match, the row at
 				// original index 0 is used instead.
-				SpawnSystem.SpawnData nativeSpawn3 = GetNativeSpawn(evt, 0, new string[1] { "Surtling" });
-				if (nativeSpawn3 == null)
+				SpawnSystem.SpawnData surtlingSpawn = GetNativeSpawn(evt, 0, new string[1] { "Surtling" });
+				if (surtlingSpawn == null)
 				{
 					break;
 				}
 				ModifyEvent(evt, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.Mistlands, nearBase: true, 1);
-				setSpawnDataObject(nativeSpawn3);
+				SetFallbackTemplateIfUnset(surtlingSpawn);
 				evt.m_pauseIfNoPlayerInArea = false;
 				evt.m_requiredGlobalKeys = new List<string>
 				{
@@ -106,25 +106,25 @@ namespace SolriTia
 				};
 				// Doubling works on the native count, e.g. 3 becomes 6. A second pass over the
 				// same objects would double it again, because nothing here guards against it.
-				nativeSpawn3.m_maxSpawned *= 2;
-				nativeSpawn3.m_maxLevel = 4;
-				nativeSpawn3.m_groupSizeMax = 3;
+				surtlingSpawn.m_maxSpawned *= 2;
+				surtlingSpawn.m_maxLevel = 4;
+				surtlingSpawn.m_groupSizeMax = 3;
 				AddSpawner(evt, "SurtlingSpawner_bal", 22);
 				break;
 			}
 			case "foresttrolls":
 			{
-				SpawnSystem.SpawnData nativeSpawn2 = GetNativeSpawn(evt, 0, new string[1] { "Troll" });
-				if (nativeSpawn2 == null)
+				SpawnSystem.SpawnData trollSpawn = GetNativeSpawn(evt, 0, new string[1] { "Troll" });
+				if (trollSpawn == null)
 				{
 					break;
 				}
 				ModifyEvent(evt, Heightmap.Biome.Mountain | Heightmap.Biome.DeepNorth | Heightmap.Biome.Mistlands, nearBase: false, 1);
 				evt.m_pauseIfNoPlayerInArea = false;
-				nativeSpawn2.m_maxSpawned *= 2;
-				nativeSpawn2.m_maxLevel = 3;
-				nativeSpawn2.m_groupSizeMax = 1;
-				setSpawnDataObject(nativeSpawn2);
+				trollSpawn.m_maxSpawned *= 2;
+				trollSpawn.m_maxLevel = 3;
+				trollSpawn.m_groupSizeMax = 1;
+				SetFallbackTemplateIfUnset(trollSpawn);
 				evt.m_forceEnvironment = "Misty";
 				evt.m_requiredGlobalKeys = new List<string>
 				{
@@ -135,11 +135,11 @@ namespace SolriTia
 			}
 			case "blobs":
 			{
-				SpawnSystem.SpawnData nativeSpawn16 = GetNativeSpawn(evt, 0, new string[1] { "Blob" });
+				SpawnSystem.SpawnData blobSpawn = GetNativeSpawn(evt, 0, new string[1] { "Blob" });
 				// Either name matches this row; when both appear, or neither, the selector falls
 				// back to original index 1.
-				SpawnSystem.SpawnData nativeSpawn17 = GetNativeSpawn(evt, 1, new string[2] { "BlobElite", "Oozer" });
-				if (nativeSpawn16 == null || nativeSpawn17 == null)
+				SpawnSystem.SpawnData eliteBlobSpawn = GetNativeSpawn(evt, 1, new string[2] { "BlobElite", "Oozer" });
+				if (blobSpawn == null || eliteBlobSpawn == null)
 				{
 					break;
 				}
@@ -148,36 +148,36 @@ namespace SolriTia
 				evt.m_biome |= Heightmap.Biome.Mistlands;
 				evt.m_pauseIfNoPlayerInArea = false;
 				evt.m_forceEnvironment = "Bonemass";
-				setSpawnDataObject(nativeSpawn16);
-				nativeSpawn16.m_maxSpawned *= 2;
-				nativeSpawn16.m_maxLevel = 3;
-				nativeSpawn16.m_groupSizeMax = 4;
-				nativeSpawn17.m_maxSpawned *= 2;
-				nativeSpawn17.m_maxLevel = 3;
-				nativeSpawn17.m_groupSizeMax = 2;
+				SetFallbackTemplateIfUnset(blobSpawn);
+				blobSpawn.m_maxSpawned *= 2;
+				blobSpawn.m_maxLevel = 3;
+				blobSpawn.m_groupSizeMax = 4;
+				eliteBlobSpawn.m_maxSpawned *= 2;
+				eliteBlobSpawn.m_maxLevel = 3;
+				eliteBlobSpawn.m_groupSizeMax = 2;
 				break;
 			}
 			case "army_bonemass":
 			{
-				SpawnSystem.SpawnData nativeSpawn10 = GetNativeSpawn(evt, 0);
-				SpawnSystem.SpawnData nativeSpawn11 = GetNativeSpawn(evt, 1);
-				if (nativeSpawn10 == null || nativeSpawn11 == null)
+				SpawnSystem.SpawnData firstNativeSpawn = GetNativeSpawn(evt, 0);
+				SpawnSystem.SpawnData secondNativeSpawn = GetNativeSpawn(evt, 1);
+				if (firstNativeSpawn == null || secondNativeSpawn == null)
 				{
 					break;
 				}
 				evt.m_biome |= Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Mistlands;
 				evt.m_forceEnvironment = "Bonemass";
 				evt.m_pauseIfNoPlayerInArea = false;
-				setSpawnDataObject(nativeSpawn10);
+				SetFallbackTemplateIfUnset(firstNativeSpawn);
 				// Here the count is raised by a fixed amount rather than doubled, e.g. 4 becomes
 				// 6.
-				nativeSpawn10.m_maxSpawned += 2;
-				nativeSpawn10.m_maxLevel = 3;
-				nativeSpawn10.m_groupSizeMax = 4;
-				nativeSpawn10.m_spawnChance = 75f;
-				nativeSpawn11.m_maxSpawned += 2;
-				nativeSpawn11.m_maxLevel = 3;
-				nativeSpawn11.m_groupSizeMax = 2;
+				firstNativeSpawn.m_maxSpawned += 2;
+				firstNativeSpawn.m_maxLevel = 3;
+				firstNativeSpawn.m_groupSizeMax = 4;
+				firstNativeSpawn.m_spawnChance = 75f;
+				secondNativeSpawn.m_maxSpawned += 2;
+				secondNativeSpawn.m_maxLevel = 3;
+				secondNativeSpawn.m_groupSizeMax = 2;
 				// These helpers clone native rows 1 and 0 and append them under fixed names, so
 				// calling them again adds no duplicates.
 				eventAddPoisonSkeleton(evt);
@@ -187,36 +187,36 @@ namespace SolriTia
 			}
 			case "army_moder":
 			{
-				SpawnSystem.SpawnData nativeSpawn7 = GetNativeSpawn(evt, 0, new string[1] { "Hatchling" });
-				if (nativeSpawn7 == null)
+				SpawnSystem.SpawnData hatchlingSpawn = GetNativeSpawn(evt, 0, new string[1] { "Hatchling" });
+				if (hatchlingSpawn == null)
 				{
 					break;
 				}
 				evt.m_biome |= Heightmap.Biome.DeepNorth;
 				evt.m_forceEnvironment = "SnowStorm";
 				evt.m_pauseIfNoPlayerInArea = false;
-				setSpawnDataObject(nativeSpawn7);
-				nativeSpawn7.m_maxLevel = 3;
-				nativeSpawn7.m_groupSizeMax = 2;
+				SetFallbackTemplateIfUnset(hatchlingSpawn);
+				hatchlingSpawn.m_maxLevel = 3;
+				hatchlingSpawn.m_groupSizeMax = 2;
 				AddMonster(evt, "FrostDrake_bal", 55, 2, 3);
 				AddMonster(evt, "Stormdrake_bal", 55, 2, 3);
 				break;
 			}
 			case "army_eikthyr":
 			{
-				SpawnSystem.SpawnData nativeSpawn8 = GetNativeSpawn(evt, 0);
-				SpawnSystem.SpawnData nativeSpawn9 = GetNativeSpawn(evt, 1);
-				if (nativeSpawn8 == null || nativeSpawn9 == null)
+				SpawnSystem.SpawnData firstNativeSpawn = GetNativeSpawn(evt, 0);
+				SpawnSystem.SpawnData secondNativeSpawn = GetNativeSpawn(evt, 1);
+				if (firstNativeSpawn == null || secondNativeSpawn == null)
 				{
 					break;
 				}
 				evt.m_forceEnvironment = "Misty";
-				setSpawnDataObject(nativeSpawn8);
+				SetFallbackTemplateIfUnset(firstNativeSpawn);
 				evt.m_pauseIfNoPlayerInArea = false;
-				nativeSpawn8.m_maxLevel = 2;
-				nativeSpawn8.m_groupSizeMax = 1;
-				nativeSpawn9.m_maxLevel = 2;
-				nativeSpawn9.m_groupSizeMax = 1;
+				firstNativeSpawn.m_maxLevel = 2;
+				firstNativeSpawn.m_groupSizeMax = 1;
+				secondNativeSpawn.m_maxLevel = 2;
+				secondNativeSpawn.m_groupSizeMax = 1;
 				AddMonster(evt, "NeckBrute_bal", 50, 1, 2);
 				AddMonster(evt, "Stag_bal", 50, 1, 1);
 				AddMonster(evt, "Hog_bal", 50, 1, 2);
@@ -225,27 +225,27 @@ namespace SolriTia
 			}
 			case "army_theelder":
 			{
-				SpawnSystem.SpawnData nativeSpawn4 = GetNativeSpawn(evt, 0, new string[1] { "Greydwarf" });
-				SpawnSystem.SpawnData nativeSpawn5 = GetNativeSpawn(evt, 1, new string[1] { "Greydwarf_Shaman" });
-				SpawnSystem.SpawnData nativeSpawn6 = GetNativeSpawn(evt, 2, new string[1] { "Greydwarf_Elite" });
-				if (nativeSpawn4 == null || nativeSpawn5 == null || nativeSpawn6 == null)
+				SpawnSystem.SpawnData greydwarfSpawn = GetNativeSpawn(evt, 0, new string[1] { "Greydwarf" });
+				SpawnSystem.SpawnData shamanSpawn = GetNativeSpawn(evt, 1, new string[1] { "Greydwarf_Shaman" });
+				SpawnSystem.SpawnData eliteSpawn = GetNativeSpawn(evt, 2, new string[1] { "Greydwarf_Elite" });
+				if (greydwarfSpawn == null || shamanSpawn == null || eliteSpawn == null)
 				{
 					break;
 				}
 				evt.m_forceEnvironment = "DeepForest Mist";
 				evt.m_pauseIfNoPlayerInArea = false;
-				setSpawnDataObject(nativeSpawn4);
+				SetFallbackTemplateIfUnset(greydwarfSpawn);
 				// Plain assignment, not scaling: these values stay the same whatever the native
 				// row held.
-				nativeSpawn4.m_maxSpawned = 2;
-				nativeSpawn4.m_maxLevel = 2;
-				nativeSpawn4.m_groupSizeMax = 2;
-				nativeSpawn5.m_maxSpawned = 2;
-				nativeSpawn5.m_maxLevel = 2;
-				nativeSpawn5.m_groupSizeMax = 2;
-				nativeSpawn6.m_spawnChance = 50f;
-				nativeSpawn6.m_maxSpawned = 1;
-				nativeSpawn6.m_maxLevel = 2;
+				greydwarfSpawn.m_maxSpawned = 2;
+				greydwarfSpawn.m_maxLevel = 2;
+				greydwarfSpawn.m_groupSizeMax = 2;
+				shamanSpawn.m_maxSpawned = 2;
+				shamanSpawn.m_maxLevel = 2;
+				shamanSpawn.m_groupSizeMax = 2;
+				eliteSpawn.m_spawnChance = 50f;
+				eliteSpawn.m_maxSpawned = 1;
+				eliteSpawn.m_maxLevel = 2;
 				AddMonster(evt, "Greyling", 75, 2, 3);
 				AddMonster(evt, "GreylingElite_bal", 15, 1, 2);
 				AddMonster(evt, "GreylingBeeKeeper_bal", 15, 1, 2);
@@ -256,23 +256,23 @@ namespace SolriTia
 			}
 			case "wolves":
 			{
-				SpawnSystem.SpawnData nativeSpawn15 = GetNativeSpawn(evt, 0, new string[1] { "Wolf" });
-				if (nativeSpawn15 != null)
+				SpawnSystem.SpawnData wolfSpawn = GetNativeSpawn(evt, 0, new string[1] { "Wolf" });
+				if (wolfSpawn != null)
 				{
 					evt.m_pauseIfNoPlayerInArea = false;
 					evt.m_nearBaseOnly = false;
-					setSpawnDataObject(nativeSpawn15);
-					nativeSpawn15.m_maxSpawned *= 2;
-					nativeSpawn15.m_maxLevel = 3;
+					SetFallbackTemplateIfUnset(wolfSpawn);
+					wolfSpawn.m_maxSpawned *= 2;
+					wolfSpawn.m_maxLevel = 3;
 					AddMonster(evt, "Ulv", 25, 2, 2);
 				}
 				break;
 			}
 			case "skeletons":
 			{
-				SpawnSystem.SpawnData nativeSpawn12 = GetNativeSpawn(evt, 0);
-				SpawnSystem.SpawnData nativeSpawn13 = GetNativeSpawn(evt, 1);
-				if (nativeSpawn12 == null || nativeSpawn13 == null)
+				SpawnSystem.SpawnData firstNativeSpawn = GetNativeSpawn(evt, 0);
+				SpawnSystem.SpawnData secondNativeSpawn = GetNativeSpawn(evt, 1);
+				if (firstNativeSpawn == null || secondNativeSpawn == null)
 				{
 					break;
 				}
@@ -280,13 +280,13 @@ namespace SolriTia
 				evt.m_forceEnvironment = "GdKing";
 				evt.m_pauseIfNoPlayerInArea = false;
 				evt.m_nearBaseOnly = false;
-				setSpawnDataObject(nativeSpawn12);
-				nativeSpawn12.m_maxLevel = 5;
-				nativeSpawn12.m_groupSizeMax = 4;
-				nativeSpawn12.m_spawnChance = 75f;
-				nativeSpawn13.m_maxSpawned *= 2;
-				nativeSpawn13.m_maxLevel = 4;
-				nativeSpawn13.m_groupSizeMax = 2;
+				SetFallbackTemplateIfUnset(firstNativeSpawn);
+				firstNativeSpawn.m_maxLevel = 5;
+				firstNativeSpawn.m_groupSizeMax = 4;
+				firstNativeSpawn.m_spawnChance = 75f;
+				secondNativeSpawn.m_maxSpawned *= 2;
+				secondNativeSpawn.m_maxLevel = 4;
+				secondNativeSpawn.m_groupSizeMax = 2;
 				eventAddSkeletonSpawner(evt);
 				AddMonster(evt, "TrollUndead_bal", 10, 1, 2);
 				AddMonster(evt, "GhostYagluth_bal", 15, 2, 2);
@@ -296,28 +296,28 @@ namespace SolriTia
 			// event in this pass resolved its row 0; otherwise they are left as they are.
 			// AddMonster still clones the boss event's own row 0 when it has one.
 			case "boss_gdking":
-				if (spawnData != null)
+				if (fallbackTemplate != null)
 				{
 					evt.m_spawnerDelay = 60f;
 					AddMonster(evt, "Greydwarf_Shaman", 33, 1, 1);
 				}
 				break;
 			case "boss_eikthyr":
-				if (spawnData != null)
+				if (fallbackTemplate != null)
 				{
 					evt.m_spawnerDelay = 60f;
 					AddMonster(evt, "StagGhost_bal", 33, 1, 1);
 				}
 				break;
 			case "boss_moder":
-				if (spawnData != null)
+				if (fallbackTemplate != null)
 				{
 					evt.m_spawnerDelay = 60f;
 					AddMonster(evt, "Stormdrake_bal", 33, 1, 1);
 				}
 				break;
 			case "boss_bonemass":
-				if (spawnData != null)
+				if (fallbackTemplate != null)
 				{
 					evt.m_spawnerDelay = 60f;
 					AddMonster(evt, "Blob", 33, 1, 1);
@@ -325,7 +325,7 @@ namespace SolriTia
 				}
 				break;
 			case "boss_goblinking":
-				if (spawnData != null)
+				if (fallbackTemplate != null)
 				{
 					evt.m_spawnerDelay = 60f;
 					AddMonster(evt, "goblin_skeleton_bal", 33, 1, 1);
@@ -377,53 +377,53 @@ namespace SolriTia
 			{
 				return;
 			}
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
+			int movedEvents = 0;
+			int missingEvents = 0;
+			int missingNativeRows = 0;
+			int movedNativeRows = 0;
 			for (int i = 0; i < nativeEventOrder.Count; i++)
 			{
 				RandomEvent randomEvent = nativeEventOrder[i];
 				// IndexOf finds the first reference-equal entry, so a later duplicate of the same
 				// event counts as moved.
-				int num5 = events.IndexOf(randomEvent);
-				if (num5 < 0)
+				int currentIndex = events.IndexOf(randomEvent);
+				if (currentIndex < 0)
 				{
-					num2++;
+					missingEvents++;
 					continue;
 				}
-				if (num5 != i)
+				if (currentIndex != i)
 				{
-					num++;
+					movedEvents++;
 				}
-				if (!nativeEventSpawns.TryGetValue(randomEvent, out var value) || value == null)
+				if (!nativeEventSpawns.TryGetValue(randomEvent, out var nativeSpawns) || nativeSpawns == null)
 				{
 					continue;
 				}
-				for (int j = 0; j < value.Count; j++)
+				for (int j = 0; j < nativeSpawns.Count; j++)
 				{
-					SpawnSystem.SpawnData spawnData = value[j];
-					if ((object)spawnData == null)
+					SpawnSystem.SpawnData nativeRow = nativeSpawns[j];
+					if ((object)nativeRow == null)
 					{
 						continue;
 					}
-					if (randomEvent.m_spawn == null || !randomEvent.m_spawn.Contains(spawnData))
+					if (randomEvent.m_spawn == null || !randomEvent.m_spawn.Contains(nativeRow))
 					{
-						num3++;
+						missingNativeRows++;
 					}
-					else if (j >= randomEvent.m_spawn.Count || randomEvent.m_spawn[j] != spawnData)
+					else if (j >= randomEvent.m_spawn.Count || randomEvent.m_spawn[j] != nativeRow)
 					{
-						num4++;
+						movedNativeRows++;
 					}
 				}
 			}
-			if (num == 0 && num2 == 0 && num3 == 0 && num4 == 0)
+			if (movedEvents == 0 && missingEvents == 0 && missingNativeRows == 0 && movedNativeRows == 0)
 			{
 				Launch.LogDiagnostic("RandomEvent topology audit passed: native-events=" + nativeEventOrder.Count + ", existing event objects/order and native spawn rows preserved; MM events are append-only.");
 			}
 			else
 			{
-				Launch.LogWarning("RandomEvent topology audit: moved-events=" + num + ", missing-events=" + num2 + ", missing-native-spawn-rows=" + num3 + ", moved-native-spawn-rows=" + num4 + ".");
+				Launch.LogWarning("RandomEvent topology audit: moved-events=" + movedEvents + ", missing-events=" + missingEvents + ", missing-native-spawn-rows=" + missingNativeRows + ", moved-native-spawn-rows=" + movedNativeRows + ".");
 			}
 		}
 
@@ -446,22 +446,22 @@ namespace SolriTia
 			{
 				return null;
 			}
-			if (!nativeEventSpawns.TryGetValue(evt, out var value) || value == null)
+			if (!nativeEventSpawns.TryGetValue(evt, out var spawns) || spawns == null)
 			{
-				value = evt.m_spawn;
+				spawns = evt.m_spawn;
 			}
-			if (value == null)
+			if (spawns == null)
 			{
 				return null;
 			}
 			if (preferredPrefabNames != null && preferredPrefabNames.Length != 0)
 			{
 				SpawnSystem.SpawnData result = null;
-				int num = 0;
-				for (int i = 0; i < value.Count; i++)
+				int matchCount = 0;
+				for (int i = 0; i < spawns.Count; i++)
 				{
-					SpawnSystem.SpawnData spawnData = value[i];
-					if ((object)spawnData == null || spawnData.m_prefab == null)
+					SpawnSystem.SpawnData candidate = spawns[i];
+					if ((object)candidate == null || candidate.m_prefab == null)
 					{
 						continue;
 					}
@@ -469,29 +469,29 @@ namespace SolriTia
 					{
 						// The inner loop stops at the first name that matches, so one row counts
 						// at most once even when it fits several names.
-						if (SpawnEntry.PrefabNamesEqual(spawnData.m_prefab.name, preferredPrefabNames[j]))
+						if (SpawnEntry.PrefabNamesEqual(candidate.m_prefab.name, preferredPrefabNames[j]))
 						{
-							result = spawnData;
-							num++;
+							result = candidate;
+							matchCount++;
 							break;
 						}
 					}
 				}
-				if (num == 1)
+				if (matchCount == 1)
 				{
 					return result;
 				}
 				// Zero matches fall through silently. Only an ambiguous match is logged before the
 				// fallback.
-				if (num > 1)
+				if (matchCount > 1)
 				{
 					Launch.LogWarning("Event spawn selector found multiple preferred prefab matches in event '" + evt.m_name + "'; falling back to original row index " + originalIndex + ".");
 				}
 			}
 			// A negative or too-large index returns null, logged only if warnIfMissing is set.
-			if (originalIndex >= 0 && originalIndex < value.Count)
+			if (originalIndex >= 0 && originalIndex < spawns.Count)
 			{
-				return value[originalIndex];
+				return spawns[originalIndex];
 			}
 			if (warnIfMissing)
 			{
@@ -511,23 +511,23 @@ namespace SolriTia
 		/// </summary>
 		private void AddSpawner(RandomEvent evt, string prefabName, int chance)
 		{
-			UnityEngine.GameObject val = FindPrefab(prefabName);
-			if (val == null)
+			UnityEngine.GameObject prefab = FindPrefab(prefabName);
+			if (prefab == null)
 			{
 				// Logged through Unity's Debug, unlike the Launch logging used elsewhere in this
 				// class.
 				Debug.LogWarning((object)("Couldn't find spawner prefab: " + prefabName));
 				return;
 			}
-			string text = "event_" + prefabName;
-			if (HasSpawn(evt, text))
+			string spawnName = "event_" + prefabName;
+			if (HasSpawn(evt, spawnName))
 			{
 				return;
 			}
 			// The row prefers this event's own row 0 as template; otherwise it uses the shared
 			// fallback; otherwise CreateSpawnData builds default values.
-			SpawnSystem.SpawnData spawnData = GetNativeSpawn(evt, 0, false) ?? this.spawnData;
-			SpawnSystem.SpawnData item = CreateSpawnData(spawnData, val, text, chance, 1, 1);
+			SpawnSystem.SpawnData template = GetNativeSpawn(evt, 0, false) ?? fallbackTemplate;
+			SpawnSystem.SpawnData item = CreateSpawnData(template, prefab, spawnName, chance, 1, 1);
 			if (item != null)
 			{
 				if (evt.m_spawn == null)
@@ -540,19 +540,19 @@ namespace SolriTia
 
 		public void AddMonster(RandomEvent evt, string name, int chance = 50, int amount = 2, int maxLevel = 1)
 		{
-			UnityEngine.GameObject val = FindPrefab(name);
-			if (val == null)
+			UnityEngine.GameObject prefab = FindPrefab(name);
+			if (prefab == null)
 			{
 				Debug.LogWarning((object)("Couldn't find monster prefab: " + name));
 				return;
 			}
 			// The event name is part of the row name, so each event can hold a given monster only
 			// once and repeated calls do nothing.
-			string text = "event_" + evt.m_name + "_" + name;
-			if (!HasSpawn(evt, text))
+			string spawnName = "event_" + evt.m_name + "_" + name;
+			if (!HasSpawn(evt, spawnName))
 			{
-				SpawnSystem.SpawnData spawnData = GetNativeSpawn(evt, 0, false) ?? this.spawnData;
-				SpawnSystem.SpawnData item = CreateSpawnData(spawnData, val, text, chance, amount, maxLevel);
+				SpawnSystem.SpawnData template = GetNativeSpawn(evt, 0, false) ?? fallbackTemplate;
+				SpawnSystem.SpawnData item = CreateSpawnData(template, prefab, spawnName, chance, amount, maxLevel);
 				if (item != null)
 				{
 					if (evt.m_spawn == null)
@@ -592,7 +592,7 @@ namespace SolriTia
 		/// </summary>
 		private SpawnSystem.SpawnData CreateSpawnData(SpawnSystem.SpawnData template, UnityEngine.GameObject prefab, string name, int chance, int amount, int maxLevel)
 		{
-			SpawnSystem.SpawnData obj = ((template == null) ? new SpawnSystem.SpawnData
+			SpawnSystem.SpawnData spawn = ((template == null) ? new SpawnSystem.SpawnData
 			{
 				m_spawnAtDay = true,
 				m_spawnAtNight = true,
@@ -603,17 +603,17 @@ namespace SolriTia
 				m_biome = (Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Ocean | Heightmap.Biome.Mistlands),
 				m_biomeArea = Heightmap.BiomeArea.Edge | Heightmap.BiomeArea.Median
 			} : template.Clone());
-			obj.m_name = name;
-			obj.m_prefab = prefab;
-			obj.m_spawnChance = chance;
-			obj.m_maxSpawned = amount;
-			obj.m_groupSizeMax = amount;
-			obj.m_groupSizeMin = 1;
-			obj.m_maxLevel = maxLevel;
+			spawn.m_name = name;
+			spawn.m_prefab = prefab;
+			spawn.m_spawnChance = chance;
+			spawn.m_maxSpawned = amount;
+			spawn.m_groupSizeMax = amount;
+			spawn.m_groupSizeMin = 1;
+			spawn.m_maxLevel = maxLevel;
 			// Clears any required persistent event copied from the template, so the new row does
 			// not depend on the source event's condition.
-			SpawnSystemCompatibility.SetRequiredPersistentEvent(obj, null);
-			return obj;
+			SpawnSystemCompatibility.SetRequiredPersistentEvent(spawn, null);
+			return spawn;
 		}
 
 		/// <summary>
@@ -631,72 +631,72 @@ namespace SolriTia
 			{
 				return null;
 			}
-			UnityEngine.GameObject val = FindPrefab(monsterName1);
-			UnityEngine.GameObject val2 = FindPrefab(monsterName2);
-			if (val == null || val2 == null)
+			UnityEngine.GameObject firstMonsterPrefab = FindPrefab(monsterName1);
+			UnityEngine.GameObject secondMonsterPrefab = FindPrefab(monsterName2);
+			if (firstMonsterPrefab == null || secondMonsterPrefab == null)
 			{
 				Launch.LogWarning("Ambush event skipped because a monster prefab is missing: " + eventname + " / " + monsterName1 + " / " + monsterName2);
 				return null;
 			}
-			RandomEvent val3 = baseEvent.Clone();
-			val3.m_duration = 60f;
-			val3.m_eventRange = 48f;
-			val3.m_forceEnvironment = "Misty";
-			val3.m_forceMusic = "CombatEventL4";
-			val3.m_nearBaseOnly = false;
-			RandomEvent randomEvent = val3;
-			List<string> list2;
+			RandomEvent ambushEvent = baseEvent.Clone();
+			ambushEvent.m_duration = 60f;
+			ambushEvent.m_eventRange = 48f;
+			ambushEvent.m_forceEnvironment = "Misty";
+			ambushEvent.m_forceMusic = "CombatEventL4";
+			ambushEvent.m_nearBaseOnly = false;
+			RandomEvent randomEvent = ambushEvent;
+			List<string> requiredGlobalKeys;
 			if (string.IsNullOrEmpty(globalKey))
 			{
 				List<string> list = new List<string>();
-				list2 = list;
+				requiredGlobalKeys = list;
 			}
 			else
 			{
 				List<string> list = new List<string>();
 				list.Add(globalKey);
-				list2 = list;
+				requiredGlobalKeys = list;
 			}
-			randomEvent.m_requiredGlobalKeys = list2;
+			randomEvent.m_requiredGlobalKeys = requiredGlobalKeys;
 			// Key and item conditions copied from the base event are reset, so only the biome and
 			// the optional global key gate this event.
-			val3.m_altRequiredPlayerKeysAny = new List<string>();
-			val3.m_altRequiredPlayerKeysAll = new List<string>();
-			val3.m_notRequiredGlobalKeys = new List<string>();
-			val3.m_altRequiredKnownItems = new List<ItemDrop>();
-			val3.m_altRequiredNotKnownItems = new List<ItemDrop>();
-			val3.m_altNotRequiredPlayerKeys = new List<string>();
-			val3.m_random = true;
-			val3.m_enabled = true;
-			val3.m_devDisabled = false;
-			val3.m_pauseIfNoPlayerInArea = false;
-			val3.m_name = "Ambush_" + eventname;
-			val3.m_startMessage = "$tag_ambush_start_bal";
-			val3.m_endMessage = "";
-			val3.m_biome = biome;
-			SpawnSystem.SpawnData spawnData = nativeSpawn.Clone();
-			spawnData.m_name = val3.m_name + " - " + monsterName1;
-			spawnData.m_prefab = val;
-			spawnData.m_maxSpawned = 2;
-			spawnData.m_biome = biome;
-			spawnData.m_biomeArea = Heightmap.BiomeArea.Edge | Heightmap.BiomeArea.Median;
-			spawnData.m_maxLevel = 3;
-			spawnData.m_groupSizeMax = 1;
-			spawnData.m_groupSizeMin = 1;
-			spawnData.m_spawnChance = 75f;
-			spawnData.m_minAltitude = 1f;
-			spawnData.m_maxAltitude = 10000f;
-			spawnData.m_huntPlayer = true;
-			SpawnSystemCompatibility.SetRequiredPersistentEvent(spawnData, null);
+			ambushEvent.m_altRequiredPlayerKeysAny = new List<string>();
+			ambushEvent.m_altRequiredPlayerKeysAll = new List<string>();
+			ambushEvent.m_notRequiredGlobalKeys = new List<string>();
+			ambushEvent.m_altRequiredKnownItems = new List<ItemDrop>();
+			ambushEvent.m_altRequiredNotKnownItems = new List<ItemDrop>();
+			ambushEvent.m_altNotRequiredPlayerKeys = new List<string>();
+			ambushEvent.m_random = true;
+			ambushEvent.m_enabled = true;
+			ambushEvent.m_devDisabled = false;
+			ambushEvent.m_pauseIfNoPlayerInArea = false;
+			ambushEvent.m_name = "Ambush_" + eventname;
+			ambushEvent.m_startMessage = "$tag_ambush_start_bal";
+			ambushEvent.m_endMessage = "";
+			ambushEvent.m_biome = biome;
+			SpawnSystem.SpawnData firstMonsterSpawn = nativeSpawn.Clone();
+			firstMonsterSpawn.m_name = ambushEvent.m_name + " - " + monsterName1;
+			firstMonsterSpawn.m_prefab = firstMonsterPrefab;
+			firstMonsterSpawn.m_maxSpawned = 2;
+			firstMonsterSpawn.m_biome = biome;
+			firstMonsterSpawn.m_biomeArea = Heightmap.BiomeArea.Edge | Heightmap.BiomeArea.Median;
+			firstMonsterSpawn.m_maxLevel = 3;
+			firstMonsterSpawn.m_groupSizeMax = 1;
+			firstMonsterSpawn.m_groupSizeMin = 1;
+			firstMonsterSpawn.m_spawnChance = 75f;
+			firstMonsterSpawn.m_minAltitude = 1f;
+			firstMonsterSpawn.m_maxAltitude = 10000f;
+			firstMonsterSpawn.m_huntPlayer = true;
+			SpawnSystemCompatibility.SetRequiredPersistentEvent(firstMonsterSpawn, null);
 			// The second row clones the first after its persistent event was cleared, so it only
 			// differs in prefab, name and the lower level cap.
-			SpawnSystem.SpawnData spawnData2 = spawnData.Clone();
-			spawnData2.m_prefab = val2;
-			spawnData2.m_name = val3.m_name + " - " + monsterName2;
-			spawnData2.m_maxSpawned = 2;
-			spawnData2.m_maxLevel = 2;
-			val3.m_spawn = new List<SpawnSystem.SpawnData> { spawnData, spawnData2 };
-			return val3;
+			SpawnSystem.SpawnData secondMonsterSpawn = firstMonsterSpawn.Clone();
+			secondMonsterSpawn.m_prefab = secondMonsterPrefab;
+			secondMonsterSpawn.m_name = ambushEvent.m_name + " - " + monsterName2;
+			secondMonsterSpawn.m_maxSpawned = 2;
+			secondMonsterSpawn.m_maxLevel = 2;
+			ambushEvent.m_spawn = new List<SpawnSystem.SpawnData> { firstMonsterSpawn, secondMonsterSpawn };
+			return ambushEvent;
 		}
 
 		/// <summary>
@@ -707,58 +707,58 @@ namespace SolriTia
 		{
 			SetPrefabList(allPrefabs);
 			string text = "surtlings";
-			RandomEvent randomEvent = FindEvent(randomEvents, text);
-			if (randomEvent == null)
+			RandomEvent surtlingsEvent = FindEvent(randomEvents, text);
+			if (surtlingsEvent == null)
 			{
 				return;
 			}
 			// Replaces the fallback template. If surtlings has no row 0, the night events are
 			// created without any spawn rows.
-			spawnData = GetNativeSpawn(randomEvent, 0);
+			fallbackTemplate = GetNativeSpawn(surtlingsEvent, 0);
 			string text2 = "foresttrolls";
-			RandomEvent randomEvent2 = FindEvent(randomEvents, text2);
+			RandomEvent forestTrollsEvent = FindEvent(randomEvents, text2);
 			// Built before anything is added to the list. NewForestTrolls reads baseEvent fields,
 			// so it is skipped when the "foresttrolls" event is missing.
-			List<RandomEvent> list = new List<RandomEvent>
+			List<RandomEvent> nightEvents = new List<RandomEvent>
 			{
-				DarkNightEvent(randomEvent),
-				GhostNightEvent(randomEvent),
-				BloodMoonEvent(randomEvent),
-				FeedingTimeEvent(randomEvent),
-				BlackMassEvent(randomEvent),
-				(randomEvent2 != null) ? NewForestTrolls(randomEvent2) : null,
-				DvergerRevangeEvent(randomEvent),
-				SeekerHuntEvent(randomEvent),
-				DeathBreedingSeasonEvent(randomEvent)
+				DarkNightEvent(surtlingsEvent),
+				GhostNightEvent(surtlingsEvent),
+				BloodMoonEvent(surtlingsEvent),
+				FeedingTimeEvent(surtlingsEvent),
+				BlackMassEvent(surtlingsEvent),
+				(forestTrollsEvent != null) ? NewForestTrolls(forestTrollsEvent) : null,
+				DvergerRevangeEvent(surtlingsEvent),
+				SeekerHuntEvent(surtlingsEvent),
+				DeathBreedingSeasonEvent(surtlingsEvent)
 			};
 			// If "wolves" is missing, every AddAmbushEvent returns null and AddEventIfMissing
 			// ignores it.
-			RandomEvent randomEvent3 = FindEvent(randomEvents, "wolves");
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "NeckHunt", Heightmap.Biome.Meadows, "Neck", "NeckBrute_bal", ""));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GreylingHunt", Heightmap.Biome.Meadows, "Greyling", "GreylingElite_bal", ""));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GreydwarfHunt1", Heightmap.Biome.BlackForest, "Greydwarf", "Greydwarf_Elite", "defeated_eikthyr"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GreydwarfHunt2", Heightmap.Biome.BlackForest, "Greydwarf_Shaman", "Greydwarf_Moss_bal", "defeated_eikthyr"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GreydwarfHunt3", Heightmap.Biome.BlackForest, "Greydwarf_Elite", "Greydwarf_Crusher_bal", "defeated_gdking"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "SkeletonHunt", Heightmap.Biome.BlackForest, "Skeleton", "Skeleton_Poison", "defeated_gdking"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "SkeletonHunt2", Heightmap.Biome.Swamp, "Skeleton_Poison", "goblin_skeleton_bal", "defeated_bonemass"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "LeechHunt", Heightmap.Biome.Swamp, "Leech", "LeechPrimal_bal", "defeated_gdking"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GhostHunt", Heightmap.Biome.Swamp, "Ghost", "Wraith", "defeated_bonemass"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "DraugrHunt", Heightmap.Biome.Swamp, "Draugr", "Draugr_Elite", "defeated_gdking"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "FenringHunt", Heightmap.Biome.Mountain, "Fenring", "Fenring_Cultist", "defeated_bonemass"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "FoxHunt", Heightmap.Biome.Plains, "Fox_bal", "Fox_bal", "defeated_bonemass"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "HabrokHunt", Heightmap.Biome.Plains, "Habrok_bal", "Habrok_bal", "defeated_bonemass"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GoblinHunt1", Heightmap.Biome.Plains, "Goblin", "GoblinShaman", "defeated_dragon"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "GoblinHunt2", Heightmap.Biome.Plains, "Goblin", "GoblinBrute", "defeated_dragon"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "SeekerHunt1", Heightmap.Biome.Mistlands, "SeekerBrood", "Seeker", "defeated_dragon"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "SeekerHunt2", Heightmap.Biome.Mistlands, "Seeker", "SeekerBrute", "defeated_dragon"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "CharredHunt1", Heightmap.Biome.AshLands, "Charred_Twitcher", "Charred_Mage", "defeated_queen"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "CharredHunt2", Heightmap.Biome.AshLands, "Charred_Archer", "Charred_Melee", "defeated_queen"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "FaderHunt1", Heightmap.Biome.AshLands, "Charred_Twitcher_Summoned", "Charred_Archer_Fader", "defeated_queen"));
-			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, randomEvent3, "FaderHunt2", Heightmap.Biome.AshLands, "Charred_Twitcher_Summoned", "Charred_Melee_Fader", "defeated_queen"));
+			RandomEvent wolvesEvent = FindEvent(randomEvents, "wolves");
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "NeckHunt", Heightmap.Biome.Meadows, "Neck", "NeckBrute_bal", ""));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GreylingHunt", Heightmap.Biome.Meadows, "Greyling", "GreylingElite_bal", ""));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GreydwarfHunt1", Heightmap.Biome.BlackForest, "Greydwarf", "Greydwarf_Elite", "defeated_eikthyr"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GreydwarfHunt2", Heightmap.Biome.BlackForest, "Greydwarf_Shaman", "Greydwarf_Moss_bal", "defeated_eikthyr"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GreydwarfHunt3", Heightmap.Biome.BlackForest, "Greydwarf_Elite", "Greydwarf_Crusher_bal", "defeated_gdking"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "SkeletonHunt", Heightmap.Biome.BlackForest, "Skeleton", "Skeleton_Poison", "defeated_gdking"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "SkeletonHunt2", Heightmap.Biome.Swamp, "Skeleton_Poison", "goblin_skeleton_bal", "defeated_bonemass"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "LeechHunt", Heightmap.Biome.Swamp, "Leech", "LeechPrimal_bal", "defeated_gdking"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GhostHunt", Heightmap.Biome.Swamp, "Ghost", "Wraith", "defeated_bonemass"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "DraugrHunt", Heightmap.Biome.Swamp, "Draugr", "Draugr_Elite", "defeated_gdking"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "FenringHunt", Heightmap.Biome.Mountain, "Fenring", "Fenring_Cultist", "defeated_bonemass"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "FoxHunt", Heightmap.Biome.Plains, "Fox_bal", "Fox_bal", "defeated_bonemass"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "HabrokHunt", Heightmap.Biome.Plains, "Habrok_bal", "Habrok_bal", "defeated_bonemass"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GoblinHunt1", Heightmap.Biome.Plains, "Goblin", "GoblinShaman", "defeated_dragon"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "GoblinHunt2", Heightmap.Biome.Plains, "Goblin", "GoblinBrute", "defeated_dragon"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "SeekerHunt1", Heightmap.Biome.Mistlands, "SeekerBrood", "Seeker", "defeated_dragon"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "SeekerHunt2", Heightmap.Biome.Mistlands, "Seeker", "SeekerBrute", "defeated_dragon"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "CharredHunt1", Heightmap.Biome.AshLands, "Charred_Twitcher", "Charred_Mage", "defeated_queen"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "CharredHunt2", Heightmap.Biome.AshLands, "Charred_Archer", "Charred_Melee", "defeated_queen"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "FaderHunt1", Heightmap.Biome.AshLands, "Charred_Twitcher_Summoned", "Charred_Archer_Fader", "defeated_queen"));
+			AddEventIfMissing(randomEvents, AddAmbushEvent(allPrefabs, wolvesEvent, "FaderHunt2", Heightmap.Biome.AshLands, "Charred_Twitcher_Summoned", "Charred_Melee_Fader", "defeated_queen"));
 			// The night events go in after the ambushes; null results are skipped.
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < nightEvents.Count; i++)
 			{
-				AddEventIfMissing(randomEvents, list[i]);
+				AddEventIfMissing(randomEvents, nightEvents[i]);
 			}
 		}
 
@@ -785,87 +785,87 @@ namespace SolriTia
 		private RandomEvent DarkNightEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: DarkNight");
-			List<string> list = new List<string> { "defeated_gdking" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_gdking" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
 			// Without a fallback template the event is still created, but with no spawn rows.
-			if (spawnData != null)
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "DarkNight", "DarkBat_bal", 99, 10, 4));
+				spawns.Add(EventCreateMonster(baseEvent, "DarkNight", "DarkBat_bal", 99, 10, 4));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains, list, notRequiredGlobalKeys, list2, "DarkNight", "The Darkest Night starts", "The Dark night passes", "CombatEventL2", "Darklands_dark");
+			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "DarkNight", "The Darkest Night starts", "The Dark night passes", "CombatEventL2", "Darklands_dark");
 		}
 
 		private RandomEvent GhostNightEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: GhostNight");
-			List<string> list = new List<string> { "defeated_gdking" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_gdking" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "GhostNight", "Ghost", 75, 3, 3));
-				list2.Add(EventCreateMonster(baseEvent, "GhostNight", "Wraith", 22, 1, 1));
-				list2.Add(EventCreateMonster(baseEvent, "GhostNight", "LostSoul_bal", 33, 1, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "GhostNight", "Ghost", 75, 3, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "GhostNight", "Wraith", 22, 1, 1));
+				spawns.Add(EventCreateMonster(baseEvent, "GhostNight", "LostSoul_bal", 33, 1, 3));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands, list, notRequiredGlobalKeys, list2, "GhostNightEvent", "The Spirits awaken", "The Spirits rest again", "CombatEventL1", "Crypt");
+			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "GhostNightEvent", "The Spirits awaken", "The Spirits rest again", "CombatEventL1", "Crypt");
 		}
 
 		private RandomEvent FeedingTimeEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: FeedingTime");
-			List<string> list = new List<string> { "defeated_bonemass" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_bonemass" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "FeedingTime", "Serpentling_bal", 75, 4, 3));
-				list2.Add(EventCreateMonster(baseEvent, "FeedingTime", "Serpent", 25, 2, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "FeedingTime", "Serpentling_bal", 75, 4, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "FeedingTime", "Serpent", 25, 2, 3));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Ocean, list, notRequiredGlobalKeys, list2, "FeedingTime", "The Serpent Feeding Season started", "The feeding season ended", "CombatEventL3", "Misty");
+			return CreateEvent(baseEvent, Heightmap.Biome.Ocean, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "FeedingTime", "The Serpent Feeding Season started", "The feeding season ended", "CombatEventL3", "Misty");
 		}
 
 		private RandomEvent BloodMoonEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: BloodMoon");
-			List<string> list = new List<string> { "defeated_bonemass", "killedFenring" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_bonemass", "killedFenring" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "BloodMoon", "Bat", 44, 6, 5));
-				list2.Add(EventCreateMonster(baseEvent, "BloodMoon", "Ulv", 77, 4, 3));
-				list2.Add(EventCreateMonster(baseEvent, "BloodMoon", "Fenring", 66, 2, 2));
-				list2.Add(EventCreateMonster(baseEvent, "BloodMoon", "Fenring_Cultist", 33, 1, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "BloodMoon", "Bat", 44, 6, 5));
+				spawns.Add(EventCreateMonster(baseEvent, "BloodMoon", "Ulv", 77, 4, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "BloodMoon", "Fenring", 66, 2, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "BloodMoon", "Fenring_Cultist", 33, 1, 2));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Ocean | Heightmap.Biome.Mistlands, list, notRequiredGlobalKeys, list2, "BloodMoon", "The Blood Moon rises", "The Blood Moon fades away", "CombatEventL4", "Darklands_dark");
+			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Ocean | Heightmap.Biome.Mistlands, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "BloodMoon", "The Blood Moon rises", "The Blood Moon fades away", "CombatEventL4", "Darklands_dark");
 		}
 
 		private RandomEvent BlackMassEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: BlackMass");
-			List<string> list = new List<string> { "defeated_goblinking" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_goblinking" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "BlackMass", "BlobTar", 75, 4, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "BlackMass", "BlobTar", 75, 4, 3));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.Mistlands, list, notRequiredGlobalKeys, list2, "BlackMass", "Black Mass starts", "Black Mass ends", "CombatEventL4", "Ashlands_ashrain");
+			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.Mistlands, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "BlackMass", "Black Mass starts", "Black Mass ends", "CombatEventL4", "Ashlands_ashrain");
 		}
 
 		private RandomEvent NewForestTrolls(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: NewForestTrolls");
-			List<string> list = new List<string> { "defeated_gdking", "KilledTroll" };
+			List<string> requiredGlobalKeys = new List<string> { "defeated_gdking", "KilledTroll" };
 			List<string> notRequiredGlobalKeys = new List<string>();
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "NewForestTrolls", "TrollOutcast_bal", 66, 1, 2));
-				list2.Add(EventCreateMonster(baseEvent, "NewForestTrolls", "TrollBrute_bal", 22, 1, 1));
+				spawns.Add(EventCreateMonster(baseEvent, "NewForestTrolls", "TrollOutcast_bal", 66, 1, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "NewForestTrolls", "TrollBrute_bal", 22, 1, 1));
 			}
-			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest, list, notRequiredGlobalKeys, list2, "NewForestTrolls", "Rush of Forest Trolls starts", "Rush of Forest Trolls ends", baseEvent.m_forceMusic, baseEvent.m_forceEnvironment);
+			return CreateEvent(baseEvent, Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "NewForestTrolls", "Rush of Forest Trolls starts", "Rush of Forest Trolls ends", baseEvent.m_forceMusic, baseEvent.m_forceEnvironment);
 		}
 
 		/// <summary>
@@ -875,56 +875,56 @@ namespace SolriTia
 		private RandomEvent DvergerRevangeEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: DvergerRevange");
-			List<string> list = new List<string> { "defeated_goblinking", "killedDverger" };
-			List<string> obj = new List<string> { "defeated_queen" };
-			List<SpawnSystem.SpawnData> list2 = new List<SpawnSystem.SpawnData>();
-			if (spawnData != null)
+			List<string> requiredGlobalKeys = new List<string> { "defeated_goblinking", "killedDverger" };
+			List<string> notRequiredGlobalKeys = new List<string> { "defeated_queen" };
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
+			if (fallbackTemplate != null)
 			{
-				list2.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMage_event", 75, 2, 3));
-				list2.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageFire_event", 75, 1, 2));
-				list2.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageIce_event", 75, 1, 2));
-				list2.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageSupport_event", 75, 1, 2));
-				list2.Add(EventCreateMonster(baseEvent, "DvergerRevange", "Dverger_event", 50, 2, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMage_event", 75, 2, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageFire_event", 75, 1, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageIce_event", 75, 1, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "DvergerRevange", "DvergerMageSupport_event", 75, 1, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "DvergerRevange", "Dverger_event", 50, 2, 2));
 			}
 			Heightmap.Biome biome = Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth;
-			return CreateEvent(baseEvent, biome, list, obj, list2, "DvergerRevange", "It's payback time", "Hope you learned the lesson", "CombatEventL3", "Twilight_SnowStorm", 200f);
+			return CreateEvent(baseEvent, biome, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "DvergerRevange", "It's payback time", "Hope you learned the lesson", "CombatEventL3", "Twilight_SnowStorm", 200f);
 		}
 
 		private RandomEvent SeekerHuntEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: SeekerHunt");
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
-			List<SpawnSystem.SpawnData> list3 = new List<SpawnSystem.SpawnData>();
+			List<string> requiredGlobalKeys = new List<string>();
+			List<string> notRequiredGlobalKeys = new List<string>();
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
 			Heightmap.Biome biome = Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth;
-			list.Add("defeated_goblinking");
-			list.Add("killedSeeker");
-			list2.Add("defeated_queen");
-			if (spawnData != null)
+			requiredGlobalKeys.Add("defeated_goblinking");
+			requiredGlobalKeys.Add("killedSeeker");
+			notRequiredGlobalKeys.Add("defeated_queen");
+			if (fallbackTemplate != null)
 			{
-				list3.Add(EventCreateMonster(baseEvent, "SeekerHunt", "SeekerBrood", 75, 10, 3));
-				list3.Add(EventCreateMonster(baseEvent, "SeekerHunt", "Seeker", 50, 2, 2));
-				list3.Add(EventCreateMonster(baseEvent, "SeekerHunt", "SeekerBrute", 25, 1, 1));
+				spawns.Add(EventCreateMonster(baseEvent, "SeekerHunt", "SeekerBrood", 75, 10, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "SeekerHunt", "Seeker", 50, 2, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "SeekerHunt", "SeekerBrute", 25, 1, 1));
 			}
-			return CreateEvent(baseEvent, biome, list, list2, list3, "SeekerHunt", "The Hive hungers", "THe Hive have feasted", "CombatEventL2", "Eikthyr", 200f);
+			return CreateEvent(baseEvent, biome, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "SeekerHunt", "The Hive hungers", "THe Hive have feasted", "CombatEventL2", "Eikthyr", 200f);
 		}
 
 		private RandomEvent DeathBreedingSeasonEvent(RandomEvent baseEvent)
 		{
 			Launch.LogDiagnostic("Creating event: DeathBreedingSeason");
-			List<string> list = new List<string>();
-			List<string> list2 = new List<string>();
-			List<SpawnSystem.SpawnData> list3 = new List<SpawnSystem.SpawnData>();
+			List<string> requiredGlobalKeys = new List<string>();
+			List<string> notRequiredGlobalKeys = new List<string>();
+			List<SpawnSystem.SpawnData> spawns = new List<SpawnSystem.SpawnData>();
 			Heightmap.Biome biome = Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.BlackForest | Heightmap.Biome.AshLands | Heightmap.Biome.Mistlands;
-			list.Add("defeated_dragon");
-			list.Add("killedInsecto");
-			list2.Add("defeated_queen");
-			if (spawnData != null)
+			requiredGlobalKeys.Add("defeated_dragon");
+			requiredGlobalKeys.Add("killedInsecto");
+			notRequiredGlobalKeys.Add("defeated_queen");
+			if (fallbackTemplate != null)
 			{
-				list3.Add(EventCreateMonster(baseEvent, "DeathBreedingSeason", "Deathsquito_bal_event", 75, 4, 3));
-				list3.Add(EventCreateMonster(baseEvent, "DeathBreedingSeason", "Tick", 50, 8, 2));
+				spawns.Add(EventCreateMonster(baseEvent, "DeathBreedingSeason", "Deathsquito_bal_event", 75, 4, 3));
+				spawns.Add(EventCreateMonster(baseEvent, "DeathBreedingSeason", "Tick", 50, 8, 2));
 			}
-			return CreateEvent(baseEvent, biome, list, list2, list3, "DeathBreedingSeason", "Breeding Season starts", "Breeding Season ends", "CombatEventL4", "Clear", 200f);
+			return CreateEvent(baseEvent, biome, requiredGlobalKeys, notRequiredGlobalKeys, spawns, "DeathBreedingSeason", "Breeding Season starts", "Breeding Season ends", "CombatEventL4", "Clear", 200f);
 		}
 
 		/// <summary>
@@ -939,36 +939,36 @@ namespace SolriTia
 			{
 				return null;
 			}
-			RandomEvent obj = baseEvent.Clone();
-			obj.m_name = name;
-			obj.m_enabled = true;
-			obj.m_devDisabled = false;
-			obj.m_startMessage = start;
-			obj.m_endMessage = stop;
-			obj.m_forceMusic = music ?? obj.m_forceMusic;
-			obj.m_forceEnvironment = env;
-			obj.m_requiredGlobalKeys = keys ?? new List<string>();
-			obj.m_notRequiredGlobalKeys = noKeys ?? new List<string>();
-			obj.m_altRequiredKnownItems = new List<ItemDrop>();
-			obj.m_altRequiredPlayerKeysAny = new List<string>();
-			obj.m_altRequiredPlayerKeysAll = new List<string>();
-			obj.m_altRequiredNotKnownItems = new List<ItemDrop>();
-			obj.m_altNotRequiredPlayerKeys = new List<string>();
-			obj.m_spawn = new List<SpawnSystem.SpawnData>();
+			RandomEvent newEvent = baseEvent.Clone();
+			newEvent.m_name = name;
+			newEvent.m_enabled = true;
+			newEvent.m_devDisabled = false;
+			newEvent.m_startMessage = start;
+			newEvent.m_endMessage = stop;
+			newEvent.m_forceMusic = music ?? newEvent.m_forceMusic;
+			newEvent.m_forceEnvironment = env;
+			newEvent.m_requiredGlobalKeys = keys ?? new List<string>();
+			newEvent.m_notRequiredGlobalKeys = noKeys ?? new List<string>();
+			newEvent.m_altRequiredKnownItems = new List<ItemDrop>();
+			newEvent.m_altRequiredPlayerKeysAny = new List<string>();
+			newEvent.m_altRequiredPlayerKeysAll = new List<string>();
+			newEvent.m_altRequiredNotKnownItems = new List<ItemDrop>();
+			newEvent.m_altNotRequiredPlayerKeys = new List<string>();
+			newEvent.m_spawn = new List<SpawnSystem.SpawnData>();
 			if (spawns != null)
 			{
 				for (int i = 0; i < spawns.Count; i++)
 				{
 					if (spawns[i] != null)
 					{
-						obj.m_spawn.Add(spawns[i]);
+						newEvent.m_spawn.Add(spawns[i]);
 					}
 				}
 			}
-			obj.m_biome = biome;
-			obj.m_duration = duration;
-			obj.m_random = random;
-			return obj;
+			newEvent.m_biome = biome;
+			newEvent.m_duration = duration;
+			newEvent.m_random = random;
+			return newEvent;
 		}
 
 		private SpawnSystem.SpawnData EventCreateMonster(RandomEvent baseEvent, string eventName, string name, int chance, int amount, int maxLvl)
@@ -977,38 +977,38 @@ namespace SolriTia
 			{
 				return null;
 			}
-			UnityEngine.GameObject val = FindPrefab(name);
-			if (val == null)
+			UnityEngine.GameObject prefab = FindPrefab(name);
+			if (prefab == null)
 			{
 				return null;
 			}
 			// Prefers the base event's own row 0 over the shared fallback; with neither, the
 			// monster is skipped.
-			SpawnSystem.SpawnData spawnData = GetNativeSpawn(baseEvent, 0) ?? this.spawnData;
-			if (spawnData == null)
+			SpawnSystem.SpawnData template = GetNativeSpawn(baseEvent, 0) ?? fallbackTemplate;
+			if (template == null)
 			{
 				return null;
 			}
-			SpawnSystem.SpawnData spawnData2 = spawnData.Clone();
-			spawnData2.m_name = "event_" + eventName + "_" + name;
-			spawnData2.m_prefab = val;
-			spawnData2.m_spawnChance = chance;
-			spawnData2.m_maxSpawned = amount;
-			spawnData2.m_groupSizeMax = amount;
-			spawnData2.m_groupSizeMin = 1;
-			spawnData2.m_maxLevel = maxLvl;
-			spawnData2.m_spawnAtDay = true;
-			spawnData2.m_spawnAtNight = true;
-			spawnData2.m_huntPlayer = true;
-			spawnData2.m_canSpawnCloseToPlayer = true;
-			spawnData2.m_maxAltitude = 2000f;
-			spawnData2.m_minAltitude = 0f;
+			SpawnSystem.SpawnData spawn = template.Clone();
+			spawn.m_name = "event_" + eventName + "_" + name;
+			spawn.m_prefab = prefab;
+			spawn.m_spawnChance = chance;
+			spawn.m_maxSpawned = amount;
+			spawn.m_groupSizeMax = amount;
+			spawn.m_groupSizeMin = 1;
+			spawn.m_maxLevel = maxLvl;
+			spawn.m_spawnAtDay = true;
+			spawn.m_spawnAtNight = true;
+			spawn.m_huntPlayer = true;
+			spawn.m_canSpawnCloseToPlayer = true;
+			spawn.m_maxAltitude = 2000f;
+			spawn.m_minAltitude = 0f;
 			// Biome and altitude are opened wide on the row, so where the event may run is limited
 			// by the event's own m_biome.
-			spawnData2.m_biome = Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Ocean | Heightmap.Biome.Mistlands;
-			spawnData2.m_biomeArea = Heightmap.BiomeArea.Edge | Heightmap.BiomeArea.Median;
-			SpawnSystemCompatibility.SetRequiredPersistentEvent(spawnData2, null);
-			return spawnData2;
+			spawn.m_biome = Heightmap.Biome.Meadows | Heightmap.Biome.Swamp | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest | Heightmap.Biome.Plains | Heightmap.Biome.AshLands | Heightmap.Biome.DeepNorth | Heightmap.Biome.Ocean | Heightmap.Biome.Mistlands;
+			spawn.m_biomeArea = Heightmap.BiomeArea.Edge | Heightmap.BiomeArea.Median;
+			SpawnSystemCompatibility.SetRequiredPersistentEvent(spawn, null);
+			return spawn;
 		}
 
 		/// <summary>
@@ -1020,21 +1020,21 @@ namespace SolriTia
 			SpawnSystem.SpawnData nativeSpawn = GetNativeSpawn(randomEvent, templateIndex);
 			if (nativeSpawn != null && !HasSpawn(randomEvent, spawnName))
 			{
-				UnityEngine.GameObject val = FindPrefab(prefabName);
-				if (val == null)
+				UnityEngine.GameObject prefab = FindPrefab(prefabName);
+				if (prefab == null)
 				{
 					Launch.LogWarning("Event spawn skipped because prefab is missing: " + prefabName + " / " + spawnName);
 					return;
 				}
-				SpawnSystem.SpawnData spawnData = nativeSpawn.Clone();
-				spawnData.m_name = spawnName;
-				spawnData.m_prefab = val;
-				spawnData.m_spawnChance = chance;
-				spawnData.m_maxSpawned = maxSpawned;
-				spawnData.m_maxLevel = maxLevel;
-				spawnData.m_groupSizeMax = groupSizeMax;
-				SpawnSystemCompatibility.SetRequiredPersistentEvent(spawnData, null);
-				randomEvent.m_spawn.Add(spawnData);
+				SpawnSystem.SpawnData spawn = nativeSpawn.Clone();
+				spawn.m_name = spawnName;
+				spawn.m_prefab = prefab;
+				spawn.m_spawnChance = chance;
+				spawn.m_maxSpawned = maxSpawned;
+				spawn.m_maxLevel = maxLevel;
+				spawn.m_groupSizeMax = groupSizeMax;
+				SpawnSystemCompatibility.SetRequiredPersistentEvent(spawn, null);
+				randomEvent.m_spawn.Add(spawn);
 			}
 		}
 
@@ -1071,27 +1071,27 @@ namespace SolriTia
 			SpawnSystem.SpawnData nativeSpawn = GetNativeSpawn(randomEvent, 0);
 			if (nativeSpawn != null)
 			{
-				string text = "event_" + prefabName;
-				if (!HasSpawn(randomEvent, text))
+				string spawnName = "event_" + prefabName;
+				if (!HasSpawn(randomEvent, spawnName))
 				{
-					UnityEngine.GameObject val = FindPrefab(prefabName);
-					if (val == null)
+					UnityEngine.GameObject prefab = FindPrefab(prefabName);
+					if (prefab == null)
 					{
 						Launch.LogWarning("Event spawner skipped because prefab is missing: " + prefabName);
 						return;
 					}
-					SpawnSystem.SpawnData spawnData = nativeSpawn.Clone();
-					spawnData.m_name = text;
-					spawnData.m_prefab = val;
-					spawnData.m_spawnChance = chance;
-					spawnData.m_maxSpawned = 1;
+					SpawnSystem.SpawnData spawn = nativeSpawn.Clone();
+					spawn.m_name = spawnName;
+					spawn.m_prefab = prefab;
+					spawn.m_spawnChance = chance;
+					spawn.m_maxSpawned = 1;
 					// The huge center distance keeps distance-based level-ups from applying to the
 					// spawner object.
-					spawnData.m_levelUpMinCenterDistance = 1E+14f;
-					spawnData.m_maxLevel = 0;
-					spawnData.m_groupSizeMax = 1;
-					SpawnSystemCompatibility.SetRequiredPersistentEvent(spawnData, null);
-					randomEvent.m_spawn.Add(spawnData);
+					spawn.m_levelUpMinCenterDistance = 1E+14f;
+					spawn.m_maxLevel = 0;
+					spawn.m_groupSizeMax = 1;
+					SpawnSystemCompatibility.SetRequiredPersistentEvent(spawn, null);
+					randomEvent.m_spawn.Add(spawn);
 				}
 			}
 		}
@@ -1110,10 +1110,10 @@ namespace SolriTia
 			}
 			for (int i = 0; i < allPrefabs.Count; i++)
 			{
-				UnityEngine.GameObject val = allPrefabs[i];
-				if (!(val == null) && !string.IsNullOrEmpty(val.name) && !prefabsByName.ContainsKey(val.name))
+				UnityEngine.GameObject prefab = allPrefabs[i];
+				if (!(prefab == null) && !string.IsNullOrEmpty(prefab.name) && !prefabsByName.ContainsKey(prefab.name))
 				{
-					prefabsByName.Add(val.name, val);
+					prefabsByName.Add(prefab.name, prefab);
 				}
 			}
 		}
@@ -1128,17 +1128,17 @@ namespace SolriTia
 			{
 				return null;
 			}
-			UnityEngine.GameObject val;
-			if (prefabsByName.TryGetValue(name, out val) && val != null)
+			UnityEngine.GameObject prefab;
+			if (prefabsByName.TryGetValue(name, out prefab) && prefab != null)
 			{
-				return val;
+				return prefab;
 			}
-			val = RuntimePrefabRegistry.FindExact(name);
-			if (val != null)
+			prefab = RuntimePrefabRegistry.FindExact(name);
+			if (prefab != null)
 			{
-				prefabsByName[name] = val;
+				prefabsByName[name] = prefab;
 			}
-			return val;
+			return prefab;
 		}
 
 		/// <summary>
