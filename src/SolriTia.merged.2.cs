@@ -46,7 +46,7 @@ namespace SolriTia
 				foreach (RandomEvent randomEvent in randomEvents)
 				{
 					// Events with no name are skipped, because the switch below keys on the name.
-					if (!((object)randomEvent == null) && !string.IsNullOrEmpty(randomEvent.m_name))
+					if (randomEvent != null && !string.IsNullOrEmpty(randomEvent.m_name))
 					{
 						ApplyModifications(randomEvent);
 					}
@@ -352,7 +352,7 @@ namespace SolriTia
 			for (int i = 0; i < events.Count; i++)
 			{
 				RandomEvent randomEvent = events[i];
-				if (!((object)randomEvent == null))
+				if (randomEvent != null)
 				{
 					nativeEventOrder.Add(randomEvent);
 					List<SpawnSystem.SpawnData> list = new List<SpawnSystem.SpawnData>();
@@ -403,7 +403,7 @@ namespace SolriTia
 				for (int j = 0; j < nativeSpawns.Count; j++)
 				{
 					SpawnSystem.SpawnData nativeRow = nativeSpawns[j];
-					if ((object)nativeRow == null)
+					if (nativeRow == null)
 					{
 						continue;
 					}
@@ -461,7 +461,7 @@ namespace SolriTia
 				for (int i = 0; i < spawns.Count; i++)
 				{
 					SpawnSystem.SpawnData candidate = spawns[i];
-					if ((object)candidate == null || candidate.m_prefab == null)
+					if (candidate == null || candidate.m_prefab == null)
 					{
 						continue;
 					}
@@ -516,7 +516,7 @@ namespace SolriTia
 			{
 				// Logged through Unity's Debug, unlike the Launch logging used elsewhere in this
 				// class.
-				Debug.LogWarning((object)("Couldn't find spawner prefab: " + prefabName));
+				Debug.LogWarning("Couldn't find spawner prefab: " + prefabName);
 				return;
 			}
 			string spawnName = "event_" + prefabName;
@@ -543,7 +543,7 @@ namespace SolriTia
 			UnityEngine.GameObject prefab = FindPrefab(name);
 			if (prefab == null)
 			{
-				Debug.LogWarning((object)("Couldn't find monster prefab: " + name));
+				Debug.LogWarning("Couldn't find monster prefab: " + name);
 				return;
 			}
 			// The event name is part of the row name, so each event can hold a given monster only
@@ -627,7 +627,7 @@ namespace SolriTia
 			// registry and cache what they find.
 			prefabList = allPrefabs;
 			SpawnSystem.SpawnData nativeSpawn = GetNativeSpawn(baseEvent, 0);
-			if ((object)baseEvent == null || nativeSpawn == null)
+			if (baseEvent == null || nativeSpawn == null)
 			{
 				return null;
 			}
@@ -644,20 +644,16 @@ namespace SolriTia
 			ambushEvent.m_forceEnvironment = "Misty";
 			ambushEvent.m_forceMusic = "CombatEventL4";
 			ambushEvent.m_nearBaseOnly = false;
-			RandomEvent randomEvent = ambushEvent;
 			List<string> requiredGlobalKeys;
 			if (string.IsNullOrEmpty(globalKey))
 			{
-				List<string> list = new List<string>();
-				requiredGlobalKeys = list;
+				requiredGlobalKeys = new List<string>();
 			}
 			else
 			{
-				List<string> list = new List<string>();
-				list.Add(globalKey);
-				requiredGlobalKeys = list;
+				requiredGlobalKeys = new List<string> { globalKey };
 			}
-			randomEvent.m_requiredGlobalKeys = requiredGlobalKeys;
+			ambushEvent.m_requiredGlobalKeys = requiredGlobalKeys;
 			// Key and item conditions copied from the base event are reset, so only the biome and
 			// the optional global key gate this event.
 			ambushEvent.m_altRequiredPlayerKeysAny = new List<string>();
@@ -706,8 +702,7 @@ namespace SolriTia
 		public void AddNewEvents(List<RandomEvent> randomEvents, List<UnityEngine.GameObject> allPrefabs)
 		{
 			SetPrefabList(allPrefabs);
-			string text = "surtlings";
-			RandomEvent surtlingsEvent = FindEvent(randomEvents, text);
+			RandomEvent surtlingsEvent = FindEvent(randomEvents, "surtlings");
 			if (surtlingsEvent == null)
 			{
 				return;
@@ -715,8 +710,7 @@ namespace SolriTia
 			// Replaces the fallback template. If surtlings has no row 0, the night events are
 			// created without any spawn rows.
 			fallbackTemplate = GetNativeSpawn(surtlingsEvent, 0);
-			string text2 = "foresttrolls";
-			RandomEvent forestTrollsEvent = FindEvent(randomEvents, text2);
+			RandomEvent forestTrollsEvent = FindEvent(randomEvents, "foresttrolls");
 			// Built before anything is added to the list. NewForestTrolls reads baseEvent fields,
 			// so it is skipped when the "foresttrolls" event is missing.
 			List<RandomEvent> nightEvents = new List<RandomEvent>
@@ -768,12 +762,12 @@ namespace SolriTia
 		/// </summary>
 		private static void AddEventIfMissing(List<RandomEvent> events, RandomEvent candidate)
 		{
-			if (events != null && (object)candidate != null && !string.IsNullOrEmpty(candidate.m_name))
+			if (events != null && candidate != null && !string.IsNullOrEmpty(candidate.m_name))
 			{
 				for (int i = 0; i < events.Count; i++)
 				{
 					RandomEvent randomEvent = events[i];
-					if ((object)randomEvent != null && string.Equals(randomEvent.m_name, candidate.m_name, StringComparison.Ordinal))
+					if (randomEvent != null && string.Equals(randomEvent.m_name, candidate.m_name, StringComparison.Ordinal))
 					{
 						return;
 					}
@@ -1153,7 +1147,7 @@ namespace SolriTia
 			for (int i = 0; i < events.Count; i++)
 			{
 				RandomEvent randomEvent = events[i];
-				if ((object)randomEvent != null && string.Equals(randomEvent.m_name, name, StringComparison.Ordinal))
+				if (randomEvent != null && string.Equals(randomEvent.m_name, name, StringComparison.Ordinal))
 				{
 					return randomEvent;
 				}
