@@ -14,7 +14,7 @@ namespace SolriTia
             // This rule uses a Meadows boar rule as its template but sets the biome to Plains.
             // Every field below that differs from a Meadows spawn must be set explicitly here.
             // Anything left unset is whatever the template carried.
-            var huntStarters1 = SpawnEntry.Add("Hen", "Boar", "MM Meadows - Boar Base").With((e) =>
+            var henDayPlains = SpawnEntry.Add("Hen", "Boar", "MM Meadows - Boar Base").With((e) =>
             {
                 e.SpawnName = "MM Plains - Hen Day";
                 e.Enabled = true;
@@ -44,12 +44,12 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters1);
+            entries.Add(henDayPlains);
 
             // The template is a Meadows Neck rule, yet the result is a Plains rule restricted by
             // ocean depth. MinOceanDepth 5 and MaxOceanDepth 40 keep it to water of that depth
             // range within the Plains.
-            var huntStarters2 = SpawnEntry.Add("CrabSea_bal", "Neck", "MM Meadows - Neck Base").With((e) =>
+            var seaCrabOffshorePlains = SpawnEntry.Add("CrabSea_bal", "Neck", "MM Meadows - Neck Base").With((e) =>
             {
                 e.SpawnName = "MM Plains - Sea Crab Offshore Day";
                 e.Enabled = true;
@@ -73,11 +73,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters2);
+            entries.Add(seaCrabOffshorePlains);
 
             // The template and the first two names all match a stock deathsquito day rule. Only
             // the timing flags flip it to night: SpawnAtDay false, SpawnAtNight true.
-            var huntStarters7 = SpawnEntry.Add("Deathsquito", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
+            var deathsquitoNightPlains = SpawnEntry.Add("Deathsquito", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Deathsquito Night";
                 e.Enabled = true;
@@ -99,12 +99,12 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters7);
+            entries.Add(deathsquitoNightPlains);
 
-            // This copies the same day template as huntStarters7 but spawns Deathsquito_bal. Its
+            // This copies the same day template as deathsquitoNightPlains but spawns Deathsquito_bal. Its
             // interval is longer, 650 against 350, and its chance is lower, 7 against 10. So it is
             // the rarer of the two night rules.
-            var huntStarters8 = SpawnEntry.Add("Deathsquito_bal", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
+            var primalDeathsquitoNightPlains = SpawnEntry.Add("Deathsquito_bal", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Primal Deathsquito Night";
                 e.Enabled = true;
@@ -126,11 +126,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters8);
+            entries.Add(primalDeathsquitoNightPlains);
 
             // The template is a Mountain wolf rule while the spawned name is GiantSnake_bal.
             // Biome, timing and levels below replace the wolf settings.
-            var huntStarters10 = SpawnEntry.Add("GiantSnake_bal", "Wolf", "MM Mountain - Wolf Day").With((e) =>
+            var giantSnakeNightPlains = SpawnEntry.Add("GiantSnake_bal", "Wolf", "MM Mountain - Wolf Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Giant Snake Night";
                 e.Enabled = true;
@@ -152,11 +152,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters10);
+            entries.Add(giantSnakeNightPlains);
 
-            // Like huntStarters10, this builds from the Mountain wolf template. The group size of
+            // Like giantSnakeNightPlains, this builds from the Mountain wolf template. The group size of
             // 1 to 2 and MaxSpawned 2 here let up to two undead boars be present.
-            var huntStarters11 = SpawnEntry.Add("BoarUndead_bal", "Wolf", "MM Mountain - Wolf Day").With((e) =>
+            var undeadBoarNightPlains = SpawnEntry.Add("BoarUndead_bal", "Wolf", "MM Mountain - Wolf Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Undead Boar Night";
                 e.Enabled = true;
@@ -178,9 +178,9 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters11);
+            entries.Add(undeadBoarNightPlains);
 
-            var huntStarters12 = SpawnEntry.Add("WolfUndead_bal", "WolfUndead_bal", "MM Mountain - Undead Wolf Night").With((e) =>
+            var undeadWolfNightPlains = SpawnEntry.Add("WolfUndead_bal", "WolfUndead_bal", "MM Mountain - Undead Wolf Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Undead Wolf Night";
                 e.Enabled = true;
@@ -202,9 +202,9 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters12);
+            entries.Add(undeadWolfNightPlains);
 
-            var huntStarters13 = SpawnEntry.Add("BlobTar", "Blob", "MM Swamp - Blob Day").With((e) =>
+            var growthNightPlains = SpawnEntry.Add("BlobTar", "Blob", "MM Swamp - Blob Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Growth Night";
                 e.Enabled = true;
@@ -226,9 +226,9 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters13);
+            entries.Add(growthNightPlains);
 
-            var huntStarters14 = SpawnEntry.Add("BlobAcid_bal", "BlobAcid_bal", "MM Swamp - Blob Acid Night").With((e) =>
+            var acidBlobNightPlains = SpawnEntry.Add("BlobAcid_bal", "BlobAcid_bal", "MM Swamp - Blob Acid Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Acid Blob Night";
                 e.Enabled = true;
@@ -250,11 +250,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters14);
+            entries.Add(acidBlobNightPlains);
 
             // The template name matches this rule's own SpawnName apart from the biome word.
             // RequiredGlobalKey "defeated_dragon" keeps it off until that key is set in the world.
-            var huntStarters15 = SpawnEntry.Add("HatchlingUndead_bal", "HatchlingUndead_bal", "MM Swamp - Undead Hatchling after Moder").With((e) =>
+            var undeadHatchlingModerPlains = SpawnEntry.Add("HatchlingUndead_bal", "HatchlingUndead_bal", "MM Swamp - Undead Hatchling after Moder").With((e) =>
             {
                 e.SpawnName = "MM Plains - Undead Hatchling after Moder";
                 e.Enabled = true;
@@ -276,11 +276,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters15);
+            entries.Add(undeadHatchlingModerPlains);
 
             // This is gated on "defeated_goblinking", as are all the "Yagluth" rules below. Each
             // of them raises MinLevel to 2 and MaxLevel to 5.
-            var huntStarters16 = SpawnEntry.Add("goblin_skeleton_bal", "goblin_skeleton_bal", "MM Swamp - Goblin Skeleton after Yagluth").With((e) =>
+            var goblinSkeletonYagluthPlains = SpawnEntry.Add("goblin_skeleton_bal", "goblin_skeleton_bal", "MM Swamp - Goblin Skeleton after Yagluth").With((e) =>
             {
                 e.SpawnName = "MM Plains - Goblin Skeleton after Yagluth";
                 e.Enabled = true;
@@ -302,11 +302,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters16);
+            entries.Add(goblinSkeletonYagluthPlains);
 
             // An interval of 1200 with a 4 percent chance makes this the sparsest rule on the
             // Plains list. A single spawn only, and night only.
-            var huntStarters17 = SpawnEntry.Add("GhostYagluth_bal", "GhostYagluth_bal", "MM Swamp - Yagluth Ghost after Yagluth").With((e) =>
+            var yagluthGhostPlains = SpawnEntry.Add("GhostYagluth_bal", "GhostYagluth_bal", "MM Swamp - Yagluth Ghost after Yagluth").With((e) =>
             {
                 e.SpawnName = "MM Plains - Yagluth Ghost after Yagluth";
                 e.Enabled = true;
@@ -328,12 +328,12 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters17);
+            entries.Add(yagluthGhostPlains);
 
             // These "Yagluth" variants reuse the stock day templates for shaman, brute,
             // deathsquito and lox. They differ from those templates only by the key gate and the
             // level range of 2 to 5.
-            var huntStarters18 = SpawnEntry.Add("GoblinShaman", "GoblinShaman", "MM Plains - Fuling Shaman Day").With((e) =>
+            var fulingShamanYagluth = SpawnEntry.Add("GoblinShaman", "GoblinShaman", "MM Plains - Fuling Shaman Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Fuling Shaman Yagluth";
                 e.Enabled = true;
@@ -355,9 +355,9 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters18);
+            entries.Add(fulingShamanYagluth);
 
-            var huntStarters19 = SpawnEntry.Add("GoblinBrute", "GoblinBrute", "MM Plains - Fuling Berserker Day").With((e) =>
+            var fulingBerserkerYagluth = SpawnEntry.Add("GoblinBrute", "GoblinBrute", "MM Plains - Fuling Berserker Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Fuling Berserker Yagluth";
                 e.Enabled = true;
@@ -379,11 +379,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters19);
+            entries.Add(fulingBerserkerYagluth);
 
-            // The same first two names and template as huntStarters7. This one is distinguished by
+            // The same first two names and template as deathsquitoNightPlains. This one is distinguished by
             // the key gate and by being day only. The SpawnName values must stay distinct.
-            var huntStarters20 = SpawnEntry.Add("Deathsquito", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
+            var deathsquitoYagluth = SpawnEntry.Add("Deathsquito", "Deathsquito", "MM Plains - Deathsquito Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Deathsquito Yagluth";
                 e.Enabled = true;
@@ -405,9 +405,9 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters20);
+            entries.Add(deathsquitoYagluth);
 
-            var huntStarters21 = SpawnEntry.Add("Lox", "Lox", "MM Plains - Lox Day").With((e) =>
+            var loxYagluth = SpawnEntry.Add("Lox", "Lox", "MM Plains - Lox Day").With((e) =>
             {
                 e.SpawnName = "MM Plains - Lox Yagluth";
                 e.Enabled = true;
@@ -429,12 +429,12 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters21);
+            entries.Add(loxYagluth);
 
-            // The template is the SpawnName set at huntStarters13 earlier in this method. The
+            // The template is the SpawnName set at growthNightPlains earlier in this method. The
             // first argument is BlobTar, the same as that rule, so only the timing, key and level
             // fields differ.
-            var huntStarters22 = SpawnEntry.Add("BlobTar", "BlobTar", "MM Plains - Growth Night").With((e) =>
+            var growthYagluth = SpawnEntry.Add("BlobTar", "BlobTar", "MM Plains - Growth Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Growth Yagluth";
                 e.Enabled = true;
@@ -456,13 +456,13 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters22);
+            entries.Add(growthYagluth);
 
-            // The template name here is the SpawnName given at huntStarters10 earlier in this
-            // method, not a stock rule. Renaming that SpawnName, or moving huntStarters10 below
+            // The template name here is the SpawnName given at giantSnakeNightPlains earlier in this
+            // method, not a stock rule. Renaming that SpawnName, or moving giantSnakeNightPlains below
             // this point, leaves this rule without its template. Per WarnIfTemplateMissing, a
             // warning is then expected.
-            var huntStarters23 = SpawnEntry.Add("GiantSnake_bal", "GiantSnake_bal", "MM Plains - Giant Snake Night").With((e) =>
+            var giantSnakeYagluth = SpawnEntry.Add("GiantSnake_bal", "GiantSnake_bal", "MM Plains - Giant Snake Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Giant Snake Yagluth";
                 e.Enabled = true;
@@ -484,11 +484,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters23);
+            entries.Add(giantSnakeYagluth);
 
-            // The template is the SpawnName set at huntStarters8. That rule itself copies "MM
+            // The template is the SpawnName set at primalDeathsquitoNightPlains. That rule itself copies "MM
             // Plains - Deathsquito Day", so this is a copy of a copy.
-            var huntStarters24 = SpawnEntry.Add("Deathsquito_bal", "Deathsquito_bal", "MM Plains - Primal Deathsquito Night").With((e) =>
+            var primalDeathsquitoQueen = SpawnEntry.Add("Deathsquito_bal", "Deathsquito_bal", "MM Plains - Primal Deathsquito Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Primal Deathsquito Queen";
                 e.Enabled = true;
@@ -510,11 +510,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters24);
+            entries.Add(primalDeathsquitoQueen);
 
-            // The template is the SpawnName set at huntStarters11 earlier in this method. Keep
+            // The template is the SpawnName set at undeadBoarNightPlains earlier in this method. Keep
             // that name and order in step with this entry.
-            var huntStarters26 = SpawnEntry.Add("BoarUndead_bal", "BoarUndead_bal", "MM Plains - Undead Boar Night").With((e) =>
+            var undeadBoarMistEvent = SpawnEntry.Add("BoarUndead_bal", "BoarUndead_bal", "MM Plains - Undead Boar Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Undead Boar Mist Event";
                 e.Enabled = true;
@@ -525,8 +525,8 @@ namespace SolriTia
                 e.SpawnChance = 8.0f;
                 e.RequiredGlobalKey = null;
                 e.ClearRequiredEnvironments = true;
-                // This environment list is shared word for word by huntStarters27 and
-                // huntStarters28. Changing one does not change the others.
+                // This environment list is shared word for word by goblinSkeletonMistEvent and
+                // yagluthGhostMistEvent. Changing one does not change the others.
                 e.RequiredEnvironments = new[] { "Misty", "Darklands_dark", "DeepForest Mist" };
                 e.GroupSizeMin = 1;
                 e.GroupSizeMax = 1;
@@ -539,11 +539,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters26);
+            entries.Add(undeadBoarMistEvent);
 
             // This combines the mist environments with the "defeated_goblinking" key. Both
             // conditions are set on the same rule.
-            var huntStarters27 = SpawnEntry.Add("goblin_skeleton_bal", "goblin_skeleton_bal", "MM Swamp - Goblin Skeleton after Yagluth").With((e) =>
+            var goblinSkeletonMistEvent = SpawnEntry.Add("goblin_skeleton_bal", "goblin_skeleton_bal", "MM Swamp - Goblin Skeleton after Yagluth").With((e) =>
             {
                 e.SpawnName = "MM Plains - Goblin Skeleton Mist Event";
                 e.Enabled = true;
@@ -566,11 +566,11 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters27);
+            entries.Add(goblinSkeletonMistEvent);
 
             // Both Enabled is false and DevDisabled is true for this one rule. It is still built
             // and added to entries like the rest.
-            var huntStarters28 = SpawnEntry.Add("GhostYagluth_bal", "GhostYagluth_bal", "MM Swamp - Yagluth Ghost after Yagluth").With((e) =>
+            var yagluthGhostMistEvent = SpawnEntry.Add("GhostYagluth_bal", "GhostYagluth_bal", "MM Swamp - Yagluth Ghost after Yagluth").With((e) =>
             {
                 e.SpawnName = "MM Plains - Yagluth Ghost Mist Event";
                 e.Enabled = false;
@@ -593,12 +593,12 @@ namespace SolriTia
                 e.MinLevel = 2;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters28);
+            entries.Add(yagluthGhostMistEvent);
 
-            // This is a second copy of the rule built at huntStarters10, so it depends on that
+            // This is a second copy of the rule built at giantSnakeNightPlains, so it depends on that
             // SpawnName and its earlier position in the same way. Day and night flags are set
             // again here, so nothing is inherited on that front.
-            var huntStarters29 = SpawnEntry.Add("GiantSnake_bal", "GiantSnake_bal", "MM Plains - Giant Snake Night").With((e) =>
+            var giantSnakeThunderStorm = SpawnEntry.Add("GiantSnake_bal", "GiantSnake_bal", "MM Plains - Giant Snake Night").With((e) =>
             {
                 e.SpawnName = "MM Plains - Giant Snake ThunderStorm";
                 e.Enabled = true;
@@ -622,11 +622,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters29);
+            entries.Add(giantSnakeThunderStorm);
 
             // The template is a stock serpent rule. Interval 1500 and chance 5, gated on
             // "defeated_gdking", with levels 1 to 2 only.
-            var huntStarters3 = SpawnEntry.Add("Shark_bal", "Serpent", "MM Ocean - Serpent Base").With((e) =>
+            var sharkDayOcean = SpawnEntry.Add("Shark_bal", "Serpent", "MM Ocean - Serpent Base").With((e) =>
             {
                 e.SpawnName = "MM Ocean - Shark Day";
                 e.Enabled = true;
@@ -648,11 +648,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters3);
+            entries.Add(sharkDayOcean);
 
-            // The template is the SpawnName set at huntStarters2 earlier in this method. That
+            // The template is the SpawnName set at seaCrabOffshorePlains earlier in this method. That
             // makes this Ocean rule depend on a Plains rule. Renaming either name breaks the link.
-            var huntStarters4 = SpawnEntry.Add("CrabSea_bal", "CrabSea_bal", "MM Plains - Sea Crab Offshore Day").With((e) =>
+            var seaCrabDayOcean = SpawnEntry.Add("CrabSea_bal", "CrabSea_bal", "MM Plains - Sea Crab Offshore Day").With((e) =>
             {
                 e.SpawnName = "MM Ocean - Sea Crab Day";
                 e.Enabled = true;
@@ -681,11 +681,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters4);
+            entries.Add(seaCrabDayOcean);
 
             // Only MinOceanDepth is set, 8. MaxOceanDepth stays whatever the Black Forest template
             // holds.
-            var huntStarters5 = SpawnEntry.Add("Ghost", "Ghost", "MM BlackForest - Ghost Night after Elder").With((e) =>
+            var ghostNightOcean = SpawnEntry.Add("Ghost", "Ghost", "MM BlackForest - Ghost Night after Elder").With((e) =>
             {
                 e.SpawnName = "MM Ocean - Ghost Night";
                 e.Enabled = true;
@@ -708,11 +708,11 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters5);
+            entries.Add(ghostNightOcean);
 
             // Mist weather, night, and a minimum ocean depth of 8 are all set. There is no upper
             // depth bound here.
-            var huntStarters6 = SpawnEntry.Add("Wraith", "Wraith", "MM Swamp - Wraith Night").With((e) =>
+            var wraithMistNightOcean = SpawnEntry.Add("Wraith", "Wraith", "MM Swamp - Wraith Night").With((e) =>
             {
                 e.SpawnName = "MM Ocean - Wraith Mist Night";
                 e.Enabled = true;
@@ -736,12 +736,12 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters6);
+            entries.Add(wraithMistNightOcean);
 
-            // The template is the same swamp wraith rule used by huntStarters6, but the spawned
+            // The template is the same swamp wraith rule used by wraithMistNightOcean, but the spawned
             // name is Stormdrake_bal. Day and night are both true, so only the "Rain" or
             // "ThunderStorm" list and the key limit when it appears.
-            var huntStarters9 = SpawnEntry.Add("Stormdrake_bal", "Wraith", "MM Swamp - Wraith Night").With((e) =>
+            var stormdrakeWeatherOcean = SpawnEntry.Add("Stormdrake_bal", "Wraith", "MM Swamp - Wraith Night").With((e) =>
             {
                 e.SpawnName = "MM Ocean - Stormdrake Weather";
                 e.Enabled = true;
@@ -766,7 +766,7 @@ namespace SolriTia
                 e.MinLevel = 1;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(huntStarters9);
+            entries.Add(stormdrakeWeatherOcean);
         }
     }
 }

@@ -212,10 +212,10 @@ namespace SolriTia
                 });
             entries.Add(seekerBonusNight);
 
-            // The variable name and the template say night, but the flags below make this a day
-            // entry, and its SpawnName ends in "Day". The later Queen entry uses that SpawnName as
-            // its template, so the two must stay in step.
-            SpawnEntry seekerSoldierNight = SpawnEntry.Add("SeekerBrute", "SeekerBrute", "MM Mistlands - Seeker Soldier Night")
+            // The template says night, but the flags below make this a day entry, and its SpawnName
+            // ends in "Day". The later Queen entry uses that SpawnName as its template, so the two
+            // must stay in step.
+            SpawnEntry seekerSoldierDay = SpawnEntry.Add("SeekerBrute", "SeekerBrute", "MM Mistlands - Seeker Soldier Night")
                 .With(e => {
                     e.SpawnName = "MM Mistlands - Seeker Soldier Day";
                     e.Enabled = true;
@@ -238,7 +238,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(seekerSoldierNight);
+            entries.Add(seekerSoldierDay);
 
             // A Mountain stone golem entry serves as the template. Biome is overridden to
             // Mistlands below.

@@ -41,7 +41,7 @@ namespace SolriTia
             
             // Targets Tucan_bal, which is also listed in SceneResolvedSpawnTargets below, using
             // the Seagal template row.
-            SpawnEntry seagull = SpawnEntry.Add("Tucan_bal", "Seagal", "Seagull").With(e =>
+            SpawnEntry tucan = SpawnEntry.Add("Tucan_bal", "Seagal", "Seagull").With(e =>
             {
                 e.SpawnName = "Crow";
                 e.Enabled = true;
@@ -65,7 +65,7 @@ namespace SolriTia
                 e.HuntPlayer = false;
                 e.WarnIfTemplateMissing = true;
             });
-            entries.Add(seagull);
+            entries.Add(tucan);
             
             // Same values as the previous entry except the target prefab and a three-biome mask,
             // so both rows can be active in different biomes at once.

@@ -24,7 +24,7 @@ namespace SolriTia
 			// The first argument identifies which existing rule to edit and the second is the
 			// creature it spawns. The name given to SpawnName is the new label, so later lookups
 			// must not rely on the old one.
-			SpawnEntry FROM_Deer_A = SpawnEntry.Edit("deer", "Deer").With(delegate(SpawnEntry e)
+			SpawnEntry deerBaseMeadows = SpawnEntry.Edit("deer", "Deer").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Deer Base";
 				e.Enabled = true;
@@ -49,10 +49,10 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Deer_A);
+			entries.Add(deerBaseMeadows);
 			// Boar is slower and scarcer than deer here: an interval of 150 s against 120 s, and
 			// at most 3 alive against 4.
-			SpawnEntry FROM_Boar_A = SpawnEntry.Edit("Boar", "Boar").With(delegate(SpawnEntry e)
+			SpawnEntry boarBaseMeadows = SpawnEntry.Edit("Boar", "Boar").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Boar Base";
 				e.Enabled = true;
@@ -73,11 +73,11 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Boar_A);
+			entries.Add(boarBaseMeadows);
 			// This entry and the rain entry below both spawn Neck in Meadows. The base entry runs
 			// in any weather; the rain entry adds a second roll only while one of its three
 			// weathers is active.
-			SpawnEntry FROM_Neck_A = SpawnEntry.Edit("Neck lakes", "Neck").With(delegate(SpawnEntry e)
+			SpawnEntry neckBaseMeadows = SpawnEntry.Edit("Neck lakes", "Neck").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Neck Base";
 				e.Enabled = true;
@@ -98,8 +98,8 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Neck_A);
-			SpawnEntry FROM_vanilla_Meadows_B = SpawnEntry.Edit("Neck IN RAIN", "Neck").With(delegate(SpawnEntry e)
+			entries.Add(neckBaseMeadows);
+			SpawnEntry neckRainMeadows = SpawnEntry.Edit("Neck IN RAIN", "Neck").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Neck Rain";
 				e.Enabled = true;
@@ -112,11 +112,11 @@ namespace SolriTia
 				e.ClearRequiredEnvironments = true;
 				// The list is filled after ClearRequiredEnvironments so these three weathers
 				// replace the old ones rather than being added to them.
-				List<string> obj = new List<string>();
-				obj.Add("Rain");
-				obj.Add("LightRain");
-				obj.Add("ThunderStorm");
-				e.RequiredEnvironments = obj.ToArray();
+				List<string> rainEnvironments = new List<string>();
+				rainEnvironments.Add("Rain");
+				rainEnvironments.Add("LightRain");
+				rainEnvironments.Add("ThunderStorm");
+				e.RequiredEnvironments = rainEnvironments.ToArray();
 				e.GroupSizeMin = 1;
 				e.GroupSizeMax = 2;
 				e.SpawnAtDay = true;
@@ -127,10 +127,10 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_vanilla_Meadows_B);
+			entries.Add(neckRainMeadows);
 			// The prefab name is spelled differently from the rule name. Keep it exactly as
 			// written, because it must match the game's creature name.
-			SpawnEntry FROM_Seagull_A = SpawnEntry.Edit("Seagull", "Seagal").With(delegate(SpawnEntry e)
+			SpawnEntry seagull = SpawnEntry.Edit("Seagull", "Seagal").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Seagull";
 				e.Enabled = true;
@@ -155,11 +155,11 @@ namespace SolriTia
 				e.InsidePlayerBase = false;
 				e.HuntPlayer = false;
 			});
-			entries.Add(FROM_Seagull_A);
+			entries.Add(seagull);
 			// The fish entries separate species by depth. Fish1 uses -3 to -1.5 and Fish2 uses -5
 			// to -2, so the two overlap between -3 and -2. The deep entries use MaxAltitude -5 or
 			// -6 with MinAltitude -999 as an open floor.
-			SpawnEntry FROM_Fish1_A = SpawnEntry.Edit("Fish1", "Fish1").With(delegate(SpawnEntry e)
+			SpawnEntry fish1 = SpawnEntry.Edit("Fish1", "Fish1").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish1";
 				e.Enabled = true;
@@ -193,8 +193,8 @@ namespace SolriTia
 				// successes, so level 5 is rare.
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_Fish1_A);
-			SpawnEntry FROM_Fish2_A = SpawnEntry.Edit("Fish2", "Fish2").With(delegate(SpawnEntry e)
+			entries.Add(fish1);
+			SpawnEntry fish2 = SpawnEntry.Edit("Fish2", "Fish2").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish2";
 				e.Enabled = true;
@@ -221,8 +221,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_Fish2_A);
-			SpawnEntry FROM_Fish3_A = SpawnEntry.Edit("Fish3", "Fish3").With(delegate(SpawnEntry e)
+			entries.Add(fish2);
+			SpawnEntry fish3 = SpawnEntry.Edit("Fish3", "Fish3").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish3";
 				e.Enabled = true;
@@ -248,10 +248,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_Fish3_A);
-			// The variable names from here on do not matter; only the Edit arguments and field
-			// values take effect.
-			SpawnEntry FROM_FishPPPPPPP = SpawnEntry.Edit("Fish5", "Fish5").With(delegate(SpawnEntry e)
+			entries.Add(fish3);
+			SpawnEntry fish5 = SpawnEntry.Edit("Fish5", "Fish5").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish5";
 				e.Enabled = true;
@@ -278,8 +276,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FishPPPPPPP);
-			SpawnEntry FROM_FishPPPPPPXXXXP = SpawnEntry.Edit("Fish6", "Fish6").With(delegate(SpawnEntry e)
+			entries.Add(fish5);
+			SpawnEntry fish6 = SpawnEntry.Edit("Fish6", "Fish6").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish6";
 				e.Enabled = true;
@@ -306,8 +304,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FishPPPPPPXXXXP);
-			SpawnEntry FROM_FishPPPPPPXXXXXXP = SpawnEntry.Edit("Fish7", "Fish7").With(delegate(SpawnEntry e)
+			entries.Add(fish6);
+			SpawnEntry fish7 = SpawnEntry.Edit("Fish7", "Fish7").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish7";
 				e.Enabled = true;
@@ -334,8 +332,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FishPPPPPPXXXXXXP);
-			SpawnEntry FROM_FISHQQQ8_A = SpawnEntry.Edit("Fish8", "Fish8").With(delegate(SpawnEntry e)
+			entries.Add(fish7);
+			SpawnEntry fish8 = SpawnEntry.Edit("Fish8", "Fish8").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish8";
 				e.Enabled = true;
@@ -362,8 +360,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FISHQQQ8_A);
-			SpawnEntry FROM_FISH9XXXX = SpawnEntry.Edit("Fish9", "Fish9").With(delegate(SpawnEntry e)
+			entries.Add(fish8);
+			SpawnEntry fish9 = SpawnEntry.Edit("Fish9", "Fish9").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish9";
 				e.Enabled = true;
@@ -390,8 +388,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FISH9XXXX);
-			SpawnEntry FROM_FISH12_A = SpawnEntry.Edit("Fish12", "Fish12").With(delegate(SpawnEntry e)
+			entries.Add(fish9);
+			SpawnEntry fish12 = SpawnEntry.Edit("Fish12", "Fish12").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish12";
 				e.Enabled = true;
@@ -418,8 +416,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 20f;
 			});
-			entries.Add(FROM_FISH12_A);
-			SpawnEntry FROM_FISH10XZ = SpawnEntry.Edit("Fish10", "Fish10").With(delegate(SpawnEntry e)
+			entries.Add(fish12);
+			SpawnEntry fish10 = SpawnEntry.Edit("Fish10", "Fish10").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish10";
 				e.Enabled = true;
@@ -448,8 +446,8 @@ namespace SolriTia
 				// rarer than for the other fish.
 				e.OverrideLevelupChance = 15f;
 			});
-			entries.Add(FROM_FISH10XZ);
-			SpawnEntry FROM_FISH11X = SpawnEntry.Edit("Fish11", "Fish11").With(delegate(SpawnEntry e)
+			entries.Add(fish10);
+			SpawnEntry fish11 = SpawnEntry.Edit("Fish11", "Fish11").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "Fish11";
 				e.Enabled = true;
@@ -476,9 +474,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.OverrideLevelupChance = 15f;
 			});
-			entries.Add(FROM_FISH11X);
-			// The variable name says Fish but this entry edits the Greydwarf day rule.
-			SpawnEntry FROM_Fish1_B = SpawnEntry.Edit("greydwarf DAY", "Greydwarf").With(delegate(SpawnEntry e)
+			entries.Add(fish11);
+			SpawnEntry greydwarfDayBlackForest = SpawnEntry.Edit("greydwarf DAY", "Greydwarf").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM BlackForest - Greydwarf Day";
 				e.Enabled = true;
@@ -499,8 +496,8 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Fish1_B);
-			SpawnEntry FROM_Bjorn_HH = SpawnEntry.Edit("Bjorn DAY", "Bjorn").With(delegate(SpawnEntry e)
+			entries.Add(greydwarfDayBlackForest);
+			SpawnEntry bjornBaseBlackForest = SpawnEntry.Edit("Bjorn DAY", "Bjorn").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM BlackForest - Bjorn Base";
 				e.Enabled = true;
@@ -523,10 +520,10 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Bjorn_HH);
+			entries.Add(bjornBaseBlackForest);
 			// Despite the "NIGHT" rule name, this entry is moved to Meadows and spawns both day
 			// and night.
-			SpawnEntry FROM_Bjorn2 = SpawnEntry.Edit("Bjorn NIGHT", "Bjorn").With(delegate(SpawnEntry e)
+			SpawnEntry bjornBaseMeadows = SpawnEntry.Edit("Bjorn NIGHT", "Bjorn").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Bjorn Base";
 				e.Enabled = true;
@@ -547,8 +544,8 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Bjorn2);
-			SpawnEntry FROM_GREYDWARD_C2 = SpawnEntry.Edit("greydwarf After boss", "Greydwarf").With(delegate(SpawnEntry e)
+			entries.Add(bjornBaseMeadows);
+			SpawnEntry greydwarfNightAfterElderMeadows = SpawnEntry.Edit("greydwarf After boss", "Greydwarf").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Meadows - Greydwarf Night after Elder";
 				e.Enabled = true;
@@ -572,8 +569,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.MinLevel = 2;
 			});
-			entries.Add(FROM_GREYDWARD_C2);
-			SpawnEntry FROM_greydwarf_Night = SpawnEntry.Edit("greydwarf Night", "Greydwarf").With(delegate(SpawnEntry e)
+			entries.Add(greydwarfNightAfterElderMeadows);
+			SpawnEntry greydwarfNightBlackForest = SpawnEntry.Edit("greydwarf Night", "Greydwarf").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM BlackForest - Greydwarf Night";
 				e.Enabled = true;
@@ -594,11 +591,11 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_greydwarf_Night);
+			entries.Add(greydwarfNightBlackForest);
 			// MatchWhere narrows which existing rules the edit applies to, beyond the rule name
 			// and prefab. Here only a night-only BlackForest rule is targeted; the edit then
 			// allows it by day as well.
-			SpawnEntry GREYDWARF_Elite_Night = SpawnEntry.Edit("greydwarf ELITE", "Greydwarf_Elite").MatchWhere(delegate(SpawnMatchCriteria m)
+			SpawnEntry greydwarfEliteBlackForest = SpawnEntry.Edit("greydwarf ELITE", "Greydwarf_Elite").MatchWhere(delegate(SpawnMatchCriteria m)
 			{
 				m.Biome = Heightmap.Biome.BlackForest;
 				m.SpawnAtDay = false;
@@ -623,8 +620,8 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(GREYDWARF_Elite_Night);
-			SpawnEntry FROM_FENRING_F = SpawnEntry.Edit("Fenring", "Fenring").With(delegate(SpawnEntry e)
+			entries.Add(greydwarfEliteBlackForest);
+			SpawnEntry fenringNightMountain = SpawnEntry.Edit("Fenring", "Fenring").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Mountain - Fenring Night";
 				e.Enabled = true;
@@ -645,12 +642,12 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_FENRING_F);
+			entries.Add(fenringNightMountain);
 			// This edit matches a Meadows night rule gated on defeated_gdking, but the edit
 			// rewrites it as a BlackForest rule. After this runs, the criteria no longer describe
 			// the edited entry, so any later edit searching with the same criteria will not find
 			// it.
-			SpawnEntry FROM_GREYDWARD_E_EE = SpawnEntry.Edit("Greydwarf Elite", "Greydwarf_Elite").MatchWhere(delegate(SpawnMatchCriteria m)
+			SpawnEntry greydwarfEliteElderBlackForest = SpawnEntry.Edit("Greydwarf Elite", "Greydwarf_Elite").MatchWhere(delegate(SpawnMatchCriteria m)
 			{
 				m.Biome = Heightmap.Biome.Meadows;
 				m.SpawnAtDay = false;
@@ -680,11 +677,11 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.MinLevel = 2;
 			});
-			entries.Add(FROM_GREYDWARD_E_EE);
+			entries.Add(greydwarfEliteElderBlackForest);
 			// This uses the same match-then-relocate pattern as the elite above: a Meadows night
 			// rule gated on the first-tier boss becomes a BlackForest rule that runs day and
 			// night.
-			SpawnEntry FROM_GreydwarfShamanEEEE = SpawnEntry.Edit("Greydwarf Shaman", "Greydwarf_Shaman").MatchWhere(delegate(SpawnMatchCriteria m)
+			SpawnEntry greydwarfShamanElderBlackForest = SpawnEntry.Edit("Greydwarf Shaman", "Greydwarf_Shaman").MatchWhere(delegate(SpawnMatchCriteria m)
 			{
 				m.Biome = Heightmap.Biome.Meadows;
 				m.SpawnAtDay = false;
@@ -711,8 +708,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.MinLevel = 2;
 			});
-			entries.Add(FROM_GreydwarfShamanEEEE);
-			SpawnEntry FROM_SKELLY2 = SpawnEntry.Edit("Skeleton", "Skeleton").MatchWhere(delegate(SpawnMatchCriteria m)
+			entries.Add(greydwarfShamanElderBlackForest);
+			SpawnEntry skeletonBonemassSwamp = SpawnEntry.Edit("Skeleton", "Skeleton").MatchWhere(delegate(SpawnMatchCriteria m)
 			{
 				// The criteria accept a rule in any of these five regions. The edit then narrows
 				// the matched rule to Swamp alone.
@@ -741,8 +738,8 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.MinLevel = 2;
 			});
-			entries.Add(FROM_SKELLY2);
-			SpawnEntry FROM_Draugr_M = SpawnEntry.Edit("Draugr", "Draugr").With(delegate(SpawnEntry e)
+			entries.Add(skeletonBonemassSwamp);
+			SpawnEntry draugrNightSwamp = SpawnEntry.Edit("Draugr", "Draugr").With(delegate(SpawnEntry e)
 			{
 				e.SpawnName = "MM Swamp - Draugr Night";
 				e.Enabled = true;
@@ -763,10 +760,10 @@ namespace SolriTia
 				e.MaxLevel = 4;
 				e.MinLevel = 1;
 			});
-			entries.Add(FROM_Draugr_M);
+			entries.Add(draugrNightSwamp);
 			// The matched rule is a night rule outside Plains. The edit turns it into a Plains
 			// rule that runs by day only.
-			SpawnEntry FROM_Goblin7_B = SpawnEntry.Edit("Goblin", "Goblin").MatchWhere(delegate(SpawnMatchCriteria m)
+			SpawnEntry fulingYagluthPlains = SpawnEntry.Edit("Goblin", "Goblin").MatchWhere(delegate(SpawnMatchCriteria m)
 			{
 				m.Biome = Heightmap.Biome.Meadows | Heightmap.Biome.Mountain | Heightmap.Biome.BlackForest;
 				m.SpawnAtDay = false;
@@ -793,7 +790,7 @@ namespace SolriTia
 				e.MaxLevel = 5;
 				e.MinLevel = 2;
 			});
-			entries.Add(FROM_Goblin7_B);
+			entries.Add(fulingYagluthPlains);
 		}
 	}
 }

@@ -215,7 +215,7 @@ namespace SolriTia
             entries.Add(SkeletonSwamp);
 
             // Swamp — Draugr Elite Night
-            var DragulElitNight = SpawnEntry.Edit("Draugr Elite", "Draugr_Elite")
+            var draugrEliteNight = SpawnEntry.Edit("Draugr Elite", "Draugr_Elite")
               .With(e =>
               {
                   e.SpawnName = "MM Swamp - Draugr Elite Night";
@@ -237,10 +237,10 @@ namespace SolriTia
                   e.MaxLevel = 4;
                   e.MinLevel = 1;
               });
-            entries.Add(DragulElitNight);
+            entries.Add(draugrEliteNight);
 
             // Ashlands — Marsh Surtling night (raising from lava)
-            var SurtSwampNight = SpawnEntry.Edit("Marsh surtling", "Surtling")
+            var surtlingAshlandsNight = SpawnEntry.Edit("Marsh surtling", "Surtling")
               .With(e =>
               {
                   e.SpawnName = "MM Ashlands - Surtling Night";
@@ -266,7 +266,7 @@ namespace SolriTia
                   e.MaxLevel = 4;
                   e.MinLevel = 1;
               });
-            entries.Add(SurtSwampNight);
+            entries.Add(surtlingAshlandsNight);
 
             // Swamp — Blob
             var BlobSwamp = SpawnEntry.Edit("Blob", "Blob")

@@ -205,7 +205,7 @@ namespace SolriTia
 
             // Cinder-sky effect during cinder rain. It uses the highest rate of the weather
             // entries: 70% every 6 s with groups up to 14 spread over 100 units.
-            SpawnEntry spawnAshCloud = SpawnEntry.Edit("CinderSky CinderRain", "CinderSky")
+            SpawnEntry cinderSkyCinderRain = SpawnEntry.Edit("CinderSky CinderRain", "CinderSky")
                 .With(e => e.SpawnName = "CinderSky CinderRain")
                 .With(e => e.Enabled = true)
                 .With(e => e.DevDisabled = false)
@@ -232,11 +232,11 @@ namespace SolriTia
                 .With(e => e.HuntPlayer = false)
                 .With(e => e.GroundOffset = 100f)
                 .With(e => e.GroundOffsetRandom = 40f);
-            entries.Add(spawnAshCloud);
+            entries.Add(cinderSkyCinderRain);
 
             // Ash-rain version of the cinder sky. It is sparser than the cinder-rain entry: 40%
             // every 20 s, groups up to 3 over 15 units.
-            SpawnEntry spawnAshRain = SpawnEntry.Edit("CinderSky Ashrain", "CinderSky")
+            SpawnEntry cinderSkyAshRain = SpawnEntry.Edit("CinderSky Ashrain", "CinderSky")
                 .With(e => e.SpawnName = "CinderSky Ashrain")
                 .With(e => e.Enabled = true)
                 .With(e => e.DevDisabled = false)
@@ -263,11 +263,11 @@ namespace SolriTia
                 .With(e => e.HuntPlayer = false)
                 .With(e => e.GroundOffset = 100f)
                 .With(e => e.GroundOffsetRandom = 40f);
-            entries.Add(spawnAshRain);
+            entries.Add(cinderSkyAshRain);
 
             // Storm entry using a separate "CinderStorm" prefab. Its interval of 3500 s at 60%
             // makes it rare next to the other weather entries.
-            SpawnEntry spawnAshStorm = SpawnEntry.Edit("CinderSky Storm", "CinderStorm")
+            SpawnEntry cinderSkyStorm = SpawnEntry.Edit("CinderSky Storm", "CinderStorm")
                 .With(e => e.SpawnName = "CinderSky Storm")
                 .With(e => e.Enabled = true)
                 .With(e => e.DevDisabled = false)
@@ -294,11 +294,11 @@ namespace SolriTia
                 .With(e => e.HuntPlayer = false)
                 .With(e => e.GroundOffset = 50f)
                 .With(e => e.GroundOffsetRandom = 40f);
-            entries.Add(spawnAshStorm);
+            entries.Add(cinderSkyStorm);
 
             // Bonemaw serpent: MinOceanDepth 5 keeps it to water at least that deep. It spawns day
-            // and night, despite "Day" in the variable name.
-            SpawnEntry bonemawSerpentDayAshlands = SpawnEntry.Edit("Bonemaw Serpent", "BonemawSerpent")
+            // and night.
+            SpawnEntry bonemawSerpentAshlands = SpawnEntry.Edit("Bonemaw Serpent", "BonemawSerpent")
                 .With(e => e.SpawnName = "MM Ashlands - Bonemaw Serpent")
                 .With(e => e.Enabled = true)
                 .With(e => e.DevDisabled = false)
@@ -318,7 +318,7 @@ namespace SolriTia
                 .With(e => e.HuntPlayer = false)
                 .With(e => e.MaxLevel = 4)
                 .With(e => e.MinLevel = 1);
-            entries.Add(bonemawSerpentDayAshlands);
+            entries.Add(bonemawSerpentAshlands);
 
             // Rarest Ashlands creature here. 2% every 3200 s averages one success per 160000 s,
             // and by day only.

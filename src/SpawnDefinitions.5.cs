@@ -24,9 +24,9 @@ namespace SolriTia
                 .With(e => { e.Enabled = false; });
             entries.Add(serpent);
             // The double space in this name is kept as written.
-            var sbrood = SpawnEntry.Edit("SeekerBrood  defeated queen other biomes", "SeekerBrood")
+            var seekerBrood = SpawnEntry.Edit("SeekerBrood  defeated queen other biomes", "SeekerBrood")
                 .With(e => { e.Enabled = false; });
-            entries.Add(sbrood);
+            entries.Add(seekerBrood);
             var tick = SpawnEntry.Edit("Tick defeated queen other biomes", "Tick")
                 .With(e => { e.Enabled = false; });
             entries.Add(tick);

@@ -134,9 +134,8 @@ namespace SolriTia
             entries.Add(trollAshlands);
 
             // The source rule name ends in "Day", but this entry sets SpawnName to the Night
-            // variant and turns off SpawnAtDay. The local variable name does not match what the
-            // rule does.
-            SpawnEntry morgenDayAshlands = SpawnEntry.Add("Morgen", "Morgen", "MM Ashlands - Morgen Day")
+            // variant and turns off SpawnAtDay.
+            SpawnEntry morgenNightAshlands = SpawnEntry.Add("Morgen", "Morgen", "MM Ashlands - Morgen Day")
                 .With(e => {
                     e.SpawnName = "MM Ashlands - Morgen Night";
                     e.Enabled = true;
@@ -158,9 +157,9 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(morgenDayAshlands);
+            entries.Add(morgenNightAshlands);
 
-            SpawnEntry fallenValkyrieDayAshlands = SpawnEntry.Add("FallenValkyrie", "FallenValkyrie", "MM Ashlands - Fallen Valkyrie Day")
+            SpawnEntry fallenValkyrieNightAshlands = SpawnEntry.Add("FallenValkyrie", "FallenValkyrie", "MM Ashlands - Fallen Valkyrie Day")
                 .With(e => {
                     e.SpawnName = "MM Ashlands - Fallen Valkyrie Night";
                     e.Enabled = true;
@@ -182,7 +181,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(fallenValkyrieDayAshlands);
+            entries.Add(fallenValkyrieNightAshlands);
 
             // The penguin is built on the deer template, so it takes the deer behaviour that this
             // rule does not override.
@@ -353,9 +352,9 @@ namespace SolriTia
                 });
             entries.Add(frostbjornTrollDay);
 
-            // The variable is named Day, but the SpawnName and flags make this the night
-            // Frostbjorn rule. It copies the day rule registered just above.
-            SpawnEntry frostbjornDay = SpawnEntry.Add("Frostbjorn_bal", "Frostbjorn_bal", "MM Deep North - Frostbjorn Day")
+            // The SpawnName and flags make this the night Frostbjorn rule. It copies the day rule
+            // registered just above.
+            SpawnEntry frostbjornNight = SpawnEntry.Add("Frostbjorn_bal", "Frostbjorn_bal", "MM Deep North - Frostbjorn Day")
                 .With(e => {
                     e.SpawnName = "MM Deep North - Frostbjorn Night";
                     e.Enabled = true;
@@ -378,7 +377,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(frostbjornDay);
+            entries.Add(frostbjornNight);
 
             SpawnEntry yotunTrollDay = SpawnEntry.Add("Yotun_bal", "Troll", "MM Mountain - Troll Day")
                 .With(e => {
@@ -407,7 +406,7 @@ namespace SolriTia
             // This is the night Yotun rule, copied from the Troll-based day rule just above.
             // Unlike the Frostbjorn pair, neither Yotun rule sets a MinDistanceFromCenter, so each
             // keeps whatever value the rule it copies has.
-            SpawnEntry yotunDay = SpawnEntry.Add("Yotun_bal", "Yotun_bal", "MM Deep North - Yotun Day")
+            SpawnEntry yotunNight = SpawnEntry.Add("Yotun_bal", "Yotun_bal", "MM Deep North - Yotun Day")
                 .With(e => {
                     e.SpawnName = "MM Deep North - Yotun Night";
                     e.Enabled = true;
@@ -429,7 +428,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(yotunDay);
+            entries.Add(yotunNight);
 
             SpawnEntry frostGreydwarfForestDay = SpawnEntry.Add("Greydwarf_Frozen_bal", "Greydwarf", "MM Meadows - Greydwarf Night after Elder")
                 .With(e => {
@@ -587,7 +586,7 @@ namespace SolriTia
                 });
             entries.Add(blobFrostNight);
 
-            SpawnEntry stoneGolemDay = SpawnEntry.Add("StoneGolem", "StoneGolem", "MM Mountain - Stone Golem")
+            SpawnEntry stoneGolemDeepNorth = SpawnEntry.Add("StoneGolem", "StoneGolem", "MM Mountain - Stone Golem")
                 .With(e => {
                     e.SpawnName = "MM Deep North - Stone Golem";
                     e.Enabled = true;
@@ -612,7 +611,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(stoneGolemDay);
+            entries.Add(stoneGolemDeepNorth);
 
             SpawnEntry deepSeaSerpent = SpawnEntry.Add("DeepSeaSerpent_bal", "BonemawSerpent", "MM Ashlands - Bonemaw Serpent")
                 .With(e => {
@@ -767,7 +766,7 @@ namespace SolriTia
             // TrollFrost is built on the Frostbjorn_bal template and copies "MM Deep North -
             // Frostbjorn Day". That rule is registered earlier in this method, so this entry must
             // stay after it.
-            SpawnEntry trollFrostDay = SpawnEntry.Add("TrollFrost", "Frostbjorn_bal", "MM Deep North - Frostbjorn Day")
+            SpawnEntry trollFrostUltraRare = SpawnEntry.Add("TrollFrost", "Frostbjorn_bal", "MM Deep North - Frostbjorn Day")
                 .With(e => {
                     e.SpawnName = "MM Deep North - TrollFrost Ultra Rare";
                     e.Enabled = true;
@@ -794,7 +793,7 @@ namespace SolriTia
                     e.MinLevel = 1;
                     e.WarnIfTemplateMissing = true;
                 });
-            entries.Add(trollFrostDay);
+            entries.Add(trollFrostUltraRare);
         }
     }
 }
