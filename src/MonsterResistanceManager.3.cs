@@ -116,8 +116,6 @@ namespace SolriTia
                 {
                     // No preset: the template keeps whatever modifiers it already has, and the
                     // name is recorded so the closing log can list it for review.
-                    mods = character.m_damageModifiers;
-                    character.m_damageModifiers = mods;
                     generatedCurrentCount++;
                     GeneratedCoverage.Add(prefab.name);
                 }

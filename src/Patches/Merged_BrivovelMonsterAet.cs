@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace SolriTia.Patches
 {
@@ -19,7 +18,7 @@ namespace SolriTia.Patches
 			/// original Awake reads the component.
 			/// </summary>
 			[HarmonyPrefix]
-			[HarmonyPriority(800)]
+			[HarmonyPriority(Priority.First)]
 			private static void Prefix(Tameable __instance)
 			{
 				SolriTia.Features.Taming.MountInteractionService.BindBeforeAwake(__instance);
@@ -76,7 +75,7 @@ namespace SolriTia.Patches
 				__state = SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(__instance) && __instance.IsTamed();
 				// Minibosses can never be tamed: the original Tame is skipped and nothing is
 				// reported, because the postfix check of IsTamed stays false.
-				if ((Object)(object)__instance != (Object)null && ProceduralMinibossService.IsMiniboss(((Component)__instance).GetComponent<Character>()))
+				if (__instance != null && ProceduralMinibossService.IsMiniboss(__instance.GetComponent<Character>()))
 				{
 					return false;
 				}
@@ -106,7 +105,7 @@ namespace SolriTia.Patches
 				// Reset first so the postfix and finalizer get a default state when the miniboss
 				// check skips the original, instead of a stale value.
 				__state = default(SolriTia.Features.Taming.TamingSkillRuntimeService.TickState);
-				if ((Object)(object)__instance != (Object)null && ProceduralMinibossService.IsMiniboss(((Component)__instance).GetComponent<Character>()))
+				if (__instance != null && ProceduralMinibossService.IsMiniboss(__instance.GetComponent<Character>()))
 				{
 					return false;
 				}
@@ -289,7 +288,7 @@ namespace SolriTia.Patches
 			private static bool Prefix(Tameable __instance, Humanoid user, bool hold, bool alt, ref bool __result)
 			{
 				bool result;
-				if ((Object)(object)__instance != (Object)null && SolriTia.Compatibility.PathOfValheimanCompatibility.OwnsCompanion(__instance.m_nview))
+				if (__instance != null && SolriTia.Compatibility.PathOfValheimanCompatibility.OwnsCompanion(__instance.m_nview))
 				{
 					SolriTia.Features.Taming.TamingRuntimeService.RestoreVanillaCommand(__instance);
 					return true;
@@ -346,13 +345,13 @@ namespace SolriTia.Patches
 			[HarmonyPostfix]
 			private static void Postfix(Sadle __instance, ref string __result)
 			{
-				Tameable componentInParent = ((Component)__instance).GetComponentInParent<Tameable>();
+				Tameable tameable = __instance.GetComponentInParent<Tameable>();
 				Sadle saddle;
 				// Only the saddle registered for this mount, on a tamed and ready creature, shows
 				// the mount's hover text. Any other saddle keeps its own text.
-				if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(componentInParent) && SolriTia.Features.Taming.MountInteractionService.TryGet(componentInParent, out saddle) && (Object)(object)saddle == (Object)(object)__instance && componentInParent.IsTamed())
+				if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(tameable) && SolriTia.Features.Taming.MountInteractionService.TryGet(tameable, out saddle) && saddle == __instance && tameable.IsTamed())
 				{
-					__result = componentInParent.GetHoverText();
+					__result = tameable.GetHoverText();
 				}
 			}
 		}
@@ -375,14 +374,14 @@ namespace SolriTia.Patches
 					return true;
 				}
 
-				Tameable componentInParent = ((Component)__instance).GetComponentInParent<Tameable>();
+				Tameable tameable = __instance.GetComponentInParent<Tameable>();
 				Sadle saddle;
-				if (!SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(componentInParent) || !SolriTia.Features.Taming.MountInteractionService.TryGet(componentInParent, out saddle) || (Object)(object)saddle != (Object)(object)__instance || !componentInParent.IsTamed())
+				if (!SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(tameable) || !SolriTia.Features.Taming.MountInteractionService.TryGet(tameable, out saddle) || saddle != __instance || !tameable.IsTamed())
 				{
 					return true;
 				}
 
-				__result = componentInParent.Interact(__0, __1, __2);
+				__result = tameable.Interact(__0, __1, __2);
 				return false;
 			}
 		}
@@ -395,7 +394,7 @@ namespace SolriTia.Patches
 			{
 				// Only creatures with a registered stance controller get their chosen target
 				// replaced. A null result may be returned as it stands or replaced.
-				if ((Object)(object)__instance != (Object)null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
+				if (__instance != null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
 				{
 					__result = controller.ResolveEnemy(__result);
 				}
@@ -418,7 +417,7 @@ namespace SolriTia.Patches
 			[HarmonyPrefix]
 			private static void Prefix(AnimalAI __instance)
 			{
-				if ((Object)(object)__instance != (Object)null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
+				if (__instance != null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
 				{
 					controller.BeforeAnimalAiUpdate();
 				}
@@ -427,7 +426,7 @@ namespace SolriTia.Patches
 			[HarmonyPostfix]
 			private static void Postfix(AnimalAI __instance, float __0)
 			{
-				if ((Object)(object)__instance != (Object)null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
+				if (__instance != null && SolriTia.Features.Taming.TamedStanceController.TryGetRegistered(__instance, out var controller))
 				{
 					controller.AfterAnimalAiUpdate(__0);
 				}
@@ -440,29 +439,29 @@ namespace SolriTia.Patches
 			[HarmonyPrefix]
 			private static void Prefix(Character __instance, HitData hit)
 			{
-				if ((Object)(object)__instance == (Object)null || hit == null || !hit.HaveAttacker())
+				if (__instance == null || hit == null || !hit.HaveAttacker())
 				{
 					return;
 				}
 
-				ZNetView nview = ((Component)__instance).GetComponent<ZNetView>();
+				ZNetView nview = __instance.GetComponent<ZNetView>();
 				// Only the owner of the damaged creature updates combat context, so each hit is
 				// processed once across clients.
-				if ((Object)(object)nview == (Object)null || !nview.IsValid() || !nview.IsOwner())
+				if (nview == null || !nview.IsValid() || !nview.IsOwner())
 				{
 					return;
 				}
 
 				Character attacker = hit.GetAttacker();
-				if ((Object)(object)attacker == (Object)null || (Object)(object)attacker == (Object)(object)__instance)
+				if (attacker == null || attacker == __instance)
 				{
 					return;
 				}
 
 				SolriTia.Features.Taming.TamedCombatContext.NotifyDamage(__instance, attacker);
 				SolriTia.Features.Optimization.CreatureUpdateOptimizationService.NotifyActivity(__instance);
-				SolriTia.Features.Taming.TamedStanceController controller = ((Component)__instance).GetComponent<SolriTia.Features.Taming.TamedStanceController>();
-				if ((Object)(object)controller != (Object)null)
+				SolriTia.Features.Taming.TamedStanceController controller = __instance.GetComponent<SolriTia.Features.Taming.TamedStanceController>();
+				if (controller != null)
 				{
 					controller.NotifyAttacked(attacker);
 				}
@@ -473,23 +472,23 @@ namespace SolriTia.Patches
 		private static class ContainerAwake
 		{
 			[HarmonyPostfix]
-			[HarmonyPriority(0)]
+			[HarmonyPriority(Priority.Last)]
 			private static void Postfix(Container __instance)
 			{
 				// Mount storage and containers owned by the compatibility add-ons are excluded
 				// from animal feeding.
-				if (!((Object)(object)__instance == (Object)null || SolriTia.Features.Taming.MountInventoryService.IsMountContainer(__instance) || SolriTia.Compatibility.OdinHorseCompatibility.OwnsContainer(__instance)) && !SolriTia.Compatibility.PathOfValheimanCompatibility.OwnsContainer(__instance))
+				if (!(__instance == null || SolriTia.Features.Taming.MountInventoryService.IsMountContainer(__instance) || SolriTia.Compatibility.OdinHorseCompatibility.OwnsContainer(__instance)) && !SolriTia.Compatibility.PathOfValheimanCompatibility.OwnsContainer(__instance))
 				{
 					ZNetView nview = __instance.m_nview;
-					if (!((Object)(object)nview == (Object)null))
+					if (nview != null)
 					{
 						if (nview.IsValid())
 						{
 							RegisterForFeeding(__instance);
 						}
-						else if (((Component)__instance).gameObject.activeInHierarchy)
+						else if (__instance.gameObject.activeInHierarchy)
 						{
-							((MonoBehaviour)__instance).StartCoroutine(RetryFeedingRegistration(__instance));
+							__instance.StartCoroutine(RetryFeedingRegistration(__instance));
 						}
 					}
 				}
@@ -516,11 +515,11 @@ namespace SolriTia.Patches
 			{
 				if (SolriTia.Features.Taming.MountInventoryService.IsMountContainer(__instance))
 				{
-					Tameable componentInParent = ((Component)__instance).GetComponent<Tameable>();
+					Tameable tameable = __instance.GetComponent<Tameable>();
 					Sadle saddle;
-					if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(componentInParent) && SolriTia.Features.Taming.MountInteractionService.TryGet(componentInParent, out saddle) && componentInParent.IsTamed())
+					if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(tameable) && SolriTia.Features.Taming.MountInteractionService.TryGet(tameable, out saddle) && tameable.IsTamed())
 					{
-						__result = componentInParent.GetHoverText();
+						__result = tameable.GetHoverText();
 					}
 					return;
 				}
@@ -553,11 +552,11 @@ namespace SolriTia.Patches
 						return true;
 					}
 
-					Tameable componentInParent = ((Component)__instance).GetComponent<Tameable>();
+					Tameable tameable = __instance.GetComponent<Tameable>();
 					Sadle saddle;
-					if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(componentInParent) && SolriTia.Features.Taming.MountInteractionService.TryGet(componentInParent, out saddle) && componentInParent.IsTamed())
+					if (SolriTia.Features.Taming.TamingInteractionService.HasReadyTameable(tameable) && SolriTia.Features.Taming.MountInteractionService.TryGet(tameable, out saddle) && tameable.IsTamed())
 					{
-						__result = componentInParent.Interact(character, hold, alt);
+						__result = tameable.Interact(character, hold, alt);
 						return false;
 					}
 
@@ -635,19 +634,19 @@ namespace SolriTia.Patches
 			{
 				bool bossCombatEnabled = BossCombatPatches.BossCombatEnabled();
 				bool bossPhasesEnabled = SolriTia.Config.MonsterMayhemConfig.EnableBossPhases != null && SolriTia.Config.MonsterMayhemConfig.EnableBossPhases.Value;
-				if (!((Object)(object)__instance == (Object)null) && hit != null && (bossCombatEnabled || bossPhasesEnabled))
+				if (__instance != null && hit != null && (bossCombatEnabled || bossPhasesEnabled))
 				{
-					ZNetView component = ((Component)__instance).GetComponent<ZNetView>();
-					if (!((Object)(object)component == (Object)null) && component.IsValid() && component.IsOwner())
+					ZNetView nview = __instance.GetComponent<ZNetView>();
+					if (nview != null && nview.IsValid() && nview.IsOwner())
 					{
 						Character attacker = (hit.HaveAttacker() ? hit.GetAttacker() : null);
-						BossCombatRuntime runtime = ((Object)(object)attacker != (Object)null) ? ((Component)attacker).GetComponent<BossCombatRuntime>() : null;
+						BossCombatRuntime attackerRuntime = (attacker != null) ? attacker.GetComponent<BossCombatRuntime>() : null;
 						// Only the attacker's outgoing factor scales the hit. Self damage is
 						// ignored, and a factor of about 1 skips the multiplication.
-						if ((Object)(object)runtime != (Object)null && (Object)(object)attacker != (Object)(object)__instance)
+						if (attackerRuntime != null && attacker != __instance)
 						{
-							runtime.MarkCombatActivity();
-							float outgoingDamageFactor = runtime.GetOutgoingDamageFactor();
+							attackerRuntime.MarkCombatActivity();
+							float outgoingDamageFactor = attackerRuntime.GetOutgoingDamageFactor();
 							if (!Mathf.Approximately(outgoingDamageFactor, 1f))
 							{
 								BossCombatPatches.ScaleDamage(hit, outgoingDamageFactor);
@@ -656,10 +655,10 @@ namespace SolriTia.Patches
 
 						// The target's runtime is marked too, so a boss being hit counts as in
 						// combat even when it has not attacked.
-						BossCombatRuntime runtime2 = ((Component)__instance).GetComponent<BossCombatRuntime>();
-						if ((Object)(object)runtime2 != (Object)null)
+						BossCombatRuntime targetRuntime = __instance.GetComponent<BossCombatRuntime>();
+						if (targetRuntime != null)
 						{
-							runtime2.MarkCombatActivity();
+							targetRuntime.MarkCombatActivity();
 						}
 					}
 				}
@@ -775,7 +774,7 @@ namespace SolriTia.Patches
 		{
 			try
 			{
-				if (!((object)Localization.instance == null))
+				if (Localization.instance != null)
 				{
 					string selectedLanguage = Localization.instance.GetSelectedLanguage();
 					Dictionary<string, string> translations = LocalizationPatchHelpers.GetTranslations(selectedLanguage);
