@@ -98,76 +98,76 @@ namespace SolriTia
 
     public void ReplaceOnObject(GameObject gameObject)
     {
-      if ((UnityEngine.Object) gameObject == (UnityEngine.Object) null) return;
-      SpawnArea component1 = gameObject.GetComponent<SpawnArea>();
-      if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
-        ReplaceEffectList(component1.m_spawnEffects);
-      Destructible component2 = gameObject.GetComponent<Destructible>();
-      if ((UnityEngine.Object) component2 != (UnityEngine.Object) null)
+      if (gameObject == null) return;
+      SpawnArea spawnArea = gameObject.GetComponent<SpawnArea>();
+      if (spawnArea != null)
+        ReplaceEffectList(spawnArea.m_spawnEffects);
+      Destructible destructible = gameObject.GetComponent<Destructible>();
+      if (destructible != null)
       {
-        ReplaceEffectList(component2.m_hitEffect);
-        ReplaceEffectList(component2.m_destroyedEffect);
+        ReplaceEffectList(destructible.m_hitEffect);
+        ReplaceEffectList(destructible.m_destroyedEffect);
       }
-      Projectile component3 = gameObject.GetComponent<Projectile>();
-      if (!((UnityEngine.Object) component3 != (UnityEngine.Object) null))
+      Projectile projectile = gameObject.GetComponent<Projectile>();
+      if (projectile == null)
         return;
-      ReplaceEffectList(component3.m_hitEffects);
-      ReplaceEffectList(component3.m_hitWaterEffects);
-      ReplaceEffectList(component3.m_spawnOnHitEffects);
+      ReplaceEffectList(projectile.m_hitEffects);
+      ReplaceEffectList(projectile.m_hitWaterEffects);
+      ReplaceEffectList(projectile.m_spawnOnHitEffects);
     }
 
     public void ReplaceOnVegetation(GameObject gameObject)
     {
-      if ((UnityEngine.Object) gameObject == (UnityEngine.Object) null) return;
-      Pickable component1 = gameObject.GetComponent<Pickable>();
-      if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
-        ReplaceEffectList(component1.m_pickEffector);
-      Destructible component2 = gameObject.GetComponent<Destructible>();
-      if ((UnityEngine.Object) component2 != (UnityEngine.Object) null)
+      if (gameObject == null) return;
+      Pickable pickable = gameObject.GetComponent<Pickable>();
+      if (pickable != null)
+        ReplaceEffectList(pickable.m_pickEffector);
+      Destructible destructible = gameObject.GetComponent<Destructible>();
+      if (destructible != null)
       {
-        ReplaceEffectList(component2.m_hitEffect);
-        ReplaceEffectList(component2.m_destroyedEffect);
+        ReplaceEffectList(destructible.m_hitEffect);
+        ReplaceEffectList(destructible.m_destroyedEffect);
       }
-      MineRock5 component3 = gameObject.GetComponent<MineRock5>();
-      if ((UnityEngine.Object) component3 != (UnityEngine.Object) null)
+      MineRock5 mineRock5 = gameObject.GetComponent<MineRock5>();
+      if (mineRock5 != null)
       {
-        ReplaceEffectList(component3.m_hitEffect);
-        ReplaceEffectList(component3.m_destroyedEffect);
+        ReplaceEffectList(mineRock5.m_hitEffect);
+        ReplaceEffectList(mineRock5.m_destroyedEffect);
       }
-      MineRock component4 = gameObject.GetComponent<MineRock>();
-      if (!((UnityEngine.Object) component4 != (UnityEngine.Object) null))
+      MineRock mineRock = gameObject.GetComponent<MineRock>();
+      if (mineRock == null)
         return;
-      ReplaceEffectList(component4.m_hitEffect);
-      ReplaceEffectList(component4.m_destroyedEffect);
+      ReplaceEffectList(mineRock.m_hitEffect);
+      ReplaceEffectList(mineRock.m_destroyedEffect);
     }
 
     public void ReplaceOnMonster(GameObject gameObject)
     {
-      if ((UnityEngine.Object) gameObject == (UnityEngine.Object) null) return;
-      Humanoid component1 = gameObject.GetComponent<Humanoid>();
-      if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
+      if (gameObject == null) return;
+      Humanoid humanoid = gameObject.GetComponent<Humanoid>();
+      if (humanoid != null)
       {
-        this.ReplaceEffectList(component1.m_dropEffects);
-        this.ReplaceEffectList(component1.m_backstabHitEffects);
-        this.ReplaceEffectList(component1.m_consumeItemEffects);
-        this.ReplaceEffectList(component1.m_critHitEffects);
-        this.ReplaceEffectList(component1.m_deathEffects);
-        this.ReplaceEffectList(component1.m_hitEffects);
-        this.ReplaceEffectList(component1.m_jumpEffects);
-        this.ReplaceEffectList(component1.m_perfectBlockEffect);
-        this.ReplaceEffectList(component1.m_pickupEffects);
-        this.ReplaceEffectList(component1.m_slideEffects);
-        this.ReplaceEffectList(component1.m_tarEffects);
-        this.ReplaceEffectList(component1.m_waterEffects);
+        this.ReplaceEffectList(humanoid.m_dropEffects);
+        this.ReplaceEffectList(humanoid.m_backstabHitEffects);
+        this.ReplaceEffectList(humanoid.m_consumeItemEffects);
+        this.ReplaceEffectList(humanoid.m_critHitEffects);
+        this.ReplaceEffectList(humanoid.m_deathEffects);
+        this.ReplaceEffectList(humanoid.m_hitEffects);
+        this.ReplaceEffectList(humanoid.m_jumpEffects);
+        this.ReplaceEffectList(humanoid.m_perfectBlockEffect);
+        this.ReplaceEffectList(humanoid.m_pickupEffects);
+        this.ReplaceEffectList(humanoid.m_slideEffects);
+        this.ReplaceEffectList(humanoid.m_tarEffects);
+        this.ReplaceEffectList(humanoid.m_waterEffects);
       }
-      FootStep component2 = gameObject.GetComponent<FootStep>();
+      FootStep footStep = gameObject.GetComponent<FootStep>();
       // Footstep effects keep their prefabs in plain arrays, not EffectLists, so they are replaced
       // slot by slot through ReplacePrefabArray.
-      if ((UnityEngine.Object) component2 == (UnityEngine.Object) null || component2.m_effects == null)
+      if (footStep == null || footStep.m_effects == null)
         return;
-      for (int i = 0; i < component2.m_effects.Count; ++i)
+      for (int i = 0; i < footStep.m_effects.Count; ++i)
       {
-        FootStep.StepEffect effect = component2.m_effects[i];
+        FootStep.StepEffect effect = footStep.m_effects[i];
         if (effect != null && effect.m_effectPrefabs != null)
           this.ReplacePrefabArray(effect.m_effectPrefabs);
       }
@@ -175,11 +175,11 @@ namespace SolriTia
 
     public void ReplaceOnItem(GameObject gameObject)
     {
-      if ((UnityEngine.Object) gameObject == (UnityEngine.Object) null) return;
-      ItemDrop component = gameObject.GetComponent<ItemDrop>();
-      if ((UnityEngine.Object) component == (UnityEngine.Object) null || component.m_itemData == null || component.m_itemData.m_shared == null)
+      if (gameObject == null) return;
+      ItemDrop itemDrop = gameObject.GetComponent<ItemDrop>();
+      if (itemDrop == null || itemDrop.m_itemData == null || itemDrop.m_itemData.m_shared == null)
         return;
-      ItemDrop.ItemData.SharedData shared = component.m_itemData.m_shared;
+      ItemDrop.ItemData.SharedData shared = itemDrop.m_itemData.m_shared;
       this.ReplaceEffectList(shared.m_hitEffect);
       this.ReplaceEffectList(shared.m_hitTerrainEffect);
       this.ReplaceEffectList(shared.m_holdStartEffect);
@@ -189,14 +189,14 @@ namespace SolriTia
 
     public void ReplaceFxOnPiece(GameObject gameObject)
     {
-      if ((UnityEngine.Object) gameObject == (UnityEngine.Object) null) return;
-      Piece component1 = gameObject.GetComponent<Piece>();
-      if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
-        this.ReplaceEffectList(component1.m_placeEffect);
-      WearNTear component2 = gameObject.GetComponent<WearNTear>();
-      if (!((UnityEngine.Object) component2 != (UnityEngine.Object) null))
+      if (gameObject == null) return;
+      Piece piece = gameObject.GetComponent<Piece>();
+      if (piece != null)
+        this.ReplaceEffectList(piece.m_placeEffect);
+      WearNTear wearNTear = gameObject.GetComponent<WearNTear>();
+      if (wearNTear == null)
         return;
-      this.ReplaceEffectList(component2.m_hitEffect);
+      this.ReplaceEffectList(wearNTear.m_hitEffect);
     }
 
     /// <summary>
@@ -219,7 +219,7 @@ namespace SolriTia
       for (int index = 0; index < effects.Length; ++index)
       {
         EffectList.EffectData effect = effects[index];
-        if (effect != null && !((UnityEngine.Object) effect.m_prefab == (UnityEngine.Object) null))
+        if (effect != null && !(effect.m_prefab == null))
         {
           GameObject replacement;
           if (this.TryResolveReplacement(effect.m_prefab, out replacement))
@@ -236,7 +236,7 @@ namespace SolriTia
       for (int index = 0; index < prefabs.Length; ++index)
       {
         GameObject source = prefabs[index];
-        if (!((UnityEngine.Object) source == (UnityEngine.Object) null))
+        if (!(source == null))
         {
           GameObject replacement;
           if (this.TryResolveReplacement(source, out replacement))
