@@ -12,7 +12,7 @@ namespace SolriTia
       ObjectDB instance = ObjectDB.instance;
       // Seeded from the current item list so a prefab already present is never appended to m_items
       // a second time.
-      HashSet<GameObject> existing = new HashSet<GameObject>((IEnumerable<GameObject>) instance.m_items);
+      HashSet<GameObject> existing = new HashSet<GameObject>(instance.m_items);
       for (int index = 0; index < items.Count; ++index)
         AddItem(instance, existing, items[index]);
     }
@@ -23,19 +23,19 @@ namespace SolriTia
         return;
       // Ordinal set of recipe names already in the database; a new recipe is added only when its
       // name is not yet taken.
-      HashSet<string> stringSet = new HashSet<string>((IEqualityComparer<string>) System.StringComparer.Ordinal);
+      HashSet<string> recipeNames = new HashSet<string>(System.StringComparer.Ordinal);
       for (int index = 0; index < ObjectDB.instance.m_recipes.Count; ++index)
       {
         Recipe recipe = ObjectDB.instance.m_recipes[index];
-        if ((Object) recipe != (Object) null && !string.IsNullOrEmpty(recipe.name))
-          stringSet.Add(recipe.name);
+        if (recipe != null && !string.IsNullOrEmpty(recipe.name))
+          recipeNames.Add(recipe.name);
       }
       for (int index = 0; index < recipes.Count; ++index)
       {
         Recipe recipe = recipes[index];
         // HashSet.Add returns false on a duplicate, so the first recipe with a given name wins,
         // both against the database and within the incoming list.
-        if (!((Object) recipe == (Object) null) && !((Object) recipe.m_item == (Object) null) && !string.IsNullOrEmpty(recipe.name) && stringSet.Add(recipe.name))
+        if (recipe != null && recipe.m_item != null && !string.IsNullOrEmpty(recipe.name) && recipeNames.Add(recipe.name))
           ObjectDB.instance.m_recipes.Add(recipe);
       }
     }
@@ -50,25 +50,25 @@ namespace SolriTia
 
     private static void AddStatus(StatusEffect status)
     {
-      if (!Launch.IsObjectDBValid() || (Object) status == (Object) null || ObjectDB.instance.m_StatusEffects == null || string.IsNullOrEmpty(status.name))
+      if (!Launch.IsObjectDBValid() || status == null || ObjectDB.instance.m_StatusEffects == null || string.IsNullOrEmpty(status.name))
         return;
       ObjectDB instance = ObjectDB.instance;
 
       // The name hash is recomputed from the name and written back, so the lookup below and later
       // lookups by hash agree with the name.
-      int num = BrivovelHashCompat.StableHash(status.name);
-      if (status.m_nameHash != num)
-        status.m_nameHash = num;
-      StatusEffect statusEffect = instance.GetStatusEffect(num);
-      if ((Object) statusEffect != (Object) null)
+      int nameHash = BrivovelHashCompat.StableHash(status.name);
+      if (status.m_nameHash != nameHash)
+        status.m_nameHash = nameHash;
+      StatusEffect existingStatus = instance.GetStatusEffect(nameHash);
+      if (existingStatus != null)
       {
         // A different instance under the same hash but another name is a hash collision; under the
         // same name it is a second owner. Both are skipped and the existing entry is kept.
-        if ((Object) statusEffect != (Object) status && !string.Equals(statusEffect.name, status.name, System.StringComparison.Ordinal))
+        if (existingStatus != status && !string.Equals(existingStatus.name, status.name, System.StringComparison.Ordinal))
         {
-          Launch.LogWarning("ObjectDB StatusEffect hash collision for '" + status.name + "' with existing status '" + statusEffect.name + "'; skipped.");
+          Launch.LogWarning("ObjectDB StatusEffect hash collision for '" + status.name + "' with existing status '" + existingStatus.name + "'; skipped.");
         }
-        else if ((Object) statusEffect != (Object) status)
+        else if (existingStatus != status)
         {
           Launch.LogWarning("ObjectDB StatusEffect ID '" + status.name + "' is already owned by another instance; skipped without replacement.");
         }
@@ -86,12 +86,12 @@ namespace SolriTia
       HashSet<GameObject> existing,
       GameObject newPrefab)
     {
-      if ((Object) db == (Object) null || existing == null || (Object) newPrefab == (Object) null)
+      if (db == null || existing == null || newPrefab == null)
         return;
-      ItemDrop component1 = newPrefab.GetComponent<ItemDrop>();
-      if ((Object) component1 == (Object) null || component1.m_itemData == null || component1.m_itemData.m_shared == null)
+      ItemDrop itemDrop = newPrefab.GetComponent<ItemDrop>();
+      if (itemDrop == null || itemDrop.m_itemData == null || itemDrop.m_itemData.m_shared == null)
       {
-        Debug.LogError((object) (Launch.projectName + ": " + newPrefab.name + " - invalid ItemDrop/ItemData"));
+        Debug.LogError(Launch.projectName + ": " + newPrefab.name + " - invalid ItemDrop/ItemData");
       }
       else
       {
@@ -99,20 +99,20 @@ namespace SolriTia
         // registration, so the network scene and the object database never point at different
         // objects.
         GameObject existingPrefab = RuntimePrefabRegistry.FindExact(newPrefab.name);
-        if ((Object) existingPrefab != (Object) null && (Object) existingPrefab != (Object) newPrefab)
+        if (existingPrefab != null && existingPrefab != newPrefab)
         {
-          Debug.LogWarning((object) (Launch.projectName + ": ObjectDB registration skipped for '" + newPrefab.name + "' because ZNetScene ownership belongs to another prefab instance. Keeping network/object database ownership unsplit."));
+          Debug.LogWarning(Launch.projectName + ": ObjectDB registration skipped for '" + newPrefab.name + "' because ZNetScene ownership belongs to another prefab instance. Keeping network/object database ownership unsplit.");
         }
         else
         {
           int key = BrivovelHashCompat.StableHash(newPrefab.name);
-          GameObject gameObject;
-          if (db.m_itemByHash != null && db.m_itemByHash.TryGetValue(key, out gameObject) && (Object) gameObject != (Object) null && (Object) gameObject != (Object) newPrefab)
+          GameObject registeredPrefab;
+          if (db.m_itemByHash != null && db.m_itemByHash.TryGetValue(key, out registeredPrefab) && registeredPrefab != null && registeredPrefab != newPrefab)
           {
             // Same name means a second prefab copy; a different name means two names share one
             // stable hash.
-            string str = string.Equals(gameObject.name, newPrefab.name, System.StringComparison.Ordinal) ? "duplicate exact prefab name" : "stable-hash collision";
-            Debug.LogWarning((object) (Launch.projectName + ": ObjectDB " + str + " rejected for '" + newPrefab.name + "'; keeping existing prefab '" + gameObject.name + "' so ObjectDB ownership stays aligned with ZNetScene."));
+            string rejectionReason = string.Equals(registeredPrefab.name, newPrefab.name, System.StringComparison.Ordinal) ? "duplicate exact prefab name" : "stable-hash collision";
+            Debug.LogWarning(Launch.projectName + ": ObjectDB " + rejectionReason + " rejected for '" + newPrefab.name + "'; keeping existing prefab '" + registeredPrefab.name + "' so ObjectDB ownership stays aligned with ZNetScene.");
           }
           else
           {
@@ -123,7 +123,7 @@ namespace SolriTia
             if (db.m_itemByHash != null)
               db.m_itemByHash[key] = newPrefab;
             if (db.m_itemByData != null)
-              db.m_itemByData[component1.m_itemData.m_shared] = newPrefab;
+              db.m_itemByData[itemDrop.m_itemData.m_shared] = newPrefab;
           }
         }
       }
