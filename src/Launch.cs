@@ -126,7 +126,7 @@ namespace SolriTia
                 // Event edits need both the toggle and a live RandEventSystem with an event list;
                 // without either, the events step is skipped silently rather than logged.
                 if ((SolriTia.Config.MonsterMayhemConfig.EnableEventOverhaul == null ||
-                     SolriTia.Config.MonsterMayhemConfig.EnableEventOverhaul.Value) && (UnityEngine.Object)RandEventSystem.instance != null && RandEventSystem.instance.m_events != null)
+                     SolriTia.Config.MonsterMayhemConfig.EnableEventOverhaul.Value) && RandEventSystem.instance != null && RandEventSystem.instance.m_events != null)
                 {
                     // Order matters: existing events are edited before new ones are added, and
                     // topology is validated last, over the combined list.

@@ -502,7 +502,7 @@ namespace SolriTia
             // Nothing to do once state is loaded and either no mutation was rolled, or local
             // effects are applied and owner health is applied or not needed because neither slot
             // is Robust.
-            if(_stateLoaded&&((int)_mutation==0&&(int)_secondaryMutation==0||_localEffectsApplied&&(_ownerHealthApplied||_mutation!=MinorMutationType.Robust&&_secondaryMutation!=MinorMutationType.Robust)))return;
+            if(_stateLoaded&&(_mutation==MinorMutationType.None&&_secondaryMutation==MinorMutationType.None||_localEffectsApplied&&(_ownerHealthApplied||_mutation!=MinorMutationType.Robust&&_secondaryMutation!=MinorMutationType.Robust)))return;
             if(!((MinorMutationService.Enabled||ProceduralMinibossService.IsMiniboss(_character))&&_character!=null&&_nview!=null&&_nview.IsValid())||!MinorMutationService.IsEligible(_character))return;
             var z=_nview.GetZDO();if(z==null||z.GetInt(MinorMutationService.SchemaKey,0)<=0)return;
             if(!_stateLoaded)LoadState(z);

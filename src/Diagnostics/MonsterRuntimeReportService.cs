@@ -797,7 +797,7 @@ namespace SolriTia.Diagnostics
                         troll++;
                         // Float fields are compared within a tolerance of 0.001 rather than with
                         // ==.
-                        bool ok = ((int)row.m_biome & 64) != 0
+                        bool ok = (row.m_biome & Heightmap.Biome.DeepNorth) != 0
                             && System.Math.Abs(row.m_spawnChance - 1f) < 0.001f
                             && System.Math.Abs(row.m_spawnInterval - 7200f) < 0.001f
                             && row.m_maxSpawned == 1

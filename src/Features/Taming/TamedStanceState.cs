@@ -225,7 +225,7 @@ namespace SolriTia.Features.Taming
             var current = GetStance(tameable, profile);
             // Without a profile the value computed is Roam, but it is never stored, so current is
             // returned.
-            var next = (TamedStance)(profile != null ? (int)profile.Next(current) : (int)TamedStance.Roam);
+            var next = profile != null ? profile.Next(current) : TamedStance.Roam;
             if (profile != null && SetStance(tameable, profile, next, player)) return next;
             return current;
         }

@@ -115,7 +115,7 @@ namespace SolriTia.Features.Taming
                 if (player == null) return 0L;
                 // The player character's ZDOID user id identifies its owning peer. Any failure
                 // maps to 0, which callers treat as "no remote peer".
-                try { return ((Character)player).GetZDOID().UserID; } catch { return 0L; }
+                try { return player.GetZDOID().UserID; } catch { return 0L; }
             }
 
             private void ReceiveSkillEvent(long sender, string payload)
