@@ -146,7 +146,7 @@ namespace SolriTia
                 File.WriteAllLines(DiagnosticReportPaths.GetPath(ReportName), new[]
                 {
                     "Schema=1",
-                    "PluginVersion=1.2.8",
+                    "PluginVersion=" + Launch.PluginVersion,
                     "Reason=" + (reason ?? "mm_diag"),
                     "ReadOnly=True",
                     "DedicatedSafe=True",

@@ -142,9 +142,9 @@ namespace SolriTia
             if (Unlimited.Contains(normalized))
                 return int.MaxValue;
             if (Special.Contains(normalized))
-                return 3 + SpecialBonusSlots;
+                return StandardBaseSlots + SpecialBonusSlots;
             if (Elite.Contains(normalized))
-                return 3 + EliteBonusSlots;
+                return StandardBaseSlots + EliteBonusSlots;
             return StandardBaseSlots;
         }
 

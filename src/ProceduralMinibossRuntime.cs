@@ -78,7 +78,7 @@ namespace SolriTia
             if(_view.IsOwner()){
                 // Restores the stored level, clamped to 1..7 with 5 as default, in case something
                 // else changed the level after promotion.
-                int storedLevel=Mathf.Clamp(zdo.GetInt("BMM_MiniLevel",5),1,7);
+                int storedLevel=Mathf.Clamp(zdo.GetInt("BMM_MiniLevel",5),1,ProceduralMinibossService.MaximumPromotedLevel);
                 if(_character.GetLevel()!=storedLevel)_character.SetLevel(storedLevel);
                 ProceduralMinibossService.EnsureSecondMutation(zdo,_character);
             }

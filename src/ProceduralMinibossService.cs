@@ -360,7 +360,7 @@ internal static class ProceduralMinibossService
         // Sets the mutation chance to 1, which marks the primary mutation as certain for a
         // promoted creature.
         zdo.Set("BMM_MutChance", 1f);
-        zdo.Set("BMM_MutSchema", 1);
+        zdo.Set(MinorMutationService.SchemaKey, MinorMutationService.SchemaVersion);
         zdo.Set(SecondaryMutationKey, (int)secondary);
         zdo.Set(SecondaryResistanceKey, (int)secondaryResistance);
         zdo.Set(SecondaryMutationSchemaKey, 1);
@@ -368,7 +368,7 @@ internal static class ProceduralMinibossService
         zdo.Set(LevelKey, promotedLevel);
         // Stored as 1 or 0 because the ZDO holds an int, not a bool.
         zdo.Set(DungeonScaleKey, IsDungeonHeight(character.transform.position) ? 1 : 0);
-        zdo.Set(TypeKey, 1);
+        zdo.Set(TypeKey, (int)MiniBossType.ProceduralMiniBoss);
         return true;
     }
 

@@ -56,12 +56,12 @@ namespace SolriTia.Commands
             string spawn = MonsterDiagnosticsCoordinator.LastSpawnSystem != null ? "ready" : "not ready";
             string diag = MonsterMayhemConfig.DiagnosticsEnabled != null && MonsterMayhemConfig.DiagnosticsEnabled.Value ? "enabled" : "disabled";
             Print(args.Context,
-                "[MM] version=1.2.8"
+                "[MM] version=" + Launch.PluginVersion
                 + " | ZNetScene=" + znet
                 + " | SpawnSystem=" + spawn
                 + " | Diagnostics=" + diag
                 + " | Prefabs=" + RuntimePrefabRegistry.Count
-                + " | GoldenMaster=" + 281
+                + " | GoldenMaster=" + SpawnDefinitions.GoldenMasterEntryCount
                 + " | CreatureRules=" + ConfigValue(MonsterMayhemConfig.EnableCreatureRules)
                 + " | Resistance=" + ConfigValue(MonsterMayhemConfig.EnableResistanceOverhaul)
                 + " | Spawns=" + ConfigValue(MonsterMayhemConfig.EnableSpawnOverhaul)

@@ -190,7 +190,7 @@ namespace SolriTia.Diagnostics
                 File.WriteAllLines(DiagnosticReportPaths.GetPath(SummaryName), new[]
                 {
                     "Schema=1",
-                    "PluginVersion=1.2.8",
+                    "PluginVersion=" + Launch.PluginVersion,
                     "Reason=" + Safe(reason),
                     "CaptureTime=" + now.ToString("R", CultureInfo.InvariantCulture),
                     "LoadedActorsOnly=True",

@@ -1121,7 +1121,7 @@ namespace SolriTia.Diagnostics
 
             List<string> summary = new List<string>();
             summary.Add("SolriTia runtime creature diagnostic");
-            summary.Add("Version=1.2.8");
+            summary.Add("Version=" + Launch.PluginVersion);
             summary.Add("Reason=" + (reason ?? string.Empty));
             // Uses local time in round-trip "O" format, with invariant culture.
             summary.Add("Timestamp=" + DateTime.Now.ToString("O", CultureInfo.InvariantCulture));
@@ -1130,7 +1130,7 @@ namespace SolriTia.Diagnostics
             summary.Add("Bosses=" + bossCount);
             summary.Add("CharacterDropRows=" + drops);
             summary.Add("ExplicitResistanceProfiles=" + mapped);
-            summary.Add("GoldenMasterEntries=" + 281);
+            summary.Add("GoldenMasterEntries=" + SpawnDefinitions.GoldenMasterEntryCount);
             summary.Add("RuntimePrefabRegistry=" + RuntimePrefabRegistry.Count);
             summary.Add("IdentityBaseline=" + PrefabIdentityAuditService.CapturedCount);
             summary.Add("Config.EnableCreatureRules=" + Value(MonsterMayhemConfig.EnableCreatureRules));
@@ -1168,7 +1168,7 @@ namespace SolriTia.Diagnostics
 
             List<string> lines = new List<string>();
             lines.Add("SolriTia SpawnSystem diagnostic");
-            lines.Add("Version=1.2.8");
+            lines.Add("Version=" + Launch.PluginVersion);
             lines.Add("Reason=" + (reason ?? string.Empty));
             lines.Add("Timestamp=" + DateTime.Now.ToString("O", CultureInfo.InvariantCulture));
             lines.Add("SpawnLists=" + (spawnSystem.m_spawnLists != null ? spawnSystem.m_spawnLists.Count : 0));
@@ -1176,7 +1176,7 @@ namespace SolriTia.Diagnostics
             lines.Add("PersistentEventGates=" + gates);
             // A null scene is allowed here and reports 0 prefabs.
             lines.Add("ZNetPrefabs=" + (scene != null && scene.m_prefabs != null ? scene.m_prefabs.Count : 0));
-            lines.Add("GoldenMasterEntries=" + 281);
+            lines.Add("GoldenMasterEntries=" + SpawnDefinitions.GoldenMasterEntryCount);
             File.WriteAllLines(DiagnosticReportPaths.GetPath("MM_SpawnSummary.txt"), lines.ToArray());
         }
 

@@ -302,7 +302,7 @@ namespace SolriTia.Diagnostics
             List<string> lines = new List<string>();
             lines.Add("SolriTia release-readiness diagnostic");
             lines.Add("ReportSchema=" + ReportSchemaVersion);
-            lines.Add("PluginVersion=1.2.8");
+            lines.Add("PluginVersion=" + Launch.PluginVersion);
             lines.Add("Reason=" + (reason ?? string.Empty));
             lines.Add("ActiveCustomCreatures=" + unique.Count);
             lines.Add("DuplicateMonsterIds=" + duplicateMonsterIds);
@@ -374,7 +374,7 @@ namespace SolriTia.Diagnostics
             List<string> lines = new List<string>();
             lines.Add("SolriTia lifecycle diagnostic");
             lines.Add("ReportSchema=" + ReportSchemaVersion);
-            lines.Add("PluginVersion=1.2.8");
+            lines.Add("PluginVersion=" + Launch.PluginVersion);
             lines.Add("Reason=" + (reason ?? string.Empty));
             lines.Add("ZNetSceneReady=" + (scene != null && scene.m_prefabs != null));
             lines.Add("ScenePrefabCount=" + (scene != null && scene.m_prefabs != null ? scene.m_prefabs.Count : 0));
@@ -385,7 +385,7 @@ namespace SolriTia.Diagnostics
             lines.Add("SpawnPending=" + SpawnSystemLifecyclePatch.HasPendingSpawnSystem);
             lines.Add("SceneReportsWritten=" + MonsterDiagnosticsCoordinator.SceneReportsWritten);
             lines.Add("SpawnReportsWritten=" + MonsterDiagnosticsCoordinator.SpawnReportsWritten);
-            lines.Add("GoldenMasterEntries=" + 281);
+            lines.Add("GoldenMasterEntries=" + SpawnDefinitions.GoldenMasterEntryCount);
             lines.Add("BossCombatAuthoredProfiles=" + BossCombatProfileService.GetAuthoredProfileCount());
             lines.Add("Dependencies=AbsoluteOverhaul(Hard),HumanoidRandomizer(Hard)");
             lines.Add("IdentityPolicy=NoRename;NoNativeReindex;ADDAppendOnly");
