@@ -80,7 +80,7 @@ namespace SolriTia
           if (stream == null) continue;
           using (var reader = new System.IO.StreamReader(stream))
           {
-            LitJson2.JsonData data = LitJson2.JsonMapper.ToObject(reader.ReadToEnd());
+            LitJson.JsonData data = LitJson.JsonMapper.ToObject(reader.ReadToEnd());
             var dict = new System.Collections.Generic.Dictionary<string, string>();
             foreach (string key in data.Keys)
               dict[key] = data[key] != null ? data[key].ToString() : string.Empty;
@@ -106,7 +106,7 @@ namespace SolriTia
           // bundled German set.
           string key = Path.GetFileNameWithoutExtension(file);
           string json = System.IO.File.ReadAllText(file);
-          LitJson2.JsonData data = LitJson2.JsonMapper.ToObject(json);
+          LitJson.JsonData data = LitJson.JsonMapper.ToObject(json);
           if (data == null)
           {
             UnityEngine.Debug.LogError($"SolriTia: Loading FAILED file: {file}");
