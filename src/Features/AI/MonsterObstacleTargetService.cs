@@ -46,9 +46,9 @@ namespace SolriTia.Features.AI
         {
             if (MonsterMayhemConfig.EnableDestructibleObstacleTargeting == null ||
                 !MonsterMayhemConfig.EnableDestructibleObstacleTargeting.Value || ai == null) return;
-            Character player = ai.GetTargetCreature();
+            Character target = ai.GetTargetCreature();
             bool hasState = States.TryGetValue(ai, out State state);
-            if (player == null && !hasState) return;
+            if (target == null && !hasState) return;
             Character self = ai.m_character;
             // Checked before eligibility so an obstacle assignment is still undone when the owner
             // is known.
@@ -65,11 +65,11 @@ namespace SolriTia.Features.AI
             }
             // A different player chosen while an obstacle is held means the AI retargeted; the
             // entry is dropped without touching the new target.
-            if (hasState && state.Obstacle != null && player != null && player != state.PlayerTarget) {
+            if (hasState && state.Obstacle != null && target != null && target != state.PlayerTarget) {
                 States.Remove(ai);
                 return;
             }
-            Character watchedPlayer = player ?? (hasState ? state.PlayerTarget : null);
+            Character watchedPlayer = target ?? (hasState ? state.PlayerTarget : null);
             if (watchedPlayer == null || !watchedPlayer.IsPlayer() || watchedPlayer.IsDead() ||
                 DependencyCompatibility.IsSecondChanceDownedTarget(watchedPlayer) ||
                 !ai.IsEnemy(watchedPlayer)) {

@@ -83,7 +83,7 @@ namespace SolriTia.Features.AI
 
             // A wall/ward/collision target can remain valid while the body makes no
             // progress. Do not test FailedPath here: MonsterAI consumes/clears it.
-            float moved = (character.transform.position - state.Position).sqrMagnitude;
+            float movedSqr = (character.transform.position - state.Position).sqrMagnitude;
             Vector3 move = character.GetMoveDir();
             move.y = 0f;
             bool relevantPathResult = !monster.FoundPath() && monster.m_lastFindPathTime > 0f
@@ -91,7 +91,7 @@ namespace SolriTia.Features.AI
             bool requestingMove = move.sqrMagnitude > .05f;
             // Moving less than 0.25 m per check while wanting to move adds the elapsed time; any
             // real progress resets it to zero.
-            state.StuckFor = moved < .0625f /*m²*/ && (requestingMove || relevantPathResult)
+            state.StuckFor = movedSqr < .0625f /*m²*/ && (requestingMove || relevantPathResult)
                              ? state.StuckFor + elapsed : 0f;
             state.Position = character.transform.position;
             state.LastCheck = now;

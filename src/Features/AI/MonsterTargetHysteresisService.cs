@@ -36,11 +36,11 @@ namespace SolriTia.Features.AI
                 ai.m_timeSinceSensedTargetCreature > RecentSenseSeconds) return;
             var oldAi = old.GetBaseAI();
             if (oldAi != null && oldAi.IsSleeping()) return;
-            Vector3 mypos = self.transform.position;
-            float candidateDistance = (candidate.transform.position - mypos).sqrMagnitude;
+            Vector3 selfPosition = self.transform.position;
+            float candidateDistance = (candidate.transform.position - selfPosition).sqrMagnitude;
             // A candidate within 4 always wins, regardless of the old target.
             if (candidateDistance <= ImmediateThreatDistanceSquared) return;
-            float oldDistance = (old.transform.position - mypos).sqrMagnitude;
+            float oldDistance = (old.transform.position - selfPosition).sqrMagnitude;
             // Compared in squared distances: with the candidate at 10, the old target is kept up
             // to 12 away (144 <= 100 * 1.44).
             if (oldDistance <= candidateDistance * MaxOldToNewDistanceSquaredRatio) candidate = old;

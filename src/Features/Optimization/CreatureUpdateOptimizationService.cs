@@ -166,9 +166,9 @@ namespace SolriTia.Features.Optimization
   private static void EnsureRunner()
   {
    if(_runner!=null||Launch.RootObject==null) return;
-   GameObject obj=new GameObject("CreatureUpdateOptimizationRunner");
-   obj.transform.SetParent(Launch.RootObject.transform,false);
-   _runner=obj.AddComponent<CreatureOptimizationRunner>();
+   GameObject runnerObject=new GameObject("CreatureUpdateOptimizationRunner");
+   runnerObject.transform.SetParent(Launch.RootObject.transform,false);
+   _runner=runnerObject.AddComponent<CreatureOptimizationRunner>();
   }
   internal static void ProcessFrame()
   {
@@ -214,17 +214,17 @@ namespace SolriTia.Features.Optimization
   {
    // With no live players every creature counts as infinitely far.
    if(PlayerBuffer.Count==0) return float.PositiveInfinity;
-   float best=float.PositiveInfinity;
+   float bestDistanceSqr=float.PositiveInfinity;
    for(int i=0;i<PlayerBuffer.Count;i++)
    {
     Player player=PlayerBuffer[i];
     if(player==null) continue;
     // Squared distances are compared and only the best one gets a square root.
-    float d=(player.transform.position-position).sqrMagnitude;
-    if(d<best) best=d;
+    float distanceSqr=(player.transform.position-position).sqrMagnitude;
+    if(distanceSqr<bestDistanceSqr) bestDistanceSqr=distanceSqr;
    }
-   return float.IsPositiveInfinity(best)?
-    float.PositiveInfinity:Mathf.Sqrt(best);
+   return float.IsPositiveInfinity(bestDistanceSqr)?
+    float.PositiveInfinity:Mathf.Sqrt(bestDistanceSqr);
   }
  }
  internal sealed class CreatureOptimizationRunner:MonoBehaviour

@@ -61,8 +61,8 @@ namespace SolriTia.Features.Taming
         {
             // A missing taming entry counts as enabled, but a missing container-feeding entry
             // counts as disabled.
-            bool takingEnabled = MonsterMayhemConfig.EnableTaming == null || MonsterMayhemConfig.EnableTaming.Value;
-            bool enabled = takingEnabled && MonsterMayhemConfig.EnableContainerFeeding != null && MonsterMayhemConfig.EnableContainerFeeding.Value;
+            bool tamingEnabled = MonsterMayhemConfig.EnableTaming == null || MonsterMayhemConfig.EnableTaming.Value;
+            bool enabled = tamingEnabled && MonsterMayhemConfig.EnableContainerFeeding != null && MonsterMayhemConfig.EnableContainerFeeding.Value;
             // Dropping in-flight requests makes any late response find no pending entry, so it is
             // ignored.
             if (!enabled)
@@ -80,14 +80,14 @@ namespace SolriTia.Features.Taming
                 // off.
                 if (OdinHorseCompatibility.OwnsCreature(tameable) || NorseDemigodsCompatibility.OwnsCreature(tameable))
                 {
-                    AnimalFeedingBehaviour banned = tameable.GetComponent<AnimalFeedingBehaviour>();
-                    if (banned != null) banned.enabled = false;
+                    AnimalFeedingBehaviour feeding = tameable.GetComponent<AnimalFeedingBehaviour>();
+                    if (feeding != null) feeding.enabled = false;
                     continue;
                 }
                 if (KvasturBuildableService.IsKvastur(tameable))
                 {
-                    AnimalFeedingBehaviour banned = tameable.GetComponent<AnimalFeedingBehaviour>();
-                    if (banned != null) banned.enabled = false;
+                    AnimalFeedingBehaviour feeding = tameable.GetComponent<AnimalFeedingBehaviour>();
+                    if (feeding != null) feeding.enabled = false;
                     continue;
                 }
                 AnimalFeedingBehaviour behaviour = tameable.GetComponent<AnimalFeedingBehaviour>();

@@ -116,10 +116,10 @@ namespace SolriTia.Features.Taming
             ZDO itemZdo = item.m_nview.GetZDO();
             // An owner of 0 has no peer to send the request to.
             if (animalZdo == null || itemZdo == null || itemZdo.GetOwner() == 0) return false;
-            float throttleSqr = FeedDistance * FeedDistance;
+            float feedDistanceSqr = FeedDistance * FeedDistance;
             // Compares squared distances: 2.2 squared is 4.84, so an item 2.3 away (5.29) is
             // refused.
-            if ((animal.transform.position - item.transform.position).sqrMagnitude > throttleSqr) return false;
+            if ((animal.transform.position - item.transform.position).sqrMagnitude > feedDistanceSqr) return false;
             CleanupExpired();
             // Returns true with a request already in flight, so the caller waits instead of
             // sending a second one.
@@ -153,9 +153,9 @@ namespace SolriTia.Features.Taming
         private static void OnRequest(ItemDrop item, long sender, string payload)
         {
             // With no config entry bound, taming counts as enabled.
-            bool eligible = MonsterMayhemConfig.EnableTaming == null ||
+            bool tamingEnabled = MonsterMayhemConfig.EnableTaming == null ||
                 MonsterMayhemConfig.EnableTaming.Value;
-            if (!eligible || item == null || item.m_nview == null || !item.m_nview.IsValid() ||
+            if (!tamingEnabled || item == null || item.m_nview == null || !item.m_nview.IsValid() ||
                 !item.m_nview.IsOwner()) return;
 
             if (!Parse(payload, out long id, out string animalUid)) return;
@@ -170,12 +170,12 @@ namespace SolriTia.Features.Taming
             bool consumed = false;
 
             // Re-check eligibility inside the critical item-owner section.
-            float throttleSqr = FeedDistance * FeedDistance;
+            float feedDistanceSqr = FeedDistance * FeedDistance;
             // Hunger, stack size, diet and distance are checked again here, because they may have
             // changed since the animal's owner sent the request.
             if (animal.IsHungry() && item.m_itemData != null && item.m_itemData.m_stack > 0
                 && AnimalFeedPolicy.CanEat(animal, item.m_itemData)
-                && (animal.transform.position - item.transform.position).sqrMagnitude <= throttleSqr)
+                && (animal.transform.position - item.transform.position).sqrMagnitude <= feedDistanceSqr)
             {
                 GroundFeedItemGuard guard = item.GetComponent<GroundFeedItemGuard>();
                 if (guard == null) guard = item.gameObject.AddComponent<GroundFeedItemGuard>();

@@ -154,18 +154,18 @@ internal static class MountInteractionService
             return;
         // Keeps only the first line of the vanilla hover text and puts these key hints in its
         // place.
-        int break_ = text.IndexOf('\n'); if (break_ >= 0) text = text.Substring(0, break_);
-        bool hasSaddle = HasSaddle(tameable); string use = L("$KEY_Use", "E");
-        text += Line(use, hasSaddle ? L("$hud_saddle_remove", "Remove Saddle") : L("$tag_bmm_mount_add_saddle", "Add Saddle") + " (" + MountInventoryService.GetSaddleName(tameable) + ")");
+        int newlineIndex = text.IndexOf('\n'); if (newlineIndex >= 0) text = text.Substring(0, newlineIndex);
+        bool hasSaddle = HasSaddle(tameable); string use = Localize("$KEY_Use", "E");
+        text += Line(use, hasSaddle ? Localize("$hud_saddle_remove", "Remove Saddle") : Localize("$tag_bmm_mount_add_saddle", "Add Saddle") + " (" + MountInventoryService.GetSaddleName(tameable) + ")");
         if (!hasSaddle) return;
-        text += Line("Shift+" + use, L("$tag_bmm_mount_ride", "Mount"));
+        text += Line("Shift+" + use, Localize("$tag_bmm_mount_ride", "Mount"));
         MountInventoryProfile profile; if (MountInventoryService.TryGetProfile(tameable, out profile))
-        { int capacity; int used = MountInventoryService.GetUsedSlots(tameable, out capacity); text += Line("Ctrl+" + use, L("$tag_bmm_storage", "Storage") + " " + used + "/" + capacity); }
+        { int capacity; int used = MountInventoryService.GetUsedSlots(tameable, out capacity); text += Line("Ctrl+" + use, Localize("$tag_bmm_storage", "Storage") + " " + used + "/" + capacity); }
     }
 
     private static string Line(string key, string action) { return "\n[<color=yellow><b>" + key + "</b></color>] " + action; }
 
-    private static string L(string key, string fallback) { return TamingInteractionService.LocalizeText(key, fallback); }
+    private static string Localize(string key, string fallback) { return TamingInteractionService.LocalizeText(key, fallback); }
 
     internal static bool TryInteract(Tameable tameable, Humanoid user, bool hold, bool alt, out bool result)
     {
@@ -174,17 +174,17 @@ internal static class MountInteractionService
         // hold is swallowed here.
         if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)) return false; Player player = user as Player;
         if (player == null || player != Player.m_localPlayer) return false; if (hold) return true;
-        if (!InRange(tameable, user)) { player.Message(MessageHud.MessageType.Center, L("$piece_toofar", "Too far")); return true; }
+        if (!InRange(tameable, user)) { player.Message(MessageHud.MessageType.Center, Localize("$piece_toofar", "Too far")); return true; }
         bool modifierHeld = Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl);
         bool altHeld = alt || Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);
         // Ctrl opens storage, Shift rides, and a plain press toggles the saddle. This order
         // decides which one wins when several keys are held.
-        if (modifierHeld) { MountInventoryService.EnsureInstance(tameable); if (!MountInventoryService.TryHandleOpen(tameable, user, false, out result)) player.Message(MessageHud.MessageType.Center, L("$tag_bmm_storage_unavailable", "Mount storage is unavailable.")); return true; }
-        if (altHeld) { if (HasSaddle(tameable)) result = InvokeSaddle(saddle, user, false); else player.Message(MessageHud.MessageType.Center, L("$tag_bmm_storage_requires_saddle", "A saddle is required.")); return true; }
+        if (modifierHeld) { MountInventoryService.EnsureInstance(tameable); if (!MountInventoryService.TryHandleOpen(tameable, user, false, out result)) player.Message(MessageHud.MessageType.Center, Localize("$tag_bmm_storage_unavailable", "Mount storage is unavailable.")); return true; }
+        if (altHeld) { if (HasSaddle(tameable)) result = InvokeSaddle(saddle, user, false); else player.Message(MessageHud.MessageType.Center, Localize("$tag_bmm_storage_requires_saddle", "A saddle is required.")); return true; }
         if (HasSaddle(tameable)) { if (!MountInventoryService.ShouldBlockSaddleRemoval(tameable)) result = InvokeSaddle(saddle, user, true); return true; }
         // Saddles with the first matching item in the player's inventory.
         foreach (ItemDrop.ItemData item in player.GetInventory().GetAllItems()) if (MountInventoryService.IsMatchingSaddleItem(tameable, item)) { result = tameable.UseItem(user, item); return true; }
-        player.Message(MessageHud.MessageType.Center, L("$tag_bmm_mount_missing_saddle", "Required saddle:") + " " + MountInventoryService.GetSaddleName(tameable)); return true;
+        player.Message(MessageHud.MessageType.Center, Localize("$tag_bmm_mount_missing_saddle", "Required saddle:") + " " + MountInventoryService.GetSaddleName(tameable)); return true;
     }
 
     private static bool InvokeSaddle(Sadle saddle, Humanoid user, bool remove)

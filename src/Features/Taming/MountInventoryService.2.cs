@@ -387,8 +387,8 @@ internal static class MountInventoryService
             return false;
         // A dead creature never blocks saddle removal. Its contents are dropped instead, so
         // nothing stays trapped.
-        Character owner = tameable.GetComponent<Character>();
-        if (owner != null && owner.IsDead())
+        Character character = tameable.GetComponent<Character>();
+        if (character != null && character.IsDead())
         {
             DropAllOwned(tameable);
             return false;

@@ -397,12 +397,12 @@ namespace SolriTia.Features.Taming
                 {
                     float radius = MonsterMayhemConfig.ProtectCombatRadius == null
                         ? 20f : MonsterMayhemConfig.ProtectCombatRadius.Value;
-                    float distance = (protectTarget.transform.position
+                    float distanceSqr = (protectTarget.transform.position
                         - commander.transform.position).sqrMagnitude;
                     // The radius has a floor of 3 metres and is compared squared with the enemy's
                     // distance from the commander, not from this creature. With the default of 20,
                     // the enemy must be within 20 metres of the player.
-                    if (distance <= Mathf.Max(3f, radius) * Mathf.Max(3f, radius))
+                    if (distanceSqr <= Mathf.Max(3f, radius) * Mathf.Max(3f, radius))
                         return protectTarget;
                 }
             }
@@ -773,13 +773,13 @@ namespace SolriTia.Features.Taming
                     // In Follow and Protect the distance is measured from the commander, with a
                     // floor of 3 metres, so the creature does not drift far from the player.
                     // Defaults: 10 metres in Follow, 20 metres in Protect.
-                    float ordered = stance == TamedStance.Protect
+                    float commandRadius = stance == TamedStance.Protect
                         ? (MonsterMayhemConfig.ProtectCombatRadius == null
                             ? 20f : MonsterMayhemConfig.ProtectCombatRadius.Value)
                         : (MonsterMayhemConfig.FollowCombatRadius == null
                             ? 10f : MonsterMayhemConfig.FollowCombatRadius.Value);
                     if (Vector3.Distance(_retaliationTarget.transform.position,
-                        player.transform.position) > Mathf.Max(3f, ordered))
+                        player.transform.position) > Mathf.Max(3f, commandRadius))
                     {
                         ClearRetaliation();
                         return null;

@@ -54,8 +54,8 @@ namespace SolriTia.Features.Taming
 
         internal static ZDO GetZdo(Tameable tameable)
         {
-            var napi = tameable != null ? tameable.GetComponent<ZNetView>() : null;
-            return napi != null && napi.IsValid() ? napi.GetZDO() : null;
+            var view = tameable != null ? tameable.GetComponent<ZNetView>() : null;
+            return view != null && view.IsValid() ? view.GetZDO() : null;
         }
 
         internal static TamedStance GetStance(Tameable tameable, TamedStanceProfile profile)
@@ -122,14 +122,14 @@ namespace SolriTia.Features.Taming
                 return false;
             }
 
-            var napi = tameable.GetComponent<ZNetView>();
-            if (napi == null || !napi.IsValid()
+            var view = tameable.GetComponent<ZNetView>();
+            if (view == null || !view.IsValid()
                 || (player.transform.position - tameable.transform.position).sqrMagnitude > MaximumInteractDistanceSqr)
             {
                 return false;
             }
             // Only the ZDO owner may write, so a non-owner asks the owner through the RPC instead.
-            if (napi.IsOwner())
+            if (view.IsOwner())
             {
                 var cycled = profile.Next(selected);
                 if (!SetStance(tameable, profile, cycled, player)) return false;
@@ -140,7 +140,7 @@ namespace SolriTia.Features.Taming
             // Without the RPC component the owner would have no handler registered, so the request
             // is not sent.
             if (tameable.GetComponent<TamedStanceRpc>() == null) return false;
-            napi.InvokeRPC(CommandRpcName, player.GetPlayerID());
+            view.InvokeRPC(CommandRpcName, player.GetPlayerID());
             pending = true;
             return true;
         }
@@ -184,8 +184,8 @@ namespace SolriTia.Features.Taming
         {
             if (tameable == null || profile == null || !TamedStanceRegistry.HasMultipleStances(profile))
                 return false;
-            var napi = tameable.GetComponent<ZNetView>();
-            if (napi == null || !napi.IsValid() || !napi.IsOwner()) return false;
+            var view = tameable.GetComponent<ZNetView>();
+            if (view == null || !view.IsValid() || !view.IsOwner()) return false;
             var cycled = profile.Next(GetStance(tameable, profile));
             return SetStanceById(tameable, profile, cycled, playerId);
         }
@@ -197,10 +197,10 @@ namespace SolriTia.Features.Taming
         private static bool SetStanceById(Tameable tameable, TamedStanceProfile profile, TamedStance stance, long playerId)
         {
             if (tameable == null || profile == null || !profile.Allows(stance)) return false;
-            var napi = tameable.GetComponent<ZNetView>();
-            if (napi == null || !napi.IsValid() || !napi.IsOwner()) return false;
+            var view = tameable.GetComponent<ZNetView>();
+            if (view == null || !view.IsValid() || !view.IsOwner()) return false;
 
-            var zdo = napi.GetZDO();
+            var zdo = view.GetZDO();
             if (zdo == null) return false;
 
             zdo.Set(StanceKey, (int)stance);
@@ -233,9 +233,9 @@ namespace SolriTia.Features.Taming
         internal static void EnsureDefault(Tameable tameable, TamedStanceProfile profile)
         {
             if (tameable == null || profile == null) return;
-            var napi = tameable.GetComponent<ZNetView>();
-            if (napi == null || !napi.IsValid() || !napi.IsOwner()) return;
-            var zdo = napi.GetZDO();
+            var view = tameable.GetComponent<ZNetView>();
+            if (view == null || !view.IsValid() || !view.IsOwner()) return;
+            var zdo = view.GetZDO();
             // Any stored stance, even 0, means the creature was already initialised and nothing is
             // changed.
             if (zdo == null || zdo.GetInt(StanceKey, -1) >= 0) return;
@@ -318,9 +318,9 @@ namespace SolriTia.Features.Taming
 
         private static void SetAnchorOwnerOnly(Tameable tameable, Vector3 anchor)
         {
-            var napi = tameable != null ? tameable.GetComponent<ZNetView>() : null;
-            if (napi == null || !napi.IsValid() || !napi.IsOwner()) return;
-            var zdo = napi.GetZDO();
+            var view = tameable != null ? tameable.GetComponent<ZNetView>() : null;
+            if (view == null || !view.IsValid() || !view.IsOwner()) return;
+            var zdo = view.GetZDO();
             if (zdo == null) return;
             zdo.Set(HasAnchorKey, true);
             zdo.Set(AnchorXKey, anchor.x);
