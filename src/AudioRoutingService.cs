@@ -114,8 +114,8 @@ namespace SolriTia
             try
             {
                 // Every counted source is either mixer-assigned or unassigned, so sources =
-                // authored + unassigned. missingClips overlaps both.
-                int prefabs = 0, sources = 0, authored = 0, unassigned = 0, missingClips = 0;
+                // mixerAssigned + unassigned. missingClips overlaps both.
+                int prefabs = 0, sources = 0, mixerAssigned = 0, unassigned = 0, missingClips = 0;
                 ForEachPrefab(prefab =>
                 {
                     prefabs++;
@@ -125,19 +125,19 @@ namespace SolriTia
                         AudioSource source = found[i];
                         if (source == null) continue;
                         sources++;
-                        if (source.outputAudioMixerGroup == null) unassigned++; else authored++;
+                        if (source.outputAudioMixerGroup == null) unassigned++; else mixerAssigned++;
                         if (source.clip == null) missingClips++;
                     }
                 });
 
                 // ready means the master mixer group can be resolved, not merely that an AudioMan
                 // instance was found.
-                bool hasAudioManager = GetFallbackMixer() != null;
+                bool mixerReady = GetFallbackMixer() != null;
                 bool bundleLoaded = Launch.modResourceLoader != null && Launch.modResourceLoader.assetBundle != null;
-                summary = "audioManager=" + (hasAudioManager ? "ready" : "not-present") +
+                summary = "audioManager=" + (mixerReady ? "ready" : "not-present") +
                     " bundle=" + (bundleLoaded ? "loaded" : "not-loaded") +
                     " prefabs=" + prefabs + " sources=" + sources +
-                    " mixerAssigned=" + authored + " unassigned=" + unassigned +
+                    " mixerAssigned=" + mixerAssigned + " unassigned=" + unassigned +
                     " sourcesWithoutDirectClip=" + missingClips;
 
                 // Any I/O failure here is caught below. summary still holds the computed counts

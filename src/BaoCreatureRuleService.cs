@@ -650,10 +650,10 @@ namespace SolriTia
             return prefab;
         }
 
-        private void editMonsterHealth(GameObject gameObject, int health)
+        private void editMonsterHealth(GameObject monster, int health)
         {
-            if (gameObject == null) return;
-            Character character = gameObject.GetComponent<Character>();
+            if (monster == null) return;
+            Character character = monster.GetComponent<Character>();
             // Only the base health field is set; creatures without a Character component are
             // skipped.
             if (character != null) character.m_health = health;
@@ -676,7 +676,7 @@ namespace SolriTia
             }
         }
 
-        private void editDrop(CharacterDrop drops, string itemName, int amountMin, int amountMax, float chance, bool multiplier = true, bool perPlayer = false)
+        private void editDrop(CharacterDrop drops, string itemName, int amountMin, int amountMax, float chance, bool levelMultiplier = true, bool perPlayer = false)
         {
             if (drops == null || drops.m_drops == null) return;
             // A positive chance with a minimum below 1 is raised to 1 unless the item is on the
@@ -698,7 +698,7 @@ namespace SolriTia
                 drop.m_amountMin = amountMin;
                 drop.m_amountMax = amountMax;
                 drop.m_chance = chance;
-                drop.m_levelMultiplier = multiplier;
+                drop.m_levelMultiplier = levelMultiplier;
                 drop.m_onePerPlayer = perPlayer;
             }
         }
@@ -713,31 +713,31 @@ namespace SolriTia
             if (drops == null || drops.m_drops == null) return;
             GameObject item = FindItem(itemName);
             if (item == null) return;
-            CharacterDrop.Drop primary = null;
+            CharacterDrop.Drop template = null;
             CharacterDrop.Drop existing = null;
             for (int i = 0; i < drops.m_drops.Count; i++)
             {
                 CharacterDrop.Drop drop = drops.m_drops[i];
                 if (drop == null || drop.m_prefab == null) continue;
                 if (string.Equals(drop.m_prefab.name, itemName, StringComparison.Ordinal)) existing = drop;
-                if (primary == null && string.Equals(drop.m_prefab.name, primaryTemplate, StringComparison.Ordinal)) primary = drop;
+                if (template == null && string.Equals(drop.m_prefab.name, primaryTemplate, StringComparison.Ordinal)) template = drop;
             }
             // An existing row for the item is left as is, so later runs do not duplicate or
             // re-tune it.
             if (existing != null) return;
-            if (primary == null)
+            if (template == null)
             {
                 for (int i = 0; i < drops.m_drops.Count; i++)
                 {
                     CharacterDrop.Drop drop = drops.m_drops[i];
                     if (drop != null && drop.m_prefab != null && string.Equals(drop.m_prefab.name, fallbackTemplate, StringComparison.Ordinal))
                     {
-                        primary = drop;
+                        template = drop;
                         break;
                     }
                 }
             }
-            if (primary == null)
+            if (template == null)
             {
                 // Neither template row exists, so there are no values to copy; one warning per
                 // item is logged and nothing is added.
@@ -747,15 +747,15 @@ namespace SolriTia
             drops.m_drops.Add(new CharacterDrop.Drop
             {
                 m_prefab = item,
-                m_amountMin = primary.m_amountMin,
-                m_amountMax = primary.m_amountMax,
-                m_chance = primary.m_chance,
-                m_levelMultiplier = primary.m_levelMultiplier,
-                m_onePerPlayer = primary.m_onePerPlayer
+                m_amountMin = template.m_amountMin,
+                m_amountMax = template.m_amountMax,
+                m_chance = template.m_chance,
+                m_levelMultiplier = template.m_levelMultiplier,
+                m_onePerPlayer = template.m_onePerPlayer
             });
         }
 
-        private void addItemToLootTable(CharacterDrop drops, string itemName, int amountMin, int amountMax, float chance, bool multiplier = true, bool perPlayer = false)
+        private void addItemToLootTable(CharacterDrop drops, string itemName, int amountMin, int amountMax, float chance, bool levelMultiplier = true, bool perPlayer = false)
         {
             if (drops == null) return;
             if (drops.m_drops == null) drops.m_drops = new List<CharacterDrop.Drop>();
@@ -792,7 +792,7 @@ namespace SolriTia
             existing.m_amountMin = amountMin;
             existing.m_amountMax = amountMax;
             existing.m_chance = chance;
-            existing.m_levelMultiplier = multiplier;
+            existing.m_levelMultiplier = levelMultiplier;
             existing.m_onePerPlayer = perPlayer;
         }
 
@@ -823,43 +823,43 @@ namespace SolriTia
 
         private void ApplySpawnerRule(string name)
         {
-            GameObject gameObject = FindPrefab(name);
-            if (gameObject == null)
+            GameObject spawner = FindPrefab(name);
+            if (spawner == null)
             {
                 WarnOnce("spawner:" + name, "BAO creature spawner prefab not found; rule skipped: " + name);
                 return;
             }
             // The spawner guard is taken only after the prefab is found, so a spawner that is
             // missing now is still tried on a later Apply.
-            if (!configuredSpawnerIds.Add(gameObject.GetInstanceID())) return;
+            if (!configuredSpawnerIds.Add(spawner.GetInstanceID())) return;
 
             // The drop list is built before the spawn list so destroyed-spawner loot is set even
             // for spawners that have no spawn entries below.
-            CreateSpawnerDropList(gameObject);
+            CreateSpawnerDropList(spawner);
 
             // BonePileSpawner and Spawner_DraugrPile have no case here: they receive only the
             // destroyed-drop list and keep their spawn lists.
             switch (name)
             {
                 case "PoisonGeyserSpawner_bal":
-                    UpsertSpawnAreaEntry(gameObject, "Blob", 1, 4, 1f);
-                    UpsertSpawnAreaEntry(gameObject, "BlobElite", 1, 3, 0.25f);
-                    UpsertSpawnAreaEntry(gameObject, "BlobTar", 1, 1, 0.05f);
+                    UpsertSpawnAreaEntry(spawner, "Blob", 1, 4, 1f);
+                    UpsertSpawnAreaEntry(spawner, "BlobElite", 1, 3, 0.25f);
+                    UpsertSpawnAreaEntry(spawner, "BlobTar", 1, 1, 0.05f);
                     break;
                 case "SeekerBroodSpawner_bal":
-                    UpsertSpawnAreaEntry(gameObject, "SeekerBrood", 1, 4, 1f);
+                    UpsertSpawnAreaEntry(spawner, "SeekerBrood", 1, 4, 1f);
                     break;
                 case "DeathsquitoHive_bal":
-                    UpsertSpawnAreaEntry(gameObject, "Deathsquito", 1, 3, 1f);
+                    UpsertSpawnAreaEntry(spawner, "Deathsquito", 1, 3, 1f);
                     break;
                 case "RockGolemSpawn_bal":
-                    UpsertSpawnAreaEntry(gameObject, "StoneGolem", 1, 3, 1f);
+                    UpsertSpawnAreaEntry(spawner, "StoneGolem", 1, 3, 1f);
                     break;
                 case "DrakeSpawner_bal":
-                    UpsertSpawnAreaEntry(gameObject, "Hatchling", 1, 3, 1f);
+                    UpsertSpawnAreaEntry(spawner, "Hatchling", 1, 3, 1f);
                     break;
                 case "SurtlingSpawner_bal":
-                    UpsertSpawnAreaEntry(gameObject, "Surtling", 1, 3, 1f);
+                    UpsertSpawnAreaEntry(spawner, "Surtling", 1, 3, 1f);
                     break;
             }
         }
@@ -910,7 +910,7 @@ namespace SolriTia
             existing.m_weight = weight;
         }
 
-        private bool TryPrepareSpawnerDrop(string itemName, int min, int max, float chance, out DropTable.DropData row)
+        private bool TryPrepareSpawnerDrop(string itemName, int min, int max, float weight, out DropTable.DropData row)
         {
             // The out value is set on every path, as C# requires; callers use it only when true is
             // returned.
@@ -922,28 +922,28 @@ namespace SolriTia
                 m_item = prefab,
                 m_stackMin = min,
                 m_stackMax = max,
-                m_weight = chance
+                m_weight = weight
             };
             return true;
         }
 
-        private void AddSpawnerDrop(DropTable table, string itemName, int min, int max, float chance)
+        private void AddSpawnerDrop(DropTable table, string itemName, int min, int max, float weight)
         {
             if (table == null) return;
             if (table.m_drops == null) table.m_drops = new List<DropTable.DropData>();
             DropTable.DropData row;
             // Rows are appended without a name check, so listing an item twice, as FreezeGland is
             // for DrakeSpawner_bal, gives it two separate weighted rows.
-            if (TryPrepareSpawnerDrop(itemName, min, max, chance, out row)) table.m_drops.Add(row);
+            if (TryPrepareSpawnerDrop(itemName, min, max, weight, out row)) table.m_drops.Add(row);
         }
 
-        private void CreateSpawnerDropList(GameObject gameObject)
+        private void CreateSpawnerDropList(GameObject spawner)
         {
-            if (gameObject == null) return;
-            DropOnDestroyed destroyed = gameObject.GetComponent<DropOnDestroyed>();
+            if (spawner == null) return;
+            DropOnDestroyed destroyed = spawner.GetComponent<DropOnDestroyed>();
             if (destroyed == null)
             {
-                destroyed = gameObject.AddComponent<DropOnDestroyed>();
+                destroyed = spawner.AddComponent<DropOnDestroyed>();
                 destroyed.m_spawnYOffset = 0.5f;
                 destroyed.m_spawnYStep = 0.3f;
             }
@@ -955,7 +955,7 @@ namespace SolriTia
             else destroyed.m_dropWhenDestroyed.m_drops.Clear();
             DropTable dropTable = destroyed.m_dropWhenDestroyed;
 
-            switch (gameObject.name)
+            switch (spawner.name)
             {
                 case "PoisonGeyserSpawner_bal":
                     AddSpawnerDrop(dropTable, "Onyx_bal", 1, 1, 0.01f);

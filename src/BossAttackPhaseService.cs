@@ -161,32 +161,32 @@ public static class BossAttackPhaseService
         yield return "BossPrefab\tAttackPrefab\tOperation\tEquipped\tItemDropValid\tActualMinHP\tActualMaxHP\tActualLightning\tActualPoison\tActualSpawnOnHit\tExpectedSpawnOnHit\tApplied\tVerified";
         for (int i = 0; i < Rules.Count; i++)
         {
-            Rule r = Rules[i];
-            if (r == null || r.Mode != Operation.Edit) continue;
-            GameObject b = RuntimePrefabRegistry.FindExact(r.BossPrefab);
-            Humanoid h = b != null ? b.GetComponent<Humanoid>() : null;
-            GameObject a = h != null ? FindEquippedAttack(h.m_defaultItems, r.AttackPrefab) : null;
-            bool equipped = a != null;
-            ItemDrop id = a != null ? a.GetComponent<ItemDrop>() : null;
-            ItemDrop.ItemData.SharedData s = id != null && id.m_itemData != null ? id.m_itemData.m_shared : null;
-            bool valid = s != null;
-            GameObject spawn = valid ? s.m_spawnOnHit : null;
+            Rule rule = Rules[i];
+            if (rule == null || rule.Mode != Operation.Edit) continue;
+            GameObject boss = RuntimePrefabRegistry.FindExact(rule.BossPrefab);
+            Humanoid humanoid = boss != null ? boss.GetComponent<Humanoid>() : null;
+            GameObject attack = humanoid != null ? FindEquippedAttack(humanoid.m_defaultItems, rule.AttackPrefab) : null;
+            bool equipped = attack != null;
+            ItemDrop itemDrop = attack != null ? attack.GetComponent<ItemDrop>() : null;
+            ItemDrop.ItemData.SharedData shared = itemDrop != null && itemDrop.m_itemData != null ? itemDrop.m_itemData.m_shared : null;
+            bool valid = shared != null;
+            GameObject spawn = valid ? shared.m_spawnOnHit : null;
             string actualSpawn = spawn != null ? SpawnEntry.NormalizePrefabName(spawn.name) : "";
             // Only the fields the rule sets are checked. Lightning is checked only against the
             // minimum, so an explicit DamageLightning value is not verified.
             bool verified = valid;
-            if (verified && r.MinHealthPercentage.HasValue) verified = Mathf.Abs(s.m_aiMinHealthPercentage - Mathf.Clamp01(r.MinHealthPercentage.Value)) < 0.0001f;
-            if (verified && r.MaxHealthPercentage.HasValue) verified = Mathf.Abs(s.m_aiMaxHealthPercentage - Mathf.Clamp01(r.MaxHealthPercentage.Value)) < 0.0001f;
-            if (verified && !string.IsNullOrEmpty(r.SpawnOnHitPrefab)) verified = string.Equals(actualSpawn, r.SpawnOnHitPrefab, StringComparison.Ordinal);
-            if (verified && r.DamagePoison.HasValue) verified = Mathf.Abs(s.m_damages.m_poison - r.DamagePoison.Value) < 0.0001f;
-            if (verified && r.LightningMinimumValue.HasValue) verified = s.m_damages.m_lightning + 0.0001f >= r.LightningMinimumValue.Value;
-            string applied = LastRuleApplied.TryGetValue(r, out bool wasApplied) ? (wasApplied ? "APPLIED" : "SKIPPED") : "NOT_RUN";
-            yield return r.BossPrefab + "\t" + r.AttackPrefab + "\t" + r.Mode + "\t" + equipped + "\t" + valid
-                + "\t" + (valid ? s.m_aiMinHealthPercentage.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
-                + "\t" + (valid ? s.m_aiMaxHealthPercentage.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
-                + "\t" + (valid ? s.m_damages.m_lightning.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
-                + "\t" + (valid ? s.m_damages.m_poison.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
-                + "\t" + actualSpawn + "\t" + r.SpawnOnHitPrefab + "\t" + applied + "\t" + (applied == "APPLIED" && verified);
+            if (verified && rule.MinHealthPercentage.HasValue) verified = Mathf.Abs(shared.m_aiMinHealthPercentage - Mathf.Clamp01(rule.MinHealthPercentage.Value)) < 0.0001f;
+            if (verified && rule.MaxHealthPercentage.HasValue) verified = Mathf.Abs(shared.m_aiMaxHealthPercentage - Mathf.Clamp01(rule.MaxHealthPercentage.Value)) < 0.0001f;
+            if (verified && !string.IsNullOrEmpty(rule.SpawnOnHitPrefab)) verified = string.Equals(actualSpawn, rule.SpawnOnHitPrefab, StringComparison.Ordinal);
+            if (verified && rule.DamagePoison.HasValue) verified = Mathf.Abs(shared.m_damages.m_poison - rule.DamagePoison.Value) < 0.0001f;
+            if (verified && rule.LightningMinimumValue.HasValue) verified = shared.m_damages.m_lightning + 0.0001f >= rule.LightningMinimumValue.Value;
+            string applied = LastRuleApplied.TryGetValue(rule, out bool wasApplied) ? (wasApplied ? "APPLIED" : "SKIPPED") : "NOT_RUN";
+            yield return rule.BossPrefab + "\t" + rule.AttackPrefab + "\t" + rule.Mode + "\t" + equipped + "\t" + valid
+                + "\t" + (valid ? shared.m_aiMinHealthPercentage.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
+                + "\t" + (valid ? shared.m_aiMaxHealthPercentage.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
+                + "\t" + (valid ? shared.m_damages.m_lightning.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
+                + "\t" + (valid ? shared.m_damages.m_poison.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) : "")
+                + "\t" + actualSpawn + "\t" + rule.SpawnOnHitPrefab + "\t" + applied + "\t" + (applied == "APPLIED" && verified);
         }
     }
 
@@ -469,20 +469,20 @@ public static class BossAttackPhaseService
         }
         if (rule.Mode == Operation.Add)
         {
-            GameObject databaseKey = ObjectDB.instance != null
+            GameObject objectDbPrefab = ObjectDB.instance != null
                 ? ObjectDB.instance.GetItemPrefab(rule.AttackPrefab)
                 : null;
             // Add needs ObjectDB to resolve this ID to the same GameObject found in the scene
             // registry. Otherwise spawned bosses could be given a different item than the one
             // configured here, so the rule is skipped.
-            if (databaseKey == null || databaseKey != attack)
+            if (objectDbPrefab == null || objectDbPrefab != attack)
             {
                 if (rule.WarnIfMissing && MonsterMayhemConfig.DiagnosticsEnabled?.Value == true)
                 {
-                    string reason = databaseKey == null ? "ObjectDB lookup is missing (scene prefab exists)"
-                        : string.Equals(databaseKey.name, attack.name, StringComparison.Ordinal)
+                    string reason = objectDbPrefab == null ? "ObjectDB lookup is missing (scene prefab exists)"
+                        : string.Equals(objectDbPrefab.name, attack.name, StringComparison.Ordinal)
                         ? "different GameObject owns the same item ID in ObjectDB"
-                        : "ObjectDB stable-hash collision with '" + databaseKey.name + "'";
+                        : "ObjectDB stable-hash collision with '" + objectDbPrefab.name + "'";
                     Launch.LogWarning("BMM_BOSS_ATTACK_REGISTRATION: '" + rule.AttackPrefab + "': " + reason + "; SKIP (no replacement).");
                 }
                 return false;

@@ -44,11 +44,11 @@ internal static class BossBattleCurseService
     {
         FieldInfo modsField = typeof(SE_Stats).GetField("m_mods", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         if (modsField == null || !typeof(IList).IsAssignableFrom(modsField.FieldType) || !modsField.FieldType.IsGenericType) { WarnOnce("mods", "BMM_CURSE_API_UNSUPPORTED: SE_Stats.m_mods is not a damage-modifier list."); return false; }
-        Type[] arg = modsField.FieldType.GetGenericArguments(); if (arg.Length != 1) return false; Type pair = arg[0]; FieldInfo typeField = pair.GetField("m_type", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance); FieldInfo modField = pair.GetField("m_modifier", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-        if (typeField == null || !typeField.FieldType.IsEnum || modField == null || modField.FieldType != typeof(HitData.DamageModifier)) { WarnOnce("modpair", "BMM_CURSE_API_UNSUPPORTED: SE_Stats.m_mods pair fields differ from the Valheim API."); return false; }
+        Type[] genericArgs = modsField.FieldType.GetGenericArguments(); if (genericArgs.Length != 1) return false; Type pairType = genericArgs[0]; FieldInfo typeField = pairType.GetField("m_type", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance); FieldInfo modifierField = pairType.GetField("m_modifier", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        if (typeField == null || !typeField.FieldType.IsEnum || modifierField == null || modifierField.FieldType != typeof(HitData.DamageModifier)) { WarnOnce("modpair", "BMM_CURSE_API_UNSUPPORTED: SE_Stats.m_mods pair fields differ from the Valheim API."); return false; }
         // Enum.Parse ignores case, so "blunt" matches the damage type named Blunt; any parse
         // failure disables the whole curse.
-        try { IList list = (IList)Activator.CreateInstance(modsField.FieldType); foreach (string kind in kinds) { object type = Enum.Parse(typeField.FieldType, kind, true); object pairInstance = Activator.CreateInstance(pair); typeField.SetValue(pairInstance, type); modField.SetValue(pairInstance, HitData.DamageModifier.SlightlyWeak); list.Add(pairInstance); } modsField.SetValue(effect, list); return true; }
+        try { IList list = (IList)Activator.CreateInstance(modsField.FieldType); foreach (string kind in kinds) { object type = Enum.Parse(typeField.FieldType, kind, true); object pairInstance = Activator.CreateInstance(pairType); typeField.SetValue(pairInstance, type); modifierField.SetValue(pairInstance, HitData.DamageModifier.SlightlyWeak); list.Add(pairInstance); } modsField.SetValue(effect, list); return true; }
         catch (Exception ex) { WarnOnce("mods-setup", "BMM_CURSE_API_UNSUPPORTED: cannot configure damage vulnerabilities: " + ex.GetType().Name + "."); return false; }
     }
     private static bool Configure(SE_Stats effect, string boss)
@@ -138,10 +138,10 @@ internal static class BossBattleCurseService
         for (int index = 0; index < players.Count; index++)
         {
             Player player = players[index]; if (player == null || player.IsDead() || Vector3.Distance(player.transform.position, boss.transform.position) > Radius) continue;
-            ZNetView pv = player.GetComponent<ZNetView>(); if (pv == null || !pv.IsValid()) continue;
+            ZNetView playerView = player.GetComponent<ZNetView>(); if (playerView == null || !playerView.IsValid()) continue;
             // A locally owned player is handled directly, with this peer's UID as sender; other
             // players get the request by RPC, and their owner checks the boss again.
-            if (pv.IsOwner()) Receive(pv, player, ZNet.GetUID(), uid, bossId); else pv.InvokeRPC(PlayerRpc, uid, bossId);
+            if (playerView.IsOwner()) Receive(playerView, player, ZNet.GetUID(), uid, bossId); else playerView.InvokeRPC(PlayerRpc, uid, bossId);
         }
         Launch.LogDiagnostic("BMM_BOSS_CURSE_PHASE_CAST: boss=" + bossId + ", identity=" + uid);
     }

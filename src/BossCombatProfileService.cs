@@ -311,14 +311,14 @@ namespace SolriTia
             ZDO zdo = _nview.GetZDO();
             if (zdo == null)
                 return _character != null ? _character.GetMaxHealth() : 0f;
-            float baseHealth = zdo.GetFloat(
+            float scaledMaxHealth = zdo.GetFloat(
                 ScaledMaxHealthKey,
                 _character != null ? _character.GetMaxHealth() : 0f);
             // This mirrors the maximum shown at runtime: the stored scaled health, multiplied
             // again if a Robust mutation persists.
             return HasPersistedRobustMutation(zdo)
-                ? Mathf.Max(1f, baseHealth * MinorMutationService.RobustHealthFactor)
-                : baseHealth;
+                ? Mathf.Max(1f, scaledMaxHealth * MinorMutationService.RobustHealthFactor)
+                : scaledMaxHealth;
         }
 
         internal void SetInheritedScalingPlayerCount(int players)

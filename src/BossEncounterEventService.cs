@@ -37,12 +37,12 @@ namespace SolriTia
         /// Keyed by the boss ZDO uid string; holds the Time.time of the last accepted trigger so
         /// triggers within 4 seconds are dropped.
         /// </summary>
-        private static readonly Dictionary<string, float> LastScream = new Dictionary<string, float>(StringComparer.Ordinal);
+        private static readonly Dictionary<string, float> LastTriggerTime = new Dictionary<string, float>(StringComparer.Ordinal);
 
         internal static void Reset()
         {
             Warned.Clear();
-            LastScream.Clear();
+            LastTriggerTime.Clear();
             IsReady = false;
         }
 
@@ -140,9 +140,9 @@ namespace SolriTia
             if (AttackOwnerField == null) { WarnOnce("attackOwner", "BMM_BOSS_TAUNT_SKILL_DISABLED: Attack.m_character not exposed by current Valheim API."); return; }
             var boss = AttackOwnerField.GetValue(attack) as Character;
             if (boss == null || boss.IsDead() || !boss.IsBoss()) return;
-            string id = SpawnEntry.NormalizePrefabName(Utils.GetPrefabName(boss.gameObject));
-            bool elder = string.Equals(id, "gd_king", StringComparison.Ordinal);
-            bool yagluth = string.Equals(id, "GoblinKing", StringComparison.Ordinal);
+            string bossPrefabId = SpawnEntry.NormalizePrefabName(Utils.GetPrefabName(boss.gameObject));
+            bool elder = string.Equals(bossPrefabId, "gd_king", StringComparison.Ordinal);
+            bool yagluth = string.Equals(bossPrefabId, "GoblinKing", StringComparison.Ordinal);
             if (!elder && !yagluth) return;
 
             string expectedItem = elder ? "gd_king_scream" : "GoblinKing_Taunt";
@@ -157,8 +157,8 @@ namespace SolriTia
             string bossIdentity = zdo.m_uid.ToString();
             // The timestamp is written before the living-nest cap and placement checks, so a
             // trigger that fails those still starts the 4-second cooldown.
-            if (LastScream.TryGetValue(bossIdentity, out float last) && Time.time - last < 4f) return;
-            LastScream[bossIdentity] = Time.time;
+            if (LastTriggerTime.TryGetValue(bossIdentity, out float last) && Time.time - last < 4f) return;
+            LastTriggerTime[bossIdentity] = Time.time;
             if (BossEncounterNestLifetime.CountLiving(bossIdentity) >= MaxActivePerBoss) return;
 
             GameObject prefab = ZNetScene.instance.GetPrefab(nest);
@@ -181,12 +181,12 @@ namespace SolriTia
             // Owner data is written into the nest ZDO so peers and later owners can rebuild it in
             // Update without Initialize being called.
             spawnedZdo.Set(NestBossIdentityKey, bossIdentity);
-            spawnedZdo.Set(NestBossPrefabKey, id);
+            spawnedZdo.Set(NestBossPrefabKey, bossPrefabId);
             var lifetime = spawned.GetComponent<BossEncounterNestLifetime>();
             // Registration in the instance map is what makes CountLiving see this nest for the
             // cap.
-            if (lifetime != null) lifetime.Initialize(spawnedZdo.m_uid.ToString(), bossIdentity, id);
-            Launch.LogDiagnostic("BMM_BOSS_TAUNT_SPAWNER: boss=" + id + " skill=" + expectedItem + " nest=" + spawnedZdo.m_uid);
+            if (lifetime != null) lifetime.Initialize(spawnedZdo.m_uid.ToString(), bossIdentity, bossPrefabId);
+            Launch.LogDiagnostic("BMM_BOSS_TAUNT_SPAWNER: boss=" + bossPrefabId + " skill=" + expectedItem + " nest=" + spawnedZdo.m_uid);
         }
     }
 
@@ -227,18 +227,18 @@ namespace SolriTia
         {
             // Missing identity counts as no boss, which leads to removal.
             if (string.IsNullOrEmpty(identity) || string.IsNullOrEmpty(prefabId)) return false;
-            var all = Character.GetAllCharacters(); for (int i=0;i<all.Count;i++){
-                var character = all[i]; if(character==null||character.IsDead()||!character.IsBoss()||
+            var characters = Character.GetAllCharacters(); for (int i=0;i<characters.Count;i++){
+                var character = characters[i]; if(character==null||character.IsDead()||!character.IsBoss()||
                     !string.Equals(SpawnEntry.NormalizePrefabName(Utils.GetPrefabName(character.gameObject)),prefabId,StringComparison.Ordinal)) continue;
                 // The boss must match both prefab and ZDO uid, so another boss of the same type
                 // does not keep this nest alive.
-                var nv=character.GetComponent<ZNetView>(); var z=nv!=null&&nv.IsValid()?nv.GetZDO():null; if(z!=null&&string.Equals(z.m_uid.ToString(),identity,StringComparison.Ordinal)) return true;
+                var nv=character.GetComponent<ZNetView>(); var zdo=nv!=null&&nv.IsValid()?nv.GetZDO():null; if(zdo!=null&&string.Equals(zdo.m_uid.ToString(),identity,StringComparison.Ordinal)) return true;
             } return false;
         }
-        internal static int CountLiving(string bossId)
+        internal static int CountLiving(string bossIdentity)
         {
             // Counts only locally registered nests whose view is still valid.
-            int c=0; foreach(var n in Instances.Values) if(n!=null&&n._view!=null&&n._view.IsValid()&&string.Equals(n._bossIdentity,bossId,StringComparison.Ordinal)) c++; return c;
+            int count=0; foreach(var nest in Instances.Values) if(nest!=null&&nest._view!=null&&nest._view.IsValid()&&string.Equals(nest._bossIdentity,bossIdentity,StringComparison.Ordinal)) count++; return count;
         }
         /// <summary>
         /// Removes the entry only if it still refers to this instance, so a later replacement under

@@ -17,7 +17,7 @@ internal static class BossPhaseStatusService
     internal const string BurstStatusPrefabId = "SE_BMM_BossEnrageBurst";
     internal const string BurstEndUtcTicksKey = "BMM_BossEnrageBurstEndTicks";
     internal const string BurstPhaseKey = "BMM_BossEnrageBurstPhase";
-    private static StatusEffect _effect;
+    private static StatusEffect _permanentEffect;
     private static StatusEffect _burstEffect;
     private static int _lastMissingVfxHash;
     private static bool _warnedMissingBurstStatus;
@@ -29,7 +29,7 @@ internal static class BossPhaseStatusService
     /// </summary>
     internal static void Reset()
     {
-        _effect = null;
+        _permanentEffect = null;
         _burstEffect = null;
         _lastMissingVfxHash = 0;
         _warnedMissingBurstStatus = false;
@@ -41,7 +41,7 @@ internal static class BossPhaseStatusService
         // ObjectDB can be rebuilt, so registration runs again each time and reuses any entry
         // already present under the same name.
         if (!Launch.IsObjectDBValid() || ObjectDB.instance.m_StatusEffects == null) return;
-        _effect = RegisterOneStatus(StatusPrefabId, 0f, "Boss remains enraged until death, dealing increased damage.");
+        _permanentEffect = RegisterOneStatus(StatusPrefabId, 0f, "Boss remains enraged until death, dealing increased damage.");
         // The burst effect's lifetime is copied from config here, so a config change only takes
         // effect on the next registration.
         float burstSeconds = BurstSeconds;
@@ -89,8 +89,8 @@ internal static class BossPhaseStatusService
     {
         // Start effects are reset first so a VFX prefab removed from config does not linger from
         // an earlier registration.
-        if (_effect == null && _burstEffect == null) return;
-        if (_effect != null) _effect.m_startEffects = new EffectList();
+        if (_permanentEffect == null && _burstEffect == null) return;
+        if (_permanentEffect != null) _permanentEffect.m_startEffects = new EffectList();
         if (_burstEffect != null) _burstEffect.m_startEffects = new EffectList();
         ZNetScene scene = ZNetScene.instance;
         if (scene == null || scene.m_prefabs == null) return;
@@ -126,7 +126,7 @@ internal static class BossPhaseStatusService
                 }
             ]
         };
-        if (_effect != null) _effect.m_startEffects = startEffects;
+        if (_permanentEffect != null) _permanentEffect.m_startEffects = startEffects;
         if (_burstEffect != null) _burstEffect.m_startEffects = startEffects;
         if (MonsterMayhemConfig.DiagnosticsEnabled != null &&
             MonsterMayhemConfig.DiagnosticsEnabled.Value)
