@@ -96,7 +96,7 @@ namespace SolriTia
             // The first phase never inherits; only phases 2 and 3 consume handoffs.
             if (!TryGetPhaseInfo(prefab, out info) || info.PhaseIndex <= 1) return false;
             CleanupExpired();
-            int handoff = -1;
+            int handoffIndex = -1;
             int candidates = 0;
             for (int i = 0; i < Pending.Count; i++)
             {
@@ -105,7 +105,7 @@ namespace SolriTia
                 if ((h.Position - character.transform.position).sqrMagnitude <= HandoffRadius * HandoffRadius)
                 {
                     candidates++;
-                    handoff = i;
+                    handoffIndex = i;
                 }
             }
             // Exactly one nearby pending handoff must match; with none or several, nothing
@@ -115,7 +115,7 @@ namespace SolriTia
                 if (candidates > 1) Launch.LogWarning("FrozenKing handoff ambiguous: " + candidates + " possible predecessor encounters for '" + prefab + "'. No data transferred.");
                 return false;
             }
-            var captured = Pending[handoff];
+            var captured = Pending[handoffIndex];
             int matchingSuccessors = 0;
             var characters = Character.GetAllCharacters();
             for (int i = 0; i < characters.Count; i++)
@@ -140,7 +140,7 @@ namespace SolriTia
             if (!string.IsNullOrEmpty(zdo.GetString(ParentEncounterKey, string.Empty))) return true; // ownership not repeated
             zdo.Set(ParentEncounterKey, captured.SourceIdentity);
             // Removed only after the parent key is written, so one handoff is consumed once.
-            Pending.RemoveAt(handoff);
+            Pending.RemoveAt(handoffIndex);
 
             // Inherit the parent encounter level. Do NOT apply the generic
             // boss base-HP multiplier: each transform's prefab HP is authored

@@ -9,7 +9,7 @@ namespace SolriTia
     public void loadJson()
     {
       // Translations load before defaultPath is set; loading makes the folder itself through
-      // jsonFilePath.
+      // GetTranslationFiles.
       LoadTranslations();
       justDefaultPath();
     }
@@ -36,7 +36,7 @@ namespace SolriTia
       this.defaultPath = defaultPath;
     }
 
-    string[] jsonFilePath(string folderName, string extension)
+    string[] GetTranslationFiles(string folderName, string extension)
     {
       var configPath = Paths.ConfigPath;
       var defaultPath = Path.Combine(configPath, $"SolriTia-translation/");
@@ -97,7 +97,7 @@ namespace SolriTia
       // on earlier user files.
       BrivovelTranslator.translations.Clear();
       LoadEmbeddedDefaults();
-      var files = jsonFilePath("Translation", "*.json");
+      var files = GetTranslationFiles("Translation", "*.json");
       foreach (var file in files)
       {
         try

@@ -25,15 +25,15 @@ public class LevelEffectGenerator
 
     var currentCount = levelEffects.m_levelSetups?.Count ?? 0;
     // Tops the list up to six entries. A list that already holds six or more gets nothing added.
-    var targetCount = Mathf.Max(0, 6 - currentCount);
-    for (var i = 0; i < targetCount; i++)
+    var levelsToAdd = Mathf.Max(0, 6 - currentCount);
+    for (var i = 0; i < levelsToAdd; i++)
     {
       // Each added level moves further from the base. For example, with sumValue 0.1 the three
       // added levels get deltas 0.1, 0.2 and 0.3.
       var delta = baseSetup.sumValue * (i + 1);
       // The count passed on is the number of levels added, not the final total, so
       // PickEnabledObject's branches depend on how many levels were already present.
-      var levelSetup = CreateSetup(delta, targetCount, i + 1);
+      var levelSetup = CreateSetup(delta, levelsToAdd, i + 1);
       levelEffects.m_levelSetups.Add(levelSetup);
     }
   }
@@ -113,7 +113,7 @@ public class LevelEffectGenerator
     return levelEffects;
   }
 
-  private LevelEffects.LevelSetup CreateSetup(float delta, int maxLevels, int level)
+  private LevelEffects.LevelSetup CreateSetup(float delta, int addedLevelCount, int level)
   {
     // The same delta is added to scale, hue, saturation, value and each emissive channel. Alpha
     // stays at the base value.
@@ -123,7 +123,7 @@ public class LevelEffectGenerator
       m_saturation = baseSetup.saturation + delta,
       m_hue = baseSetup.hue + delta,
       m_value = baseSetup.value + delta,
-      m_enableObject = PickEnabledObject(maxLevels, level),
+      m_enableObject = PickEnabledObject(addedLevelCount, level),
       m_setEmissiveColor = baseSetup.setEmissive,
       m_emissiveColor = new Color(
           baseSetup.emissive.r + delta,
@@ -138,9 +138,9 @@ public class LevelEffectGenerator
   /// exactly three, level 3 gets the second object. With any other count, level 1 gets the second
   /// object and level 2 the third.
   /// </summary>
-  private GameObject PickEnabledObject(int maxLevels, int level)
+  private GameObject PickEnabledObject(int addedLevelCount, int level)
   {
-    if (maxLevels >= 6)
+    if (addedLevelCount >= 6)
     {
       if (level > 4)
       {
@@ -152,7 +152,7 @@ public class LevelEffectGenerator
         return baseSetup.enabledObjectLevel2;
       }
     }
-    else if (maxLevels == 3)
+    else if (addedLevelCount == 3)
     {
       if (level > 3)
       {

@@ -204,9 +204,9 @@ namespace SolriTia
             // Each level above 1 adds one slot, alternating between better and common and starting
             // with better. For example, a standard creature at level 3 gets common 2+1=3 and
             // better 1+1=2, for 5 in total.
-            for (int g = 0; g < (level - 1); ++g)
+            for (int extraLevel = 0; extraLevel < (level - 1); ++extraLevel)
             {
-                if ((g & 1) == 0) ++betterBase;
+                if ((extraLevel & 1) == 0) ++betterBase;
                 else ++commonBase;
             }
 

@@ -146,8 +146,8 @@ namespace SolriTia
             if(humanoid!=null&&!string.IsNullOrWhiteSpace(humanoid.m_defeatSetGlobalKey))return humanoid.m_defeatSetGlobalKey.Trim();
             if(FrozenKingEncounterService.TryGetPhaseInfo(prefabId,out var info)&&ZNetScene.instance!=null)
             {
-                var third=ZNetScene.instance.GetPrefab("FrozenKing_p3");
-                var humanoidPrefab=third!=null?third.GetComponent<Humanoid>():null;
+                var finalPhasePrefab=ZNetScene.instance.GetPrefab("FrozenKing_p3");
+                var humanoidPrefab=finalPhasePrefab!=null?finalPhasePrefab.GetComponent<Humanoid>():null;
                 if(humanoidPrefab!=null&&!string.IsNullOrWhiteSpace(humanoidPrefab.m_defeatSetGlobalKey))return humanoidPrefab.m_defeatSetGlobalKey.Trim();
             }
             // An empty key makes HasBossBeenDefeated return false, so the boss stays protected.
@@ -469,26 +469,26 @@ namespace SolriTia
                 return;
             }
 
-            var z = _nview.GetZDO();
-            if (z == null) return;
+            var zdo = _nview.GetZDO();
+            if (zdo == null) return;
 
-            int schema = z.GetInt(MinorMutationService.SchemaKey, 0);
+            int schema = zdo.GetInt(MinorMutationService.SchemaKey, 0);
             // A schema of zero means no roll has been stored yet; only the owner rolls, so each
             // creature is rolled once and every client reads the same result from the ZDO.
             if (schema <= 0)
             {
                 if (!_nview.IsOwner() || !MinorMutationService.IsEligible(_character)) return;
-                RollAndPersist(z);
+                RollAndPersist(zdo);
                 // Re-read after rolling so the check below sees the value just written.
-                schema = z.GetInt(MinorMutationService.SchemaKey, 0);
+                schema = zdo.GetInt(MinorMutationService.SchemaKey, 0);
             }
 
             if (schema <= 0) return;
 
-            LoadState(z);
+            LoadState(zdo);
             ApplyLocalEffects();
 
-            if (_nview.IsOwner()) ApplyOwnerHealth(z);
+            if (_nview.IsOwner()) ApplyOwnerHealth(zdo);
 
             // Non-owners cannot apply Robust health themselves, so the component stays enabled and
             // polls once a second until the owner has applied it; in every other case it disables
@@ -504,20 +504,20 @@ namespace SolriTia
             // is Robust.
             if(_stateLoaded&&(_mutation==MinorMutationType.None&&_secondaryMutation==MinorMutationType.None||_localEffectsApplied&&(_ownerHealthApplied||_mutation!=MinorMutationType.Robust&&_secondaryMutation!=MinorMutationType.Robust)))return;
             if(!((MinorMutationService.Enabled||ProceduralMinibossService.IsMiniboss(_character))&&_character!=null&&_nview!=null&&_nview.IsValid())||!MinorMutationService.IsEligible(_character))return;
-            var z=_nview.GetZDO();if(z==null||z.GetInt(MinorMutationService.SchemaKey,0)<=0)return;
-            if(!_stateLoaded)LoadState(z);
+            var zdo=_nview.GetZDO();if(zdo==null||zdo.GetInt(MinorMutationService.SchemaKey,0)<=0)return;
+            if(!_stateLoaded)LoadState(zdo);
             ApplyLocalEffects();
-            if(_nview.IsOwner())ApplyOwnerHealth(z);
+            if(_nview.IsOwner())ApplyOwnerHealth(zdo);
         }
 
         internal void EnsureForcedMinibossMutation()
         {
             if(_character==null||_nview==null||!_nview.IsValid()||!ProceduralMinibossService.IsMiniboss(_character))return;
-            var z=_nview.GetZDO();if(z==null||z.GetInt(MinorMutationService.TypeKey,0)==0)return;
+            var zdo=_nview.GetZDO();if(zdo==null||zdo.GetInt(MinorMutationService.TypeKey,0)==0)return;
             // If the stored primary or secondary type differs from what was loaded, all applied
             // flags are cleared and state reloaded, so a miniboss whose mutations were rewritten
             // after the first load gets its effects applied again.
-            if(!_stateLoaded||(int)_mutation!=z.GetInt(MinorMutationService.TypeKey,0)||(int)_secondaryMutation!=z.GetInt("BMM_MiniMut2Type",0)){_stateLoaded=false;_localEffectsApplied=false;_ownerHealthApplied=false;LoadState(z);}
+            if(!_stateLoaded||(int)_mutation!=zdo.GetInt(MinorMutationService.TypeKey,0)||(int)_secondaryMutation!=zdo.GetInt("BMM_MiniMut2Type",0)){_stateLoaded=false;_localEffectsApplied=false;_ownerHealthApplied=false;LoadState(zdo);}
             EnsureRuntimeEffects();
         }
 
@@ -560,9 +560,9 @@ namespace SolriTia
         private void EnsureStateLoaded()
         {
             if (_stateLoaded || _nview == null || !_nview.IsValid()) return;
-            var z = _nview.GetZDO();
-            if (z != null && z.GetInt(MinorMutationService.SchemaKey, 0) > 0)
-                LoadState(z);
+            var zdo = _nview.GetZDO();
+            if (zdo != null && zdo.GetInt(MinorMutationService.SchemaKey, 0) > 0)
+                LoadState(zdo);
         }
 
         private void LoadState(ZDO zdo)

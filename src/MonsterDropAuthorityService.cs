@@ -184,13 +184,13 @@ namespace SolriTia
             int inspected = 0;
             int totalRows = 0;
 
-            foreach (var item in Native)
+            foreach (var nativeEntry in Native)
             {
                 GameObject prefab;
-                if (!liveByName.TryGetValue(item.Key, out prefab) || prefab == null)
+                if (!liveByName.TryGetValue(nativeEntry.Key, out prefab) || prefab == null)
                     continue;
 
-                bool intentionalRebuild = IsIntentionalFullTableRebuild(item.Key);
+                bool intentionalRebuild = IsIntentionalFullTableRebuild(nativeEntry.Key);
                 if (intentionalRebuild)
                     intentionallyRebuilt++;
 
@@ -199,10 +199,10 @@ namespace SolriTia
                 {
                     // A table that was empty at capture and is still missing is not a loss; only
                     // native rows counted in the baseline are added to lost.
-                    if (item.Value.RowCount > 0)
+                    if (nativeEntry.Value.RowCount > 0)
                     {
-                        lost += item.Value.RowCount;
-                        Launch.LogWarning("MonsterDropAuthority: complete native drop table disappeared: monster='" + item.Key + "'.");
+                        lost += nativeEntry.Value.RowCount;
+                        Launch.LogWarning("MonsterDropAuthority: complete native drop table disappeared: monster='" + nativeEntry.Key + "'.");
                     }
                     continue;
                 }
@@ -211,8 +211,8 @@ namespace SolriTia
                 totalRows += drops.m_drops.Count;
                 // Rebuilt tables have no native layout to extend, so their growth is not counted
                 // as appended rows.
-                if (!intentionalRebuild && drops.m_drops.Count > item.Value.RowCount)
-                    appendedRows += drops.m_drops.Count - item.Value.RowCount;
+                if (!intentionalRebuild && drops.m_drops.Count > nativeEntry.Value.RowCount)
+                    appendedRows += drops.m_drops.Count - nativeEntry.Value.RowCount;
 
                 Dictionary<string, int> finalItemCounts =
                     new Dictionary<string, int>(StringComparer.Ordinal);
@@ -231,9 +231,9 @@ namespace SolriTia
 
                 if (!intentionalRebuild)
                 {
-                    for (int nativeIndex = 0; nativeIndex < item.Value.Rows.Count; nativeIndex++)
+                    for (int nativeIndex = 0; nativeIndex < nativeEntry.Value.Rows.Count; nativeIndex++)
                     {
-                        NativeDropRowSnapshot nativeRow = item.Value.Rows[nativeIndex];
+                        NativeDropRowSnapshot nativeRow = nativeEntry.Value.Rows[nativeIndex];
                         // Null native rows were kept only to preserve their indices and have no
                         // object to look for.
                         if (nativeRow == null || nativeRow.Row == null)
@@ -249,12 +249,12 @@ namespace SolriTia
                             // missingRows.
                             lost++;
                             missingRows++;
-                            Launch.LogWarning("MonsterDropAuthority: native CharacterDrop row object disappeared/replaced: monster='" + item.Key + "', item='" + (nativeRow.ItemPrefab ?? "<null>") + "', originalIndex=" + nativeRow.Index + ".");
+                            Launch.LogWarning("MonsterDropAuthority: native CharacterDrop row object disappeared/replaced: monster='" + nativeEntry.Key + "', nativeEntry='" + (nativeRow.ItemPrefab ?? "<null>") + "', originalIndex=" + nativeRow.Index + ".");
                         }
                         else if (finalIndex != nativeRow.Index)
                         {
                             moved++;
-                            Launch.LogWarning("MonsterDropAuthority: native CharacterDrop row moved: monster='" + item.Key + "', item='" + (nativeRow.ItemPrefab ?? "<null>") + "', originalIndex=" + nativeRow.Index + ", finalIndex=" + finalIndex + ". New MM/BAO rows must be append-only.");
+                            Launch.LogWarning("MonsterDropAuthority: native CharacterDrop row moved: monster='" + nativeEntry.Key + "', nativeEntry='" + (nativeRow.ItemPrefab ?? "<null>") + "', originalIndex=" + nativeRow.Index + ", finalIndex=" + finalIndex + ". New MM/BAO rows must be append-only.");
                         }
                     }
                 }
@@ -262,7 +262,7 @@ namespace SolriTia
                 foreach (var finalItem in finalItemCounts)
                 {
                     int nativeCount;
-                    item.Value.ItemCounts.TryGetValue(finalItem.Key, out nativeCount);
+                    nativeEntry.Value.ItemCounts.TryGetValue(finalItem.Key, out nativeCount);
                     // A full table rebuild is only acceptable for assets whose
                     // vanilla table is intentionally unusable. Preserve the normal
                     // duplicate-row diagnostic for the rest of MM-owned monsters.
@@ -270,7 +270,7 @@ namespace SolriTia
                     if (finalItem.Value > allowedCount)
                     {
                         duplicatedItemRows += finalItem.Value - allowedCount;
-                        Launch.LogWarning("MonsterDropAuthority: repeated newly-added item row: monster='" + item.Key + "', item='" + finalItem.Key + "', count=" + finalItem.Value + ".");
+                        Launch.LogWarning("MonsterDropAuthority: repeated newly-added nativeEntry row: monster='" + nativeEntry.Key + "', nativeEntry='" + finalItem.Key + "', count=" + finalItem.Value + ".");
                     }
                 }
             }

@@ -43,10 +43,9 @@ namespace SolriTia.Features.Taming
                 !TamingInteractionService.ShouldManageStance(tameable))
                 return;
 
-            VanillaCommandFlag flag;
             // Only the first call records the flag; later calls see m_commandable already false
             // and must not overwrite the remembered value with false.
-            if (!OriginalFlags.TryGetValue(tameable, out flag))
+            if (!OriginalFlags.TryGetValue(tameable, out _))
                 OriginalFlags.Add(tameable, new VanillaCommandFlag { Value = tameable.m_commandable });
 
             tameable.m_commandable = false;
@@ -193,20 +192,20 @@ namespace SolriTia.Features.Taming
                     NorseDemigodsCompatibility.OwnsCreature(tameable))
                 {
                     RestoreVanillaCommand(tameable);
-                    TamedStanceController horseController = tameable.GetComponent<TamedStanceController>();
-                    if (horseController != null)
-                        horseController.enabled = false;
-                    CreatureOptimizationTracker horseTracker = tameable.GetComponent<CreatureOptimizationTracker>();
-                    if (horseTracker != null)
-                        horseTracker.enabled = false;
+                    TamedStanceController foreignController = tameable.GetComponent<TamedStanceController>();
+                    if (foreignController != null)
+                        foreignController.enabled = false;
+                    CreatureOptimizationTracker foreignTracker = tameable.GetComponent<CreatureOptimizationTracker>();
+                    if (foreignTracker != null)
+                        foreignTracker.enabled = false;
 
-                    AnimalFeedingBehaviour horseContainerFeeding = tameable.GetComponent<AnimalFeedingBehaviour>();
-                    if (horseContainerFeeding != null)
-                        horseContainerFeeding.enabled = false;
+                    AnimalFeedingBehaviour foreignContainerFeeding = tameable.GetComponent<AnimalFeedingBehaviour>();
+                    if (foreignContainerFeeding != null)
+                        foreignContainerFeeding.enabled = false;
 
-                    AnimalAiGroundFeedingBehaviour horseGroundFeeding = tameable.GetComponent<AnimalAiGroundFeedingBehaviour>();
-                    if (horseGroundFeeding != null)
-                        horseGroundFeeding.enabled = false;
+                    AnimalAiGroundFeedingBehaviour foreignGroundFeeding = tameable.GetComponent<AnimalAiGroundFeedingBehaviour>();
+                    if (foreignGroundFeeding != null)
+                        foreignGroundFeeding.enabled = false;
                     continue;
                 }
 

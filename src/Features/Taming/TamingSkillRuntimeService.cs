@@ -153,8 +153,8 @@ namespace SolriTia.Features.Taming
             private bool IsSenderCurrentOwner(long sender)
             {
                 if (_nview == null || !_nview.IsValid()) return false;
-                ZDO z = _nview.GetZDO();
-                return z != null && z.GetOwner() == sender;
+                ZDO zdo = _nview.GetZDO();
+                return zdo != null && zdo.GetOwner() == sender;
             }
 
             private void ReceiveFactorResponse(long sender, string payload)
