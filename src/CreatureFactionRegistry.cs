@@ -61,7 +61,7 @@ public static class CreatureFactionRegistry {
     var mistlands = Heightmap.Biome.Mistlands;
     var ashlands = Heightmap.Biome.AshLands;
     // DeepNorth shares the mountain faction rather than having its own.
-    var atlantis = Heightmap.Biome.DeepNorth;
+    var deepNorth = Heightmap.Biome.DeepNorth;
 
     SetBiomeFaction(meadows, "AnimalsVeg");
     SetBiomeFaction(forest, "ForestMonsters");
@@ -71,7 +71,7 @@ public static class CreatureFactionRegistry {
     SetBiomeFaction(ocean, "SeaMonsters");
     SetBiomeFaction(mistlands, "MistlandsMonsters");
     SetBiomeFaction(ashlands, "Demon");
-    SetBiomeFaction(atlantis, "MountainMonsters");
+    SetBiomeFaction(deepNorth, "MountainMonsters");
   }
 
   public static void InitExampleRegistry() {

@@ -22,24 +22,24 @@ namespace SolriTia{
         /// </summary>
         internal static int AppendRuntimeContractRows(ZNetScene scene,List<string> rows){
             if(scene==null || rows==null) return 0;
-            int bad=0;
+            int errorCount=0;
             foreach(KeyValuePair<string,EggGrowConfig> kvp in EggGrowConfigs){
                 string eggName=kvp.Key;
                 EggGrowConfig cfg=kvp.Value;
                 var egg=TamableService.FindPrefabInZnet(eggName,scene);
                 var grown=TamableService.FindPrefabInZnet(cfg.GrowTo,scene);
-                var eg=egg!=null ? egg.GetComponent<EggGrow>() : null;
+                var eggGrow=egg!=null ? egg.GetComponent<EggGrow>() : null;
                 // A row is OK only if the egg, the grown prefab and the EggGrow component all
                 // exist and every checked field matches the config. Grow time is printed in the
                 // row but is not part of this check.
-                bool ok=egg!=null && grown!=null && eg!=null && eg.m_grownPrefab==grown && eg.m_tamed==cfg.Tame && eg.m_requireNearbyFire==cfg.RequireFire && eg.m_requireUnderRoof==cfg.RequireRoof;
-                if(!ok) bad++;
+                bool ok=egg!=null && grown!=null && eggGrow!=null && eggGrow.m_grownPrefab==grown && eggGrow.m_tamed==cfg.Tame && eggGrow.m_requireNearbyFire==cfg.RequireFire && eggGrow.m_requireUnderRoof==cfg.RequireRoof;
+                if(!ok) errorCount++;
                 // Column order is egg, grow-to, a "-" placeholder, egg found, grown found, a
                 // constant true, EggGrow present, grow time, status. The constant and the
                 // placeholder hold the column layout fixed.
-                rows.Add("EggHatch\t"+eggName+"\t"+(cfg.GrowTo ?? string.Empty)+"\t-\t"+(egg!=null)+"\t"+(grown!=null)+"\t"+true+"\t"+(eg!=null)+"\t"+(eg!=null ? eg.m_growTime.ToString() : string.Empty)+"\t"+(ok ? "OK" : "ERROR"));
+                rows.Add("EggHatch\t"+eggName+"\t"+(cfg.GrowTo ?? string.Empty)+"\t-\t"+(egg!=null)+"\t"+(grown!=null)+"\t"+true+"\t"+(eggGrow!=null)+"\t"+(eggGrow!=null ? eggGrow.m_growTime.ToString() : string.Empty)+"\t"+(ok ? "OK" : "ERROR"));
             }
-            return bad;
+            return errorCount;
         }
 
         /// <summary>

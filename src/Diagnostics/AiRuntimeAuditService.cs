@@ -41,7 +41,7 @@ namespace SolriTia.Diagnostics
 
                 Dictionary<BaseAI, Observation> current = new Dictionary<BaseAI, Observation>(instances.Length);
                 int wild = 0, tamed = 0, monster = 0, animal = 0, other = 0, alerted = 0, targeted = 0, local = 0;
-                int fullAi = 0, farAi = 0, restAi = 0, untrackedAi = 0, taggedWithoutData = 0, growthPaused = 0, lowMotion = 0;
+                int fullAi = 0, farAi = 0, restAi = 0, untrackedAi = 0, tamedWithoutTameable = 0, growthPaused = 0, lowMotion = 0;
                 // A single timestamp is shared by every row, the stored samples and the summary.
                 float now = UnityEngine.Time.time;
                 foreach (BaseAI ai in instances)
@@ -62,7 +62,7 @@ namespace SolriTia.Diagnostics
                     // These are creatures that report tamed but carry no Tameable component.
                     // Stance, growth, commander and feeding columns all depend on Tameable, so
                     // those stay at their defaults for them.
-                    if (isTamed && tameable == null) taggedWithoutData++;
+                    if (isTamed && tameable == null) tamedWithoutTameable++;
                     bool isAlerted = ai.IsAlerted();
                     // Only MonsterAI exposes a combat target here. Animals and other AI types
                     // always report no target, a distance of -1 and "NONE".
@@ -99,13 +99,13 @@ namespace SolriTia.Diagnostics
 
                         if (profile != null)
                         {
-                            TamedStance current2 = TamedStanceStateService.GetStance(tameable, profile);
-                            stance = current2.ToString();
+                            TamedStance currentStance = TamedStanceStateService.GetStance(tameable, profile);
+                            stance = currentStance.ToString();
                             role = profile.CombatRole.ToString();
                             // A commander counts as present only in the Guard, Protect or Follow
                             // stances, and only when the command player resolves on this client.
-                            if ((current2 == TamedStance.Guard || current2 == TamedStance.Protect ||
-                                 current2 == TamedStance.Follow) &&
+                            if ((currentStance == TamedStance.Guard || currentStance == TamedStance.Protect ||
+                                 currentStance == TamedStance.Follow) &&
                                 TamedStanceStateService.GetCommandPlayer(tameable) != null)
                                 commanderPresent = true;
                         }
@@ -181,7 +181,7 @@ namespace SolriTia.Diagnostics
                 _previous = current;
                 summary = "total=" + (wild + tamed) + " wild=" + wild + " tamed=" + tamed + " monster=" + monster + " animal=" + animal + " other=" + other +
                           " alerted=" + alerted + " targeted=" + targeted + " localOwner=" + local + " aiFull=" + fullAi +
-                          " aiFar=" + farAi + " aiRest=" + restAi + " untracked=" + untrackedAi + " tamedWithoutTameable=" + taggedWithoutData +
+                          " aiFar=" + farAi + " aiRest=" + restAi + " untracked=" + untrackedAi + " tamedWithoutTameable=" + tamedWithoutTameable +
                           " growthPaused=" + growthPaused + " lowMotionCandidates=" + lowMotion;
                 DiagnosticReportPaths.EnsureDirectory();
                 // The directory has to exist first. Both files are overwritten on each call, so

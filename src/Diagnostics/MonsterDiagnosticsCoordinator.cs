@@ -80,8 +80,8 @@ internal static class MonsterDiagnosticsCoordinator
         if (!ReferenceEquals(_lastScene, scene)) spawnSystem = null;
         bool spawnReady = spawnSystem != null;
         bool spawnOk = spawnReady && MonsterRuntimeReportService.WriteSpawnReports(spawnSystem!, scene, reason);
-        bool aiOk = AiRuntimeAuditService.TryWriteSnapshot(reason, out string aiPath);
-        bool audioOk = AudioRoutingService.TryWriteDiagnosticReport(reason, out string audioPath);
+        bool aiOk = AiRuntimeAuditService.TryWriteSnapshot(reason, out string aiSummary);
+        bool audioOk = AudioRoutingService.TryWriteDiagnosticReport(reason, out string audioSummary);
         bool strictIdentity = MonsterMayhemConfig.StrictIdentityAudit == null || MonsterMayhemConfig.StrictIdentityAudit.Value;
         bool identityOk = strictIdentity && PrefabIdentityAuditService.ValidateAndWrite(scene);
         LastManualSummary =

@@ -307,11 +307,11 @@ namespace SolriTia.Diagnostics
                 string baseSlots = budget.Unlimited ? "UNLIMITED" : budget.TotalSlots.ToString(CultureInfo.InvariantCulture);
                 string baseCommon = budget.Unlimited ? "UNLIMITED" : budget.CommonSlots.ToString(CultureInfo.InvariantCulture);
                 string baseBetter = budget.Unlimited ? "UNLIMITED" : budget.BetterSlots.ToString(CultureInfo.InvariantCulture);
-                string basePlus = budget.Unlimited ? "UNLIMITED" : budget.RarePlusCap.ToString(CultureInfo.InvariantCulture);
+                string baseRarePlusCap = budget.Unlimited ? "UNLIMITED" : budget.RarePlusCap.ToString(CultureInfo.InvariantCulture);
                 // The level is clamped to at least 1, so a prefab reporting 0 or less is shown as
                 // level 1.
                 int level = Mathf.Max(1, character.GetLevel());
-                bool high = LootDropLimitService.IsHighStarTrophyGuaranteeEligible(character, monster);
+                bool highStarTrophyEligible = LootDropLimitService.IsHighStarTrophyGuaranteeEligible(character, monster);
 
                 for (int dropIndex = 0; dropIndex < drop.m_drops.Count; dropIndex++)
                 {
@@ -326,7 +326,7 @@ namespace SolriTia.Diagnostics
                     // Only trophy rows get a high-star policy. Non-trophy rows leave the column
                     // empty.
                     string highPolicy = trophy
-                        ? (high ? "GUARANTEED_EXACTLY_ONE_AT_LEVEL_3_PLUS" : "VANILLA_CHANCE_WITH_PITY")
+                        ? (highStarTrophyEligible ? "GUARANTEED_EXACTLY_ONE_AT_LEVEL_3_PLUS" : "VANILLA_CHANCE_WITH_PITY")
                         : string.Empty;
                     // Precedence is unlimited budget, then protected row, then Common rarity, then
                     // everything else. A protected Common row therefore reads
@@ -338,7 +338,7 @@ namespace SolriTia.Diagnostics
                             : (string.Equals(rarity, LootDropLimitService.LootRarity.Common.ToString(), StringComparison.Ordinal)
                                 ? "COMMON_WEIGHT_ONLY"
                                 : "LITERAL_BETTER_ROLL"));
-                    lines.Add(Safe(monster) + "\t" + BrivovelHashCompat.StableHash(monster) + "\t" + lootClass + "\t" + baseSlots + "\t" + baseCommon + "\t" + baseBetter + "\t" + basePlus + "\t" + level + "\t" + high + "\t" + dropIndex + "\t" + Safe(item) + "\t" + (row != null ? F(row.m_chance) : "0") + "\t" + effective + "\t" + rarity + "\t" + semantics + "\t" + weight + "\t" + protectedRow + "\t" + Safe(reason) + "\t" + trophy + "\t" + Safe(highPolicy) + "\t" + (row != null ? row.m_amountMin : 0) + "\t" + (row != null ? row.m_amountMax : 0) + "\t" + (row != null && row.m_levelMultiplier) + "\t" + (row != null && row.m_dontScale) + "\t" + (row != null && row.m_onePerPlayer));
+                    lines.Add(Safe(monster) + "\t" + BrivovelHashCompat.StableHash(monster) + "\t" + lootClass + "\t" + baseSlots + "\t" + baseCommon + "\t" + baseBetter + "\t" + baseRarePlusCap + "\t" + level + "\t" + highStarTrophyEligible + "\t" + dropIndex + "\t" + Safe(item) + "\t" + (row != null ? F(row.m_chance) : "0") + "\t" + effective + "\t" + rarity + "\t" + semantics + "\t" + weight + "\t" + protectedRow + "\t" + Safe(reason) + "\t" + trophy + "\t" + Safe(highPolicy) + "\t" + (row != null ? row.m_amountMin : 0) + "\t" + (row != null ? row.m_amountMax : 0) + "\t" + (row != null && row.m_levelMultiplier) + "\t" + (row != null && row.m_dontScale) + "\t" + (row != null && row.m_onePerPlayer));
                 }
             }
             File.WriteAllLines(DiagnosticReportPaths.GetPath("MM_LootSelectionPolicy.tsv"), lines.ToArray());
@@ -418,7 +418,7 @@ namespace SolriTia.Diagnostics
                     if (itemPrefab == null) continue;
                     ItemDrop drop = itemPrefab.GetComponent<ItemDrop>();
                     if (drop == null || drop.m_itemData == null || drop.m_itemData.m_shared == null) continue;
-                    ItemDrop.ItemData.SharedData sd = drop.m_itemData.m_shared;
+                    ItemDrop.ItemData.SharedData shared = drop.m_itemData.m_shared;
                     lines.Add(i + "\t"
                         + Safe(prefab.name) + "\t"
                         + BrivovelHashCompat.StableHash(prefab.name) + "\t"
@@ -426,30 +426,30 @@ namespace SolriTia.Diagnostics
                         + d + "\t"
                         + Safe(itemPrefab.name) + "\t"
                         + BrivovelHashCompat.StableHash(itemPrefab.name) + "\t"
-                        + F(sd.m_aiMinHealthPercentage) + "\t"
-                        + F(sd.m_aiMaxHealthPercentage) + "\t"
-                        + F(sd.m_aiAttackInterval) + "\t"
-                        + F(sd.m_aiAttackRangeMin) + "\t"
-                        + F(sd.m_aiAttackRange) + "\t"
-                        + F(sd.m_aiAttackMaxAngle) + "\t"
-                        + sd.m_aiPrioritized + "\t"
-                        + sd.m_aiWhenFlying + "\t"
-                        + sd.m_aiWhenWalking + "\t"
-                        + sd.m_aiWhenSwiming + "\t"
-                        + sd.m_aiInDungeonOnly + "\t"
-                        + sd.m_aiInMistOnly + "\t"
-                        + F(sd.m_damages.m_damage) + "\t"
-                        + F(sd.m_damages.m_blunt) + "\t"
-                        + F(sd.m_damages.m_slash) + "\t"
-                        + F(sd.m_damages.m_pierce) + "\t"
-                        + F(sd.m_damages.m_chop) + "\t"
-                        + F(sd.m_damages.m_pickaxe) + "\t"
-                        + F(sd.m_damages.m_fire) + "\t"
-                        + F(sd.m_damages.m_frost) + "\t"
-                        + F(sd.m_damages.m_lightning) + "\t"
-                        + F(sd.m_damages.m_poison) + "\t"
-                        + F(sd.m_damages.m_spirit) + "\t"
-                        + F(sd.m_damages.m_nonPlayer));
+                        + F(shared.m_aiMinHealthPercentage) + "\t"
+                        + F(shared.m_aiMaxHealthPercentage) + "\t"
+                        + F(shared.m_aiAttackInterval) + "\t"
+                        + F(shared.m_aiAttackRangeMin) + "\t"
+                        + F(shared.m_aiAttackRange) + "\t"
+                        + F(shared.m_aiAttackMaxAngle) + "\t"
+                        + shared.m_aiPrioritized + "\t"
+                        + shared.m_aiWhenFlying + "\t"
+                        + shared.m_aiWhenWalking + "\t"
+                        + shared.m_aiWhenSwiming + "\t"
+                        + shared.m_aiInDungeonOnly + "\t"
+                        + shared.m_aiInMistOnly + "\t"
+                        + F(shared.m_damages.m_damage) + "\t"
+                        + F(shared.m_damages.m_blunt) + "\t"
+                        + F(shared.m_damages.m_slash) + "\t"
+                        + F(shared.m_damages.m_pierce) + "\t"
+                        + F(shared.m_damages.m_chop) + "\t"
+                        + F(shared.m_damages.m_pickaxe) + "\t"
+                        + F(shared.m_damages.m_fire) + "\t"
+                        + F(shared.m_damages.m_frost) + "\t"
+                        + F(shared.m_damages.m_lightning) + "\t"
+                        + F(shared.m_damages.m_poison) + "\t"
+                        + F(shared.m_damages.m_spirit) + "\t"
+                        + F(shared.m_damages.m_nonPlayer));
                 }
             }
 
@@ -782,7 +782,7 @@ namespace SolriTia.Diagnostics
             // Counts rows that have both this exact spawn name and the normalized TrollFrost
             // prefab. Each match must meet every condition in ok, and there must be exactly one
             // match.
-            int troll = 0;
+            int trollFrostRowCount = 0;
             if (spawnSystem != null && spawnSystem.m_spawnLists != null)
                 for (int li = 0; li < spawnSystem.m_spawnLists.Count; li++)
                 {
@@ -794,7 +794,7 @@ namespace SolriTia.Diagnostics
                         if (row == null || row.m_prefab == null) continue;
                         if (!string.Equals(row.m_name, "MM Deep North - TrollFrost Ultra Rare", StringComparison.Ordinal)
                             || !string.Equals(SpawnEntry.NormalizePrefabName(row.m_prefab.name), "TrollFrost", StringComparison.Ordinal)) continue;
-                        troll++;
+                        trollFrostRowCount++;
                         // Float fields are compared within a tolerance of 0.001 rather than with
                         // ==.
                         bool ok = (row.m_biome & Heightmap.Biome.DeepNorth) != 0
@@ -809,7 +809,7 @@ namespace SolriTia.Diagnostics
                     }
                 }
             // This also fires when the row is missing entirely, since the count is then 0.
-            if (troll != 1) lines.Add("ERROR\t-1\t<trollfrost-contract>\t-1\tMM Deep North - TrollFrost Ultra Rare\tTrollFrost\tExpected exactly one ultra-rare TrollFrost natural spawn row, actual=" + troll);
+            if (trollFrostRowCount != 1) lines.Add("ERROR\t-1\t<trollfrost-contract>\t-1\tMM Deep North - TrollFrost Ultra Rare\tTrollFrost\tExpected exactly one ultra-rare TrollFrost natural spawn row, actual=" + trollFrostRowCount);
 
             File.WriteAllLines(DiagnosticReportPaths.GetPath("MM_SpawnIssues.tsv"), lines.ToArray());
         }
@@ -1051,9 +1051,9 @@ namespace SolriTia.Diagnostics
                     {
                         IList alts = altField.GetValue(lists[li]) as IList;
                         if (alts == null) continue;
-                        for (int ai = 0; ai < alts.Count; ai++)
+                        for (int altBiomeIndex = 0; altBiomeIndex < alts.Count; altBiomeIndex++)
                         {
-                            object alt = alts[ai];
+                            object alt = alts[altBiomeIndex];
                             if (alt == null) continue;
                             Type type = alt.GetType();
                             string name = ReadString(type, alt, "m_name") ?? string.Empty;
@@ -1063,7 +1063,7 @@ namespace SolriTia.Diagnostics
                             IList incompatible = ReadList(type, alt, "m_incompatibleAltBiomes");
                             object biome = ReadValue(type, alt, "m_biome");
                             altBiomes.Add(li + "\t"
-                                + ai + "\t"
+                                + altBiomeIndex + "\t"
                                 + Safe(name) + "\t"
                                 + Safe(biome != null ? biome.ToString() : string.Empty) + "\t"
                                 + (added != null ? added.Count : 0) + "\t"
@@ -1079,7 +1079,7 @@ namespace SolriTia.Diagnostics
                                 if (data == null) continue;
                                 string prefab = data.m_prefab != null ? SpawnEntry.NormalizePrefabName(data.m_prefab.name) : string.Empty;
                                 spawns.Add(li + "\t"
-                                    + ai + "\t"
+                                    + altBiomeIndex + "\t"
                                     + Safe(name) + "\t"
                                     + si + "\t"
                                     + Safe(data.m_name) + "\t"

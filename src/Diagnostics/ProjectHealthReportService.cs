@@ -202,15 +202,15 @@ namespace SolriTia.Diagnostics
         {
             List<string> rows = new List<string>();
             rows.Add("System\tSourcePrefab\tPrimaryTarget\tSecondaryTarget\tSourcePresent\tPrimaryPresent\tSecondaryPresent\tComponentPresent\tConfiguredTime\tStatus");
-            int errorsBeforeNotification = 0;
+            int contractErrors = 0;
             // A null config entry reads as enabled, so when config is not yet bound, growth and
             // hatching contracts are still checked rather than skipped.
             bool growthEnabled = MonsterMayhemConfig.EnableGrowth == null || MonsterMayhemConfig.EnableGrowth.Value;
             bool hatchingEnabled = MonsterMayhemConfig.EnableEggHatching == null || MonsterMayhemConfig.EnableEggHatching.Value;
-            if (growthEnabled) errorsBeforeNotification += GrowthService.AppendRuntimeContractRows(scene, rows);
-            if (hatchingEnabled) errorsBeforeNotification += EggHatchService.AppendRuntimeContractRows(scene, rows);
+            if (growthEnabled) contractErrors += GrowthService.AppendRuntimeContractRows(scene, rows);
+            if (hatchingEnabled) contractErrors += EggHatchService.AppendRuntimeContractRows(scene, rows);
             File.WriteAllLines(DiagnosticReportPaths.GetPath("MM_LifecycleContracts.tsv"), rows.ToArray());
-            return errorsBeforeNotification;
+            return contractErrors;
         }
 
         private static void WriteReleaseReadiness(ZNetScene scene, string reason)
@@ -228,7 +228,7 @@ namespace SolriTia.Diagnostics
             int unresolvedFx = Launch.modResourceLoader.fxReplacment.UnresolvedNetworkedCount;
             // Writes the lifecycle contracts file as a side effect; its returned error count feeds
             // the blocker sum below.
-            int lifecycleErrorsBeforeNotification = WriteLifecycleContracts(scene);
+            int lifecycleContractErrors = WriteLifecycleContracts(scene);
             // A null setting means spawners are expected; when disabled, spawner checks are
             // skipped entirely.
             bool expectGeneratedSpawners = MonsterMayhemConfig.EnableGeneratedCreatureSpawners == null || MonsterMayhemConfig.EnableGeneratedCreatureSpawners.Value;
@@ -298,7 +298,7 @@ namespace SolriTia.Diagnostics
             int missingIdentityBaseline = strictIdentity && PrefabIdentityAuditService.CapturedCount == 0 ? 1 : 0;
             // Level-effect warnings are reported but left out of this sum, so they never change
             // the verdict; every other counter is a blocker.
-            int errors = duplicateMonsterIds + missingActive + missingAttacks + missingOtherObjects + missingGenerated + missingSpawners + missingProfiles + invalidDrops + unmanagedTameables + unresolvedFx + lifecycleErrorsBeforeNotification + missingIdentityBaseline;
+            int errors = duplicateMonsterIds + missingActive + missingAttacks + missingOtherObjects + missingGenerated + missingSpawners + missingProfiles + invalidDrops + unmanagedTameables + unresolvedFx + lifecycleContractErrors + missingIdentityBaseline;
             List<string> lines = new List<string>();
             lines.Add("SolriTia release-readiness diagnostic");
             lines.Add("ReportSchema=" + ReportSchemaVersion);
@@ -317,7 +317,7 @@ namespace SolriTia.Diagnostics
             lines.Add("UnmanagedTameables=" + unmanagedTameables);
             lines.Add("LevelEffectsWarnings=" + levelWarnings);
             lines.Add("UnresolvedNetworkFx=" + unresolvedFx);
-            lines.Add("LifecycleContractErrors=" + lifecycleErrorsBeforeNotification);
+            lines.Add("LifecycleContractErrors=" + lifecycleContractErrors);
             lines.Add("IdentityBaselineCaptured=" + (PrefabIdentityAuditService.CapturedCount > 0));
             lines.Add("MissingIdentityBaseline=" + missingIdentityBaseline);
             lines.Add("StructuralBlockers=" + errors);
