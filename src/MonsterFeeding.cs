@@ -85,12 +85,12 @@ namespace SolriTia
             }
 
             var items = BuildItemLookup(prefabList);
-            foreach (var creatureAI in prefabList)
+            foreach (var prefab in prefabList)
             {
                 // Unity's overloaded bool check also skips prefabs that were destroyed but not yet
                 // nulled.
-                if (!creatureAI) continue;
-                ApplyDietToPrefab(creatureAI, items);
+                if (!prefab) continue;
+                ApplyDietToPrefab(prefab, items);
             }
         }
 
@@ -171,13 +171,13 @@ namespace SolriTia
             {
                 // The existing component is reused so repeated calls replace its foods rather than
                 // stacking components.
-                var runtime = prefab.GetComponent<AnimalAiGroundDiet>();
-                if (runtime == null)
+                var groundDiet = prefab.GetComponent<AnimalAiGroundDiet>();
+                if (groundDiet == null)
                 {
-                    runtime = prefab.AddComponent<AnimalAiGroundDiet>();
+                    groundDiet = prefab.AddComponent<AnimalAiGroundDiet>();
                 }
 
-                runtime.SetFoods(diet);
+                groundDiet.SetFoods(diet);
 
                 // The feeding behaviour is added only when the taming service allows native ground
                 // feeding, and at most once per prefab.

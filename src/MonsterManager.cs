@@ -11,7 +11,7 @@ namespace SolriTia;
 
 public class MonsterManager
 {
-    private List<GameObject> list;
+    private List<GameObject> prefabList;
     private List<GameObject> monsterList;
     private readonly LevelEffectGenerator levelEffectGenerator = new LevelEffectGenerator();
     private readonly Dictionary<string, string> lootAliases = new Dictionary<string, string>();
@@ -60,7 +60,7 @@ public class MonsterManager
             return;
         }
 
-        this.list = list;
+        prefabList = list;
         // The caches hold references from the previous list. They are reset so that lookups and
         // warnings start fresh for the new one.
         prefabsByName.Clear();
@@ -110,7 +110,7 @@ public class MonsterManager
     public void EditMonsters()
     {
         // Both steps need SetupMonsterList to have run first.
-        if (list == null) { Debug.LogWarning("No list found!"); return; }
+        if (prefabList == null) { Debug.LogWarning("No list found!"); return; }
         // Level visuals are set up before the loot changes. The two steps touch separate
         // components, so they do not depend on each other.
         EnsureLevelVisuals();
@@ -204,7 +204,7 @@ public class MonsterManager
     /// Maps a creature name to its body mesh path, relative to the prefab root. It returns null for
     /// names without a mapped path or when that child has no SkinnedMeshRenderer.
     /// </summary>
-    private SkinnedMeshRenderer FindSpecificVisualRenderer(string name, GameObject obj)
+    private SkinnedMeshRenderer FindSpecificVisualRenderer(string name, GameObject prefab)
     {
         string visualPath = null;
 
@@ -222,7 +222,7 @@ public class MonsterManager
 
         if (string.IsNullOrEmpty(visualPath)) return null;
 
-        Transform t = obj.transform.Find(visualPath);
+        Transform t = prefab.transform.Find(visualPath);
         return t != null ? t.GetComponent<SkinnedMeshRenderer>() : null;
     }
 
@@ -234,7 +234,7 @@ public class MonsterManager
     {
         // These names are processed first. MonsterList.monsters then covers whatever has not been
         // handled yet.
-        string[] combo = new string[]
+        string[] firstPassNames = new string[]
         {
             "Bjorn", "Goleming_bal", "CrabForest_bal", "Ashdrake_bal", "AshlandsGolem_bal", "Forsaken_bal", "Spectre_bal", "BlobLava_bal", "Haugbui_bal", "Kelpie_bal", "Herald_bal",
             "Frostbjorn_bal", "FrostbjornBrown_bal", "Yotun_bal", "Disir_bal", "AshboneGiant_bal", "YotunWarrior_bal", "MossGolem_bal", "Jormund_bal", "Boar_piggy",
@@ -250,7 +250,7 @@ public class MonsterManager
         // Names are compared ordinally and case-sensitively, so a name differing only in case
         // counts as a separate entry.
         HashSet<string> handled = new HashSet<string>(StringComparer.Ordinal);
-        foreach (string name in combo)
+        foreach (string name in firstPassNames)
         {
             GameObject prefab = FindPrefabByName(name);
             if (prefab != null)
@@ -264,7 +264,7 @@ public class MonsterManager
         for (int i = 0; i < MonsterList.monsters.Length; i++)
         {
             string name = MonsterList.monsters[i];
-            // Skips names already processed from combo, so no prefab is edited twice by these two
+            // Skips names already processed from firstPassNames, so no prefab is edited twice by these two
             // passes.
             if (string.IsNullOrEmpty(name) || handled.Contains(name)) continue;
             GameObject prefab = FindPrefabByName(name);
@@ -1250,7 +1250,7 @@ public class MonsterManager
 
         // A new entry keeps m_dontScale at its default value. Only entries mirrored from the
         // Seeker copy that flag over.
-        CharacterDrop.Drop newItem = new CharacterDrop.Drop
+        CharacterDrop.Drop newDrop = new CharacterDrop.Drop
         {
             m_amountMin = amountMin,
             m_amountMax = amountMax,
@@ -1259,7 +1259,7 @@ public class MonsterManager
             m_prefab = itemToAdd,
             m_onePerPlayer = perPlayer
         };
-        drops.m_drops.Add(newItem);
+        drops.m_drops.Add(newDrop);
     }
 
     /// <summary>

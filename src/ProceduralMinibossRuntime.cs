@@ -97,11 +97,11 @@ namespace SolriTia
             // The pending feed request is cancelled before the Tameable is destroyed, so nothing
             // is left waiting on a removed component.
             if(tame!=null){tame.enabled=false;tame.m_commandable=false;AnimalFeedRuntime.CancelPendingRequest(tame);UnityEngine.Object.Destroy(tame);}
-            Procreation birthing=GetComponent<Procreation>();if(birthing!=null){birthing.enabled=false;UnityEngine.Object.Destroy(birthing);}
+            Procreation procreation=GetComponent<Procreation>();if(procreation!=null){procreation.enabled=false;UnityEngine.Object.Destroy(procreation);}
             TamedStanceController stance=GetComponent<TamedStanceController>();if(stance!=null){stance.enabled=false;UnityEngine.Object.Destroy(stance);}
             TamedStanceRpc stanceRpc=GetComponent<TamedStanceRpc>();if(stanceRpc!=null){stanceRpc.enabled=false;UnityEngine.Object.Destroy(stanceRpc);}
             AnimalFeedingBehaviour feed=GetComponent<AnimalFeedingBehaviour>();if(feed!=null){feed.enabled=false;UnityEngine.Object.Destroy(feed);}
-            AnimalAiGroundFeedingBehaviour grounded=GetComponent<AnimalAiGroundFeedingBehaviour>();if(grounded!=null){grounded.enabled=false;UnityEngine.Object.Destroy(grounded);}
+            AnimalAiGroundFeedingBehaviour groundFeeding=GetComponent<AnimalAiGroundFeedingBehaviour>();if(groundFeeding!=null){groundFeeding.enabled=false;UnityEngine.Object.Destroy(groundFeeding);}
             JuvenileGrowthPauseRpc growth=GetComponent<JuvenileGrowthPauseRpc>();if(growth!=null){growth.enabled=false;UnityEngine.Object.Destroy(growth);}
             MonsterAI ai=GetComponent<MonsterAI>();
             // AI flee and fire settings are only changed on the owner, which runs the AI.
@@ -168,11 +168,11 @@ namespace SolriTia
             VisualScaleSnapshot snapshot;
             // The cached native scale is trusted only while the node still carries the scale this
             // code applied; anything else reset it, so the current scale is captured afresh.
-            bool known=_visualScales.TryGetValue(node,out snapshot)&&Approximately(node.localScale,snapshot.AppliedScale);
+            bool snapshotStillApplied=_visualScales.TryGetValue(node,out snapshot)&&Approximately(node.localScale,snapshot.AppliedScale);
             // Already scaled with this factor, so nothing is reapplied; this stops the scale from
             // compounding on each repeat.
-            if(known&&Mathf.Abs(snapshot.AppliedFactor-factor)<0.0001f)return;
-            Vector3 nativeScale=known?snapshot.NativeScale:node.localScale;
+            if(snapshotStillApplied&&Mathf.Abs(snapshot.AppliedFactor-factor)<0.0001f)return;
+            Vector3 nativeScale=snapshotStillApplied?snapshot.NativeScale:node.localScale;
             Transform template=FindTemplateNode(node);
             if(template!=null){
                 Vector3 templateScale=template.localScale;

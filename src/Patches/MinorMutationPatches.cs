@@ -45,8 +45,7 @@ internal static class MinorMutationPatches
             // combat profile.
             if (!MinorMutationService.IsEligible(__instance))
             {
-                string id = MinorMutationService.GetPrefabId(__instance);
-                if (!BossCombatProfileService.HasAuthoredProfile(id) && !__instance.IsBoss()) return;
+                if (!BossCombatProfileService.HasAuthoredProfile(prefabId) && !__instance.IsBoss()) return;
             }
 
             // Awake may run more than once for a creature, so the component is added only if it is
