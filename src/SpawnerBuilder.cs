@@ -122,14 +122,14 @@ namespace SolriTia
             if (entry == null || context == null || context.Cache == null)
                 return;
 
-            int index;
+            int matchCount;
             bool usedFallback;
 
             SpawnSystem.SpawnData spawn = context.Cache.FindMatchingSpawn(
                 entry.MatchSpawnName,
                 entry.MatchPrefabName,
                 entry.MatchCriteria,
-                out index,
+                out matchCount,
                 out usedFallback);
 
             // When the match failed or only hit by prefab, a spawn already renamed to SpawnName on
@@ -189,14 +189,14 @@ namespace SolriTia
 
             if (entry.HasTemplate())
             {
-                int index;
+                int matchCount;
                 bool usedFallback;
 
                 template = context.Cache.FindMatchingSpawn(
                     entry.TemplateSpawnName,
                     entry.TemplatePrefabName,
                     entry.TemplateCriteria,
-                    out index,
+                    out matchCount,
                     out usedFallback);
 
                 if (template == null)
@@ -328,7 +328,7 @@ namespace SolriTia
 
                 string templateSpawner = definition.SpawnTemplateSpawnerName ?? string.Empty;
 
-                int index;
+                int matchCount;
                 bool usedFallback;
                 // Null criteria means any spawn with the matching name or prefab serves as the
                 // template.
@@ -336,7 +336,7 @@ namespace SolriTia
                     templateSpawner,
                     templateName,
                     null,
-                    out index,
+                    out matchCount,
                     out usedFallback);
 
                 if (template == null)
