@@ -198,7 +198,7 @@ namespace Host
             args.Context.AddString("Multiplayer server with " + ZNet.instance.GetNrOfPlayers() + " player(s) online");
         }
 
-        private static bool FindAttack(Terminal.ConsoleEventArgs args, out Humanoid creature, out MonsterAI ai)
+        private static bool FindAttacker(Terminal.ConsoleEventArgs args, out Humanoid creature, out MonsterAI ai)
         {
             creature = FindLive(args.Args[1]) as Humanoid;
             ai = creature != null ? creature.GetComponent<MonsterAI>() : null;
@@ -209,7 +209,7 @@ namespace Host
 
         private static void Attack(Terminal.ConsoleEventArgs args)
         {
-            if (Usage(args, 3, "attack <creature> <attack item>") || !FindAttack(args, out Humanoid creature, out MonsterAI ai)) return;
+            if (Usage(args, 3, "attack <creature> <attack item>") || !FindAttacker(args, out Humanoid creature, out MonsterAI ai)) return;
             ItemDrop.ItemData item = MonsterAI.GetAttackItems(creature).FirstOrDefault(i => Utils.GetPrefabName(i.m_dropPrefab) == args.Args[2]);
             if (item == null)
             {
@@ -225,7 +225,7 @@ namespace Host
 
         private static void Attacks(Terminal.ConsoleEventArgs args)
         {
-            if (Usage(args, 2, "attacks <creature>") || !FindAttack(args, out Humanoid creature, out MonsterAI ai)) return;
+            if (Usage(args, 2, "attacks <creature>") || !FindAttacker(args, out Humanoid creature, out MonsterAI ai)) return;
             var usable = MonsterAI.GetAttackItems(creature).Where(i => ai.CanUseAttack(i, null)).Select(i => Utils.GetPrefabName(i.m_dropPrefab));
             args.Context.AddString(args.Args[1] + " at " + F(100f * creature.GetHealth() / creature.GetMaxHealth()) + "% health may use: " + string.Join(", ", usable));
         }

@@ -34,7 +34,7 @@ namespace Tests
             host.Run("pass 1");
             Character troll = Live("Troll");
             ZDO zdo = troll.m_nview.GetZDO();
-            Assert.Equal((int)1, zdo.GetInt("BMM_MutSchema"));
+            Assert.Equal(1, zdo.GetInt("BMM_MutSchema"));
             Assert.Equal(900f * 1.2f, troll.GetMaxHealth(), 2);
             Assert.Equal(900f, zdo.GetFloat("BMM_MutBaseHP"));
             Assert.Contains("BMM_MutType=", host.Run("inspect Troll"));

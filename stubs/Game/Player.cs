@@ -62,13 +62,13 @@ public class Player : Humanoid
     public static Player GetClosestPlayer(Vector3 point, float maxRange)
     {
         Player closest = null;
-        float best = float.MaxValue;
+        float bestDistance = float.MaxValue;
         foreach (Player player in s_players)
         {
             float d = Vector3.Distance(player.transform.position, point);
-            if (d < best && d < maxRange)
+            if (d < bestDistance && d < maxRange)
             {
-                best = d;
+                bestDistance = d;
                 closest = player;
             }
         }
@@ -90,10 +90,10 @@ public class Player : Humanoid
         foreach (Piece.Requirement requirement in piece.m_resources)
         {
             if (requirement.m_resItem == null) continue;
-            string item = requirement.m_resItem.m_itemData.m_shared.m_name;
-            if (m_inventory.GetAllItems().Where(i => i.m_shared.m_name == item).Sum(i => i.m_stack) < requirement.m_amount)
+            string itemName = requirement.m_resItem.m_itemData.m_shared.m_name;
+            if (m_inventory.GetAllItems().Where(i => i.m_shared.m_name == itemName).Sum(i => i.m_stack) < requirement.m_amount)
             {
-                Message(MessageHud.MessageType.Center, "$msg_missingrequirement " + item);
+                Message(MessageHud.MessageType.Center, "$msg_missingrequirement " + itemName);
                 return null;
             }
         }

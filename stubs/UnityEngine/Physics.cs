@@ -207,31 +207,31 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
 
-        private static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q) =>
-            Object.Live.OfType<Collider>().Where(c => c.Answers(mask, q)).ToList();
+        private static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction queryTriggerInteraction) =>
+            Object.Live.OfType<Collider>().Where(c => c.Answers(mask, queryTriggerInteraction)).ToList();
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-            Colliders(layerMask, q)
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
+            Colliders(layerMask, queryTriggerInteraction)
                 .Select(c => (c, d: Vector3.Distance(c.ClosestPoint(position), position)))
                 .Where(x => x.d <= radius)
                 .OrderBy(x => x.d)
                 .Select(x => x.c)
                 .ToArray();
 
-        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            var found = OverlapSphere(position, radius, layerMask, q);
+            var found = OverlapSphere(position, radius, layerMask, queryTriggerInteraction);
             int n = Math.Min(found.Length, results.Length);
             Array.Copy(found, results, n);
             return n;
         }
 
-        private static List<RaycastHit> CastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask, QueryTriggerInteraction q)
+        private static List<RaycastHit> CastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             var hits = new List<RaycastHit>();
             Vector3 dir = direction.normalized;
             if (dir.sqrMagnitude < 1e-10f) return hits;
-            foreach (var c in Colliders(layerMask, q))
+            foreach (var c in Colliders(layerMask, queryTriggerInteraction))
             {
                 if (!c.Cast(origin, dir, radius, out float t, out Vector3 normal) || t > maxDistance) continue;
                 hits.Add(new RaycastHit { collider = c, distance = t, normal = normal, point = origin + dir * t - normal * radius });
@@ -241,27 +241,27 @@ namespace UnityEngine
             return hits;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) =>
-            CastAll(origin, 0f, direction, maxDistance, layerMask, q).Count > 0;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
+            CastAll(origin, 0f, direction, maxDistance, layerMask, queryTriggerInteraction).Count > 0;
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            var hits = CastAll(origin, 0f, direction, maxDistance, layerMask, q);
+            var hits = CastAll(origin, 0f, direction, maxDistance, layerMask, queryTriggerInteraction);
             hitInfo = hits.FirstOrDefault();
             return hits.Count > 0;
         }
 
-        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            var hits = CastAll(origin, 0f, direction, maxDistance, layerMask, q);
+            var hits = CastAll(origin, 0f, direction, maxDistance, layerMask, queryTriggerInteraction);
             int n = Math.Min(hits.Count, results.Length);
             for (int i = 0; i < n; i++) results[i] = hits[i];
             return n;
         }
 
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            var hits = CastAll(origin, radius, direction, maxDistance, layerMask, q);
+            var hits = CastAll(origin, radius, direction, maxDistance, layerMask, queryTriggerInteraction);
             hitInfo = hits.FirstOrDefault();
             return hits.Count > 0;
         }
